@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AppDriverLaunch : MonoBehaviour {
+    void Start()
+    {
+        FennoRo.Models.GameModel.Current.KpiDriver.Init();
+    }
+}

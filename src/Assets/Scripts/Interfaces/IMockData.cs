@@ -1,0 +1,7 @@
+namespace FennoRo.Models
+{
+	internal interface IMockData<T>
+	{
+		void SetData(T data);
+	}
+}

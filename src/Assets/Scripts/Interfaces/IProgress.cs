@@ -1,0 +1,7 @@
+namespace Solleren.IteratorTasks
+{
+	public interface IProgress<T>
+	{
+		void Report(T value);
+	}
+}

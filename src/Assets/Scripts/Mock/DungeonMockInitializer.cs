@@ -1,0 +1,9 @@
+using FennoRo.Models;
+using FennoRo.RPC;
+
+public class DungeonMockInitializer : IMockInitializer
+{
+public void InitializeMock()
+{
+}
+}

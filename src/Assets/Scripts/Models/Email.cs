@@ -1,0 +1,8 @@
+namespace FennoRo.Models
+{
+	public interface Email
+	{
+		string Read();
+		void Write(string email);
+	}
+}

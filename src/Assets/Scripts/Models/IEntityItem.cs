@@ -1,0 +1,7 @@
+namespace FennoRo.RPC
+{
+    public interface IEntityItem
+    {
+        int EntityId { get; }
+    }
+}

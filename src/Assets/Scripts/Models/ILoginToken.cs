@@ -1,0 +1,8 @@
+namespace FennoRo.Models
+{
+	public interface ILoginToken
+	{
+		string Read();
+		void Write(string loginToken);
+	}
+}

@@ -1,0 +1,9 @@
+using LitJson.Solleren;
+
+namespace FennoRo.RPC
+{
+    public interface IResponseRaiser
+    {
+        void RaiseResponded(JsonData jsonData);
+    }
+}

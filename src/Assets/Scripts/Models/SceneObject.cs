@@ -1,0 +1,9 @@
+using System;
+
+internal struct SceneObject
+{
+	public int SceneFooterIndex;
+	public string ApplicationLevelName;
+	public string SceneName;
+	public Action SceneRelatedFunction;
+}

@@ -1,0 +1,9 @@
+using Solleren.UIComponent;
+
+namespace FennoRo.Views
+{
+    public interface ICommonUIButtonState
+    {
+        CommonUIButtonState ButtonState { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FennoRo.Views
+{
+    public interface IVisible
+    {
+        bool Visible { get; set; }
+    }
+}

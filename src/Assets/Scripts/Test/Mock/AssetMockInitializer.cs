@@ -1,0 +1,10 @@
+using FennoRo.Models;
+using FennoRo.RPC;
+
+
+public class AssetMockInitializer : IMockInitializer
+{
+	public void InitializeMock()
+	{
+	}
+}

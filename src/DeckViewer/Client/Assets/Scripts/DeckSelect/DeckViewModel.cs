@@ -1,0 +1,5 @@
+/// <summary> デッキビューのモデル </summary>
+public class DeckViewModel
+{
+	public bool IsDuel;
+}

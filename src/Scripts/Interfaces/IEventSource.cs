@@ -1,0 +1,8 @@
+namespace FennoRo.Models
+{
+	public interface IEventSource<TArg>
+	{
+		void Subscribe(System.Action<TArg> callback);
+		void Clear();
+	}
+}

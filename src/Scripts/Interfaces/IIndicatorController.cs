@@ -1,0 +1,8 @@
+namespace FennoRo.Models
+{
+	public interface IIndicatorController
+	{
+		void BeginIndicator();
+		void EndIndicator();
+	}
+}

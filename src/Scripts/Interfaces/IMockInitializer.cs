@@ -1,0 +1,7 @@
+namespace FennoRo.Models
+{
+	public interface IMockInitializer
+	{
+		void InitializeMock();
+	}
+}

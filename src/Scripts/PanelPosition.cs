@@ -1,0 +1,5 @@
+public class PanelPosition
+{
+    public float X;
+    public float Y;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using System.Collections.Generic;
+using FennoRo.Controllers;
+using FennoRo.Models;
+using FennoRo.RPC;
+
+	//TakeOverCardsデッキ画面のViewModelです
+	public class TakeOverCardsViewModel
+	{
+		public List<CardCharacter> SubWorldCardCharacter;
+
+		public int worldId;
+	}

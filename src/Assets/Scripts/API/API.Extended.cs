@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson.Solleren;
-using Rpcoder.JsonHelper;
 using UnityEngine;
-using ex2D.Net;
 
 namespace FennoRo.RPC
 {

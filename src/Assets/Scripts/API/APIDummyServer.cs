@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Solleren;
 using LitJson;
 using LitJson.Solleren;
-using FennoRo.RPC.ResMaster;
 
 namespace FennoRo.RPC
 {

@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ProtoBuf;
 
-using Rpcoder;
-using RpcoderGameCommon;
-using ModelCommon;
-using Message;
 
-using RpcoderEntity;
 
 
 namespace FennoRo.RPC

@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using FennoRo.Dto;
-using FennoRo.ManagementSite.Dto;
-using Architecture;
 using LitJson.Solleren;
 
 #pragma warning disable 109

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using FennoRo.Models;
-using FennoRo.RPCExtensions;
 
 namespace FennoRo.RPC
 {

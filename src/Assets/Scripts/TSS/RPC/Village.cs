@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FennoRo.Models;
-using FennoRo.RPCExtensions;
 using System.Linq;
 
 namespace FennoRo.RPC

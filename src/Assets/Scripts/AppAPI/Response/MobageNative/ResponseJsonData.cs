@@ -2,7 +2,6 @@ using LitJson.Solleren;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FennoRo.EntityLib;
 namespace FennoRo.RPC
 {
 	#region primitives

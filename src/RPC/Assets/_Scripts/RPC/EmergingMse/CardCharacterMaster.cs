@@ -1,8 +1,6 @@
 namespace FennoRo.RPC {
 	using System.Collections.Generic;
 	using System.Linq;
-	using FennoRo.RPC.Enums;
-	using FennoRo.RPC.Models;
 
 	public class CardCharacterMaster {
 

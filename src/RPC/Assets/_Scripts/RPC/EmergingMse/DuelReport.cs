@@ -2,7 +2,6 @@ namespace FennoRo.RPC {
 
 	using System.Collections.Generic;
 	using System.Linq;
-	using FennoRo.RPC.Models;
 
 	public class DuelReport {
 

@@ -7,7 +7,6 @@ using FennoRo.ViewModels;
 using FennoRo.Infrastructure;
 using FennoRo.RPC;
 using FennoRo.Constant;
-using FennoRo.Support.Extensions;
 
 public class CardThumbnailView : GameEventDrivenBehavior
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using FennoRo.Models;
-using FennoRo.Models.UnitSet;
+using static FennoRo.Models.UnitSet;
 using FennoRo.Infrastructure;
 using FennoRo.RPC;
 using FennoRo.Constant;

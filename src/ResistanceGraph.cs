@@ -1,7 +1,6 @@
 using FennoRo.Models;
 using FennoRo.Constant;
 using UnityEngine;
-using FennoRo.Support.Server;
 using System.Collections.Generic;
 using System.Linq;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FennoRo.Models;
 using FennoRo.RPC;
-using FennoRo.Controllers;
 
 
 

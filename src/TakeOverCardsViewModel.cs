@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FennoRo.Controllers;
 using FennoRo.Models;
 using FennoRo.RPC;
 

@@ -5,10 +5,10 @@ namespace FennoRo.Views
         public int Frames;
         public float Framerate;
 
-        public FacilityAnimationParameters(int frames, float framerate)
+        public FacilityAnimationParameters(int width, float commonInterval)
         {
-            this.Frames = frames;
-            this.Framerate = framerate;
+            this.Frames = width;
+            this.Framerate = commonInterval;
         }
     }
 }

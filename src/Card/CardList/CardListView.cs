@@ -4,10 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 using FennoRo.Models;
-using FennoRo.Models.Presenters;
 using FennoRo.RPC;
 using FennoRo.Infrastructure;
-using FennoRo.View;
 using FennoRo.ViewModels;
 
 /// <summary>
@@ -333,7 +331,7 @@ public class CardListView : GameEventDrivenBehavior
 		}
 	}
 
-	public void RefreshCardList(int? cardId)
+	public void RefreshCardList(int? cardId = null)
 	{
 		CardModel card = GameModel.Current.Card;
 

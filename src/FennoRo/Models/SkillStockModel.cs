@@ -4,7 +4,6 @@ using FennoRo.RPC;
 using FennoRo.Views;
 using System;
 using System.Collections.Generic;
-using ex2D.Detail;
 
 namespace FennoRo.Models
 {

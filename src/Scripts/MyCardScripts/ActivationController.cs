@@ -2,7 +2,6 @@ using UnityEngine;
 using FennoRo.Models;
 using Solleren.IteratorTasks;
 using FennoRo.Models.Tasks;
-using FennoRo.Controllers.Dialogs;
 using FennoRo.Infrastructure;
 using System.Collections;
 

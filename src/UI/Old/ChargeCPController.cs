@@ -1,12 +1,10 @@
 using Solleren;
 using Solleren.IteratorTasks;
 using Solleren.NativeCodes;
-using FennoRo.Extensions;
 using FennoRo.Models;
 using FennoRo.Models.Tasks;
 using FennoRo.Infrastructure;
 using FennoRo.RPC;
-using ex2D;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -38,7 +36,7 @@ public class ChargeCPController : GameEventDrivenBehavior
     [SerializeField]
     UIButton myCardPurchaseButton;
     [SerializeField]
-    MyCardPurchaseDialogController mycardController;
+    MyCardSelectPurchaseDialogController mycardController;
     [SerializeField]
     MyCardSelectCPDialogController mycardSelectCPController;
     [SerializeField]

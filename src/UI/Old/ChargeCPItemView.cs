@@ -1,5 +1,6 @@
 using UnityEngine;
 using FennoRo.RPC;
+using FennoRo.Models;
 
 public class ChargeCPItemView : MonoBehaviour
 {

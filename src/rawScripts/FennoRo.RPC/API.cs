@@ -28,7 +28,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("GetUnitTroopStatus", response, jsonData => GetUnitTroopStatusResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("GetUnitTroopStatus", response, jsonData => GetUnitTroopStatusResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
         public IEnumerator CancelQueueBattle(int queueId, Action<CancelQueueBattleResponse> success)
@@ -55,7 +55,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("CancelQueueBattle", response, jsonData => CancelQueueBattleResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("CancelQueueBattle", response, jsonData => CancelQueueBattleResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -84,7 +84,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("TrainTroop", response, jsonData => TrainTroopResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("TrainTroop", response, jsonData => TrainTroopResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -112,7 +112,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("CancelTrainTroop", response, jsonData => CancelTrainTroopResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("CancelTrainTroop", response, jsonData => CancelTrainTroopResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -143,7 +143,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("GetCardCharacter", response, jsonData => GetCardCharacterResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("GetCardCharacter", response, jsonData => GetCardCharacterResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -171,7 +171,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("SellCardCharacter", response, jsonData => SellCardCharacterResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("SellCardCharacter", response, jsonData => SellCardCharacterResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -200,7 +200,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("ProtectCardCharacter", response, jsonData => ProtectCardCharacterResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("ProtectCardCharacter", response, jsonData => ProtectCardCharacterResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -229,7 +229,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("ReserveSkillStock", response, jsonData => ReserveSkillStockResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("ReserveSkillStock", response, jsonData => ReserveSkillStockResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -258,7 +258,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("UnionAddSkillStock", response, jsonData => UnionAddSkillStockResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("UnionAddSkillStock", response, jsonData => UnionAddSkillStockResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -285,7 +285,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("GetSkillStock", response, jsonData => GetSkillStockResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("GetSkillStock", response, jsonData => GetSkillStockResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -314,7 +314,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("CheckSkillStock", response, jsonData => CheckSkillStockResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("CheckSkillStock", response, jsonData => CheckSkillStockResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -344,7 +344,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("DeleteSkill", response, jsonData => DeleteSkillResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("DeleteSkill", response, jsonData => DeleteSkillResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -376,7 +376,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("BuildFacility", response, jsonData => BuildFacilityResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("BuildFacility", response, jsonData => BuildFacilityResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -405,7 +405,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("RemoveFacility", response, jsonData => RemoveFacilityResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("RemoveFacility", response, jsonData => RemoveFacilityResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 
@@ -433,7 +433,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("CancelQueueFacility", response, jsonData => CancelQueueFacilityResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("CancelQueueFacility", response, jsonData => CancelQueueFacilityResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
    
@@ -461,7 +461,7 @@ namespace FennoRo.RPC {
             }
             
             
-            ParseResponse("ReturnTroopsNow", response, jsonData => ReturnTroopsNowResponse.Parse(jsonData), x => success(x), err: error);
+            ParseResponse("ReturnTroopsNow", response, jsonData => ReturnTroopsNowResponse.Parse(jsonData), x => success(x), error: error);
 	    }
 		
 

@@ -1,8 +1,6 @@
 using System;
 using Solleren.IteratorTasks;
 using FennoRo.Constant;
-using FennoRo.Models.Localize;
-using FennoRo.Platform;
 using UnityEngine;
 
 namespace FennoRo.Models.Tasks
@@ -32,7 +30,7 @@ namespace FennoRo.Models.Tasks
         /// <param name="message">メッセージ。</param>
         /// <param name="targetScene"></param>
         /// <param name="innerException">この例外の原因となった内部例外。</param>
-        public RpcoderException(string errorType, String message, String targetScene, Exception innerException)
+        public RpcoderException(string errorType, String message, String targetScene = null, Exception innerException = null)
             : base(message == null ? String.Empty : message, innerException)
         {
             this.ErrorType = errorType;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using FennoRo.Models;
 using FennoRo.RPC;
-using FennoRo.UI;
 
 public class MailButtonView : MonoBehaviour {
 	

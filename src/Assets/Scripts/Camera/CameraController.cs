@@ -148,7 +148,7 @@ public class CameraController : MonoBehaviour
 	
 	private void HitCheck()
 	{
-		if(this.input.GetState(touchNumber) == TouchState.Non)
+		if(this.input.GetState(touchNumber) == TouchState.Nil)
 		{
 			ChangeState(CameraStates.Standby);
 		}

@@ -143,7 +143,7 @@ public class SkillSelectDialogWindow : MonoBehaviour {
     public Action func;
     public FennoRo.RPC.SkillMaster skillMst;
 
-    public ButtonStruct(string text, Action func, FennoRo.RPC.SkillMaster skillMst, string message)
+    public ButtonStruct(string text, Action func, FennoRo.RPC.SkillMaster skillMst = null, string message = null)
     {
       this.text = text;
       this.func = func;

@@ -4,9 +4,7 @@ using FennoRo.RPC;
 using FennoRo.ViewModels;
 using FennoRo.Infrastructure;
 using FennoRo.Constant;
-using FennoRo.Extensions;
 using FennoRo.Models;
-using FennoRo.Models.Master;
 
 public class DungeonSimpleUnitView : MonoBehaviour {
 	[SerializeField]

@@ -169,9 +169,9 @@ public class DungeonUnitSelectionView : GameEventDrivenBehavior
 			return "[#FF3C3C]" + TermDefinition.Instance.NotHaveEnoughMoraleToHunt;
 		}else if (units.IsProducingTroops (unit)) {
 			return "[#FF3C3C]" + TermDefinition.Instance.TroopProducing;
-		} else if (unit.MoveType == (int)UnitMoveType.Hunting) {
+		} else if (unit.MoveType == (int)UnitSet.MoveType.Dungeon) {
 			return "[#FF3C3C]" + TermDefinition.Instance.AlreadyInHunting;
-		} else if (unit.MoveType != (int)UnitMoveType.None) {
+		} else if (unit.MoveType != (int)UnitSet.MoveType.Stay) {
 			return "[#FF3C3C]" + TermDefinition.Instance.InDispatchingCannotHunt;
 		} else {
 			return "";

@@ -613,7 +613,7 @@ public class DeckView : MonoBehaviour
 	/// カードリストを初期化する
 	/// </summary>
 	/// <param name="unitId">ユニットのID</param>
-	public void initializeCardList(int unitId)
+	public void initializeCardList(int unitId = 0)
 	{
 	}
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using UIPanelBase = UIPanel.AbstractUIPanel;
 using FennoRo.Infrastructure;
 using FennoRo.Models;
 using FennoRo.RPC;
@@ -204,7 +203,7 @@ public class CardDeckView : GameEventDrivenBehavior
 			balloonTextView.Text = "[#24162A]" + TermDefinition.Instance.DragHereToCard;
 		}
 
-		var deckType = _viewModel.IsDuel ? DeckView.DeckType.Duel : DeckView.DeckType.Deck;
+		var deckType = _viewModel.IsDuel ? DeckView.DeckType.DUEL : DeckView.DeckType.DECK;
 		deckView.BeginDeckView(deckType, OnTapCardCallBack);
 
 		moveUnionButton.Hide(_viewModel.IsDuel);
@@ -683,7 +682,7 @@ public class CardDeckView : GameEventDrivenBehavior
 		if (!_viewModel.IsDuel)
 		{
 			Unit unit = cardModel.Units.GetById(cardModel.EditingUnitId);
-			if (unit.MoveType != (int)UnitSet.MoveType.None)
+			if (unit.MoveType != (int)UnitSet.MoveType.Stay)
 			{
 				CardsCanNotChangeDialogWindow();
 				return false;

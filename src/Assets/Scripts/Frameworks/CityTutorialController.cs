@@ -47,7 +47,7 @@ internal class CityTutorialController : GameEventDrivenBehavior {
     private void WaitFacilityQueueTutorial(FacilityIdDefinitions facilityId, int facilityLevel) {
         CityModel cityModel = GameModel.Current.City;
 
-        QueueFacility query = cityModel.CurrentVillage.Facility.FirstOrDefault(x => x.FacilityId == (int) facilityId && x.FacilityLevel == facilityLevel && !x.IsDestroying && x.IsBuilding);
+        Facility query = cityModel.CurrentVillage.Facility.FirstOrDefault(x => x.FacilityId == (int) facilityId && x.FacilityLevel == facilityLevel && !x.IsDestroying && x.IsBuilding);
 
         if (query != null && !isWaitingTutorialQueue) {
             isWaitingTutorialQueue = true;

@@ -1,6 +1,7 @@
 using System.Collections;
 using FennoRo.Infrastructure;
 using FennoRo.Models;
+using FennoRo.RPC;
 using FennoRo.ViewModels;
 using UnityEngine;
 

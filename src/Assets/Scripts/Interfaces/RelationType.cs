@@ -3,6 +3,11 @@ namespace FennoRo.Map
     public enum RelationType
     {
         /// <summary>
+        /// 空き地（関係なし）
+        /// </summary>
+        Free = 0,
+
+        /// <summary>
         /// 自軍
         /// </summary>
         CODE_MAP_RELATION_TYPE_OWN = 1,

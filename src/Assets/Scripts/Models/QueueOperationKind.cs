@@ -55,6 +55,8 @@ namespace FennoRo.Models
         /// </summary>
         Attack        = 302,
 
+        AidCastle     = 303,      //城への援軍
+
 
         /// <summary>
 		/// 部隊長交代リターン用

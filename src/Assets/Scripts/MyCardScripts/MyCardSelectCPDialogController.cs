@@ -3,7 +3,6 @@ using FennoRo.Models;
 using Solleren.IteratorTasks;
 using FennoRo.Models.Tasks;
 using FennoRo.RPC;
-using FennoRo.Controllers.Dialogs;
 using FennoRo.Infrastructure;
 using LitJson.Solleren;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using FennoRo.Models;
 using Solleren.IteratorTasks;
 using FennoRo.Models.Tasks;
 using FennoRo.RPC;
-using FennoRo.Controllers.Dialogs;
 using FennoRo.Infrastructure;
 using System.Collections.Generic;
 

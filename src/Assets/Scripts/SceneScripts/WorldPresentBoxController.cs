@@ -2,7 +2,6 @@ using UnityEngine;
 using FennoRo.Models;
 using FennoRo.Infrastructure;
 using Solleren.IteratorTasks;
-using FennoRo.Webview;
 
 
 public class WorldPresentBoxController : EventDrivenBehavior

@@ -8,7 +8,6 @@ using FennoRo.Models.Tasks;
 using FennoRo.RPC;
 using UnityEngine;
 
-using FennoRo.Resource;
 
 public class WorldSelectionController : MonoBehaviour
 {

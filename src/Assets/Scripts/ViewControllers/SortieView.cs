@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FennoRo.Map;
 using FennoRo.Models;
 using UnityEngine;
-using ex2D.Utils;
 using System;
 using FennoRo.Constant;
 using FennoRo.ViewModels;

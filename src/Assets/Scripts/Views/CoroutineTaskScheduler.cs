@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Solleren.IteratorTasks;
 using FennoRo.Models;
 using UnityEngine;
-using FennoRo.Utilities;
 
 namespace FennoRo.Views
 {

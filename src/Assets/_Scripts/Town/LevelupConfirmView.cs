@@ -1,4 +1,3 @@
-using ex2D.Common.Util;
 using UnityEngine;
 
 public class LevelupConfirmView : MonoBehaviour

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using FennoRo.Models;
 using FennoRo.RPC;
 using Solleren.IteratorTasks;
-using Solleren.IteratorTasks.Iterators;
 
 public class CardSkillDetailView : MonoBehaviour
 {

@@ -49,7 +49,7 @@ public class CardSkillUnionAddView : MonoBehaviour
         GameObject skillDetailItem = CreateListItem();
         var skillDetail = skillDetailItem.GetComponent<SkillStockDetailView>();
         bool isPossessed = pair.Card.Skill.Any( s => s.SkillId == skillStock.Skill.SkillId );
-        skillDetail.SetData( pair, skillStock, isPossessed ? SkillStockDetailView.ButtonType.Change : SkillStockDetailView.ButtonType.Confirm, action );
+        skillDetail.SetData( pair, skillStock, isPossessed ? SkillStockDetailView.ButtonType.CannotSelect : SkillStockDetailView.ButtonType.UnionAddSelect, action );
         scrollList.AddItem( skillDetailItem.GetComponent<UIListItemContainer>() );
       }
     } else {

@@ -2,7 +2,6 @@ using FennoRo.Infrastructure;
 using FennoRo.Models;
 using UnityEngine;
 using FennoRo.RPC;
-using FennoRo.Systems.Helpers;
 
 public class DuelController : EventDrivenBehavior
 {

@@ -3,7 +3,6 @@ using FennoRo.Infrastructure;
 using FennoRo.Models;
 using UnityEngine;
 using FennoRo.RPC;
-using FennoRo.Systems.Helpers;
 
 public class DuelRankUpDownPanelView : MonoBehaviour
 {

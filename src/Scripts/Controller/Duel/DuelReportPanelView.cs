@@ -5,7 +5,6 @@ using FennoRo.Models;
 using UnityEngine;
 using FennoRo.RPC;
 using Solleren.IteratorTasks;
-using FennoRo.Systems.Helpers;
 
 public class DuelReportPanelView : MonoBehaviour
 {

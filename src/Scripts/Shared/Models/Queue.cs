@@ -5,7 +5,6 @@ using System.Linq;
 using FennoRo.RPC;
 using FennoRo.Models.Tasks;
 using Solleren.IteratorTasks;
-using FennoRo.View.Framework.Data;
 using System.Diagnostics;
 
 namespace FennoRo.Models
@@ -252,18 +251,18 @@ namespace FennoRo.Models
         protected override void OnOperationFinished(QueueTerritory item)
         {
             switch(item.OperationKindId){
-            case OperationKind.LevelUpVillage:
+            case (int)QueueOperationKind.LevelUp:
                 //村レベルアップ完了
                 LevelUpVillageFinished(item);
                 break;
-            case OperationKind.RemoveTerritory:
+            case (int)QueueOperationKind.RemoveTerritory:
                 //領地削除完了
                 RemoveTerritoryFinished(item);
                 break;
-            case OperationKind.Wash:
+            case (int)QueueOperationKind.TerritoryToVillage:
                 ReloadVillageAndMap();
                 break;
-            case OperationKind.VillageToTerritory:
+            case (int)QueueOperationKind.VillageToTerritory:
                 ReloadVillageAndMap();
                 break;
             }
@@ -408,7 +407,7 @@ namespace FennoRo.Models
         {
             switch (finishedItem.OperationKindId)
             {
-                case OperationKind.TrainTroop:
+                case (int)QueueOperationKind.TrainTroops:
                     TrainFinished(finishedItem);
                     break;
             }
@@ -440,7 +439,7 @@ namespace FennoRo.Models
             int count = 0;
             foreach (var item in this)
             {
-                if (item.CardId == cardId && item.OperationKindId == OperationKind.TrainTroop)
+                if (item.CardId == cardId && item.OperationKindId == (int)QueueOperationKind.TrainTroops)
                     count++;
             }
             if (count != 0) return false;
@@ -448,7 +447,7 @@ namespace FennoRo.Models
             count = 0;
             foreach (var item in this)
             {
-                if (item.OperationKindId == OperationKind.TrainTroop)
+                if (item.OperationKindId == (int)QueueOperationKind.TrainTroops)
                     count++;
             }
             return count < 10;
@@ -458,7 +457,7 @@ namespace FennoRo.Models
         {
             foreach (var item in this)
             {
-                if (item.CardId == cardId && item.OperationKindId == OperationKind.TrainTroop)
+                if (item.CardId == cardId && item.OperationKindId == (int)QueueOperationKind.TrainTroops)
                     return true;
             }
 
@@ -469,7 +468,7 @@ namespace FennoRo.Models
         {
             foreach (var item in this)
             {
-                if (item.CardId == cardId && item.OperationKindId == OperationKind.TrainTroop)
+                if (item.CardId == cardId && item.OperationKindId == (int)QueueOperationKind.TrainTroops)
                     return item;
             }
 

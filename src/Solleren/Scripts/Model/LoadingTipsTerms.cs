@@ -13,7 +13,7 @@ namespace FennoRo.Models
     public class LoadingTipsTerms
     {
         List<string> _loadingTips = new List<string>();
-        Queue<string> _loadingTipsQueue = new Queue<string>();
+        System.Collections.Generic.Queue<string> _loadingTipsQueue = new System.Collections.Generic.Queue<string>();
         
         public LoadingTipsTerms(string loadingTips)
         {

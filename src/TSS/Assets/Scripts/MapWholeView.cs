@@ -91,7 +91,7 @@ public class MapWholeView : MonoBehaviour
 
     private Stack<MapTileView> _invalidTiles = new Stack<MapTileView>();
 
-    private Queue<ChangeInfo> _changes = new Queue<ChangeInfo>();
+    private System.Collections.Generic.Queue<ChangeInfo> _changes = new System.Collections.Generic.Queue<ChangeInfo>();
 
     private WorldMap _worldMap;
 

@@ -99,7 +99,7 @@ public class CardDragView : MonoBehaviour
 			{
 			case 0:
 				InputProxy ip = InputProxy.GetInstance();
-				if(ip.GetState(0) != InputProxy.TOUCH_STATE.RELEASE)
+				if(ip.GetState(0) != FennoRo.Input.TouchState.Drop)
 				{
 					Vector3? nullablePos = GetPosition();
 					if(nullablePos.HasValue == false)

@@ -104,7 +104,7 @@ public class DungeonItemView : GameEventDrivenBehavior
         {
             if (IsHuntingByDungeonQueue(item))
             {
-                if (type == QueueUpdateType.Delete || type == QueueUpdateType.Replace)
+                if (type == QueueUpdateType.Remove || type == QueueUpdateType.Replace)
                 {
                     SetRemainingTime(item);
                 }
@@ -148,7 +148,7 @@ public class DungeonItemView : GameEventDrivenBehavior
 
         huntRate.Text = dungeon.HuntRate + "%";
 
-        huntGauge.Value = dungeon.HuntRate * 0.01f;
+        huntGauge.Value = (float)(dungeon.HuntRate * 0.01);
 
         if (loadingIcon == null)
         {

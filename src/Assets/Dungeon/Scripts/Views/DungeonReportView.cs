@@ -5,7 +5,6 @@ using FennoRo.Infrastructure;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using FennoRo.Infrastructure.CSV;
 
 public class DungeonReportView : MonoBehaviour
 {

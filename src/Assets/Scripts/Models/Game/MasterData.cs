@@ -5,11 +5,8 @@ namespace FennoRo.Models
 	using System.Collections.Generic;
 	using System.Linq;
 	using Solleren.IteratorTasks;
-	using Solleren.Mvcs.Diff;
 	using FennoRo.Constant;
-	using FennoRo.Models.Events;
 	using FennoRo.Models.Tasks;
-	using FennoRo.Native;
 	using FennoRo.RPC;
 	using Constant;
 	using UnityEngine;
@@ -132,7 +129,7 @@ namespace FennoRo.Models
 
 		public Task LoadMastersForRegist()
 		{
-			var load_tasks = new[] {
+			var load_tasks = new Task[] {
 				Skills.Load(Versions.SkillVersion),
 				CardAbilitys.Load(Versions.CardAbilityVersion),
 				SmallMasters.Load(Versions.SmallMastersVersion)

@@ -39,5 +39,11 @@ namespace FennoRo.ViewModels
 
         // ダンジョン転送
         DungeonEntry = 26,
+
+        // リーダー選択
+        LeaderSelection = 1,
+
+        // 英雄召喚
+        HeroSummoning = 6,
     }
 }

@@ -1,4 +1,3 @@
-using Solleren.UIComponent;
 
 namespace FennoRo.Views
 {

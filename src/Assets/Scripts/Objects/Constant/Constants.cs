@@ -13,6 +13,16 @@ namespace FennoRo.Constant
 	public static class Constants
 	{
 		#region 各種ID情報
+		/// <summary>OAuth・強制ログインで送る契約バージョン</summary>
+		public const string Partner = FennoRo.RPC.ContractVersion.Version;
+
+		/// <summary>集落属性コード（FennoRo.Map.VillageType）</summary>
+		public const int VillageTypeCastle = 0;
+		public const int VillageTypeFortress = 2;
+		public const int VillageTypeCitadel = 4;
+		/// <summary>魔石（属性を持つ集落）</summary>
+		public const int VillageTypeMagicSt = 5;
+
 		/// <summary>Supplyキューに表示しないダミー指定のID</summary>
 		public const int DummyQueueId = 2147483647;
 

@@ -344,7 +344,7 @@ public class CardSkillView : MonoBehaviour
 	private bool CheckActiveSkillOperate()
 	{
 		Unit unit = GameModel.Current.Card.Units.GetByCardId(selectCardPair.Card.CardId);
-		if (unit != null && unit.MoveType != Unit.MOVE_TYPE.NONE)
+		if (unit != null && unit.MoveType != (int)UnitSet.MoveType.Stay)
 		{
 			return false;
 		}

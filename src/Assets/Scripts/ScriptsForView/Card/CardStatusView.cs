@@ -223,7 +223,7 @@ public class CardStatusView : MonoBehaviour
 	{
 		string result = string.Empty;
 		Unit unit = GameModel.Current.Card.Units.GetByCardId(cardId);
-		if (unit == null || unit.MoveType == Unit.MOVE_TYPE.NONE) {
+		if (unit == null || unit.MoveType == (int)UnitSet.MoveType.Stay) {
 			if (!string.IsNullOrEmpty(time)) {
 				System.TimeSpan timespan = System.DateTime.Parse(time) - GameModel.Current.Now;
 				string timeString = string.Empty;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace FennoRo.Models.Tasks
 {
+	using Solleren.IteratorTasks;
 	public static class ApiExtensions
 	{
 		public static Task<GetForceLoginWorldResponse> GetForceLoginWorldAsync(this APIInterface api)
@@ -2106,7 +2107,7 @@ namespace FennoRo.Models.Tasks
 			};
 		}
 		
-		public static Task<GetCardCharacterMasterResponse> GetCardCharacterMasterAsync(this APIInterface api, int? cardNumber)
+		public static Task<GetCardCharacterMasterResponse> GetCardCharacterMasterAsync(this APIInterface api, int? cardNumber = null)
 		{
 			 return api.GetCardCharacterMasterAsync( cardNumber, default(IProgress<float>) );
 		}
@@ -2153,7 +2154,7 @@ namespace FennoRo.Models.Tasks
 			};
 		}
 		
-		public static Task<GetFacilityMasterResponse> GetFacilityMasterAsync(this APIInterface api, int? facilityId)
+		public static Task<GetFacilityMasterResponse> GetFacilityMasterAsync(this APIInterface api, int? facilityId = null)
 		{
 			 return api.GetFacilityMasterAsync( facilityId, default(IProgress<float>) );
 		}
@@ -2177,7 +2178,7 @@ namespace FennoRo.Models.Tasks
 			};
 		}
 		
-		public static Task<GetSkillMasterResponse> GetSkillMasterAsync(this APIInterface api, int? skillId)
+		public static Task<GetSkillMasterResponse> GetSkillMasterAsync(this APIInterface api, int? skillId = null)
 		{
 			 return api.GetSkillMasterAsync( skillId, default(IProgress<float>) );
 		}

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using FennoRo.RPC;
-using FennoRo.RPCExtensions;
 using FennoRo.Models.Tasks;
 
 namespace FennoRo.Models
@@ -17,6 +16,13 @@ namespace FennoRo.Models
 			: base()
 		{
 			_game = game;
+		}
+
+		// 隊は同期レスポンスから Init で埋まる。個別に取得する API はないので、持っているものを返す。
+		protected override IEnumerator Load(Action<IList<Unit>> Loaded, Action OnError)
+		{
+			Loaded(new List<Unit>(Cache ?? new Unit[0]));
+			return Util.EmptyRoutine();
 		}
 
 		public void Validate(IEnumerable<QueueBattle> queue)

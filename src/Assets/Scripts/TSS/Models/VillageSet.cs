@@ -1,5 +1,4 @@
 using FennoRo.RPC;
-using FennoRo.RPCExtensions;
 
 namespace FennoRo.Models
 {
@@ -8,6 +7,13 @@ namespace FennoRo.Models
 		public VillageSet()
 			: base()
 		{
+		}
+
+		// 集落は同期レスポンスから Init で埋まる。個別に取得する API はないので、持っているものを返す。
+		protected override System.Collections.IEnumerator Load(System.Action<System.Collections.Generic.IList<Village>> Loaded, System.Action OnError)
+		{
+			Loaded(new System.Collections.Generic.List<Village>(Cache ?? new Village[0]));
+			return Util.EmptyRoutine();
 		}
 
 		public void UpdateFacility(Facility facility)

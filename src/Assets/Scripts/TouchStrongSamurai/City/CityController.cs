@@ -3,17 +3,13 @@ using System.Collections;
 using System.Linq;
 using System;
 using System.Collections.Generic;
-using ex2D;
 using FennoRo;
+using RPC = FennoRo.RPC;
 using FennoRo.Infrastructure;
 using FennoRo.Models;
 using FennoRo.Views;
-using FennoRo.Events;
 using FennoRo.ViewModels;
-using FennoRo.Networking;
-using XmlRpcWrapper;
 using FennoRo.RPC;
-using FennoRo.Util;
 
 public class CityController : GameEventDrivenBehavior
 {
@@ -197,7 +193,7 @@ public class CityController : GameEventDrivenBehavior
     {
         switch (state)
         {
-            case CameraController.CameraStates.Move:
+            case CameraController.CameraStates.Slide:
             case CameraController.CameraStates.Stop:
                 return;
         }

@@ -61,7 +61,7 @@ public class CommonObject : EventDrivenBehavior, IUpdater, ICommonObject, IDialo
     /// <summary>
     /// ダイアログキュー
     /// </summary>
-    private Queue<DialogData> _dialogQueue = new Queue<DialogData>();
+    private System.Collections.Generic.Queue<DialogData> _dialogQueue = new System.Collections.Generic.Queue<DialogData>();
 
     /// <summary>
     /// ダイアログデータ構造体

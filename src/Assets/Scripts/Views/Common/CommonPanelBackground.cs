@@ -1,6 +1,4 @@
-using FennoRo.Collections.Unity;
 using FennoRo.Models;
-using FennoRo.Models.Localize;
 using UnityEngine;
 
 /// <summary>

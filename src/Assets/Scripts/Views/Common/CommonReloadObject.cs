@@ -1,5 +1,4 @@
 using FennoRo.Models;
-using FennoRo.Models.Localize;
 using UnityEngine;
 
 /// <summary>

@@ -539,7 +539,7 @@ public class CardDetailPopupView : GameEventDrivenBehavior
 			Unit unit = GameModel.Current.Card.Units.GetByCardId( SelectCardID );
 			bool canTrain = GameModel.Current.Card.TroopQueue.CanTrain( SelectCardID );
 			bool isMaterialExclusiveFlag = GameModel.Current.Card.Cards.IsMaterialExclusiveCard( SelectCardID );
-			if( unit != null && unit.MoveType != CardMoveType.VILLAGE )
+			if( unit != null && unit.MoveType != (int)UnitSet.MoveType.Stay )
 			{
 				SimpleMessageDialog( TermDefinition.Instance.TroopProductErrorMessage );
 			}
@@ -867,7 +867,7 @@ public class CardDetailPopupView : GameEventDrivenBehavior
 			if( GameModel.Current.Card.Cards.Count() <= 1 ) {
 				SimpleMessageDialog(TermDefinition.Instance.SellCardErrorMessageHasOne);
 			// カードが出撃中はなしにするように変更
-			} else if(unit != null && unit.MoveType != CardMoveType.VILLAGE) {
+			} else if(unit != null && unit.MoveType != (int)UnitSet.MoveType.Stay) {
 				SimpleMessageDialog(TermDefinition.Instance.SellCardErrorMessage);
 			// 決闘場に配置されていた場合
 			} else if( pair.Card.RegistDuel ) {

@@ -21,10 +21,10 @@ namespace FennoRo.Models
 		{
 			switch ((QueueOperationKind)finishedItem.OperationKindId)
 			{
-				case QueueOperationKind.OccupationCastle:
+				case QueueOperationKind.Attack:
 				case QueueOperationKind.AidCastle:
-				case QueueOperationKind.ReinforcementAid:
-				case QueueOperationKind.DungeonFight:
+				case QueueOperationKind.ReInforcement:
+				case QueueOperationKind.Dungeon:
 					BattleQueueFinished(finishedItem);
 					break;
 			default:
@@ -51,17 +51,17 @@ namespace FennoRo.Models
             {
                 // 敵から自分で攻撃中、移動中
                 case DispatchTarget.EnemyToPlayer:
-			        return this.Where(x => x.OperationKindId == (int)QueueOperationKind.OccupationCastle)
+			        return this.Where(x => x.OperationKindId == (int)QueueOperationKind.Attack)
 					    .Where(x => x.DispatchUser != null && x.TargetUser == null).OrderBy(x => x.ReserveDate);
 
 			    // 敵から自分へ部下攻撃（追撃）移動中、攻撃中、帰還中
                 case DispatchTarget.EnemyToLeader:
-				    return this.Where(x => x.OperationKindId == (int)QueueOperationKind.OccupationCastle)
+				    return this.Where(x => x.OperationKindId == (int)QueueOperationKind.Attack)
 					    .Where(x => x.DispatchUser != null && x.TargetUser != null).OrderBy(x => x.ReserveDate);
 
 			    // 自分から敵へ　攻撃中
                 case DispatchTarget.PlayerToEnemy:
-				    return this.Where(x => x.OperationKindId == (int)QueueOperationKind.OccupationCastle)
+				    return this.Where(x => x.OperationKindId == (int)QueueOperationKind.Attack)
 					    .Where(x => x.DispatchUser == null).OrderBy(x => x.ReserveDate);
             }
             return null;
@@ -100,7 +100,7 @@ namespace FennoRo.Models
                         Point p = Game.Map.CurrentTilePoint;
                         Game.Map.GetMap((int)p.X, (int)p.Y);
                     }
-                    if (item.OperationKindId == (int)QueueOperationKind.DungeonFight)
+                    if (item.OperationKindId == (int)QueueOperationKind.Dungeon)
                     {
                         Game.Dungeon.DungeonClearDelay();
                     }				
@@ -170,7 +170,7 @@ namespace FennoRo.Models
             var item = GetById(queueId);
             if (item != null)
             {
-                if (item.OperationKindId == ((int)QueueOperationKind.ReinforcementAid))
+                if (item.OperationKindId == ((int)QueueOperationKind.ReInforcement))
                 {
                     GameModel.Current.IndicatorController.BeginIndicator();
                     Game.StartTask(Game.Api.ReturnTroopsNowAsync(queueId).OnComplete(t =>

@@ -302,7 +302,7 @@ public class MapController : EventDrivenBehavior
 
     private void OnCameraStateChanged(CameraController.CameraStates state)
     {
-        if (state != CameraController.CameraStates.Normal && state != CameraController.CameraStates.Stop)
+        if (state != CameraController.CameraStates.Standby && state != CameraController.CameraStates.Stop)
         {
             sidePanelController.Dismiss();
         }

@@ -2,8 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using FennoRo;
+using RPC = FennoRo.RPC;
 using FennoRo.Models;
-using FennoRo.Services;
 using UnityEngine;
 
 public class VillagePanelView : FennoRo.Infrastructure.GameEventDrivenBehavior

@@ -1,8 +1,8 @@
 using FennoRo;
+using RPC = FennoRo.RPC;
 using FennoRo.Infrastructure;
 using FennoRo.Models;
 using FennoRo.RPC;
-using FennoRo.Services;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

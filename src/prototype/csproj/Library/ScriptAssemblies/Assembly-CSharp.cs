@@ -237,7 +237,7 @@ public class CommonDialogWindow : UnityEngine.MonoBehaviour {
         }
     }
     public class ButtonStruct : CommonDialogWindow.ICommonDialogButton {
-        public ButtonStruct(string text, System.Action<string> func, string data) {
+        public ButtonStruct(string text, System.Action<string> func, string data = null) {
             Text = text;
             Func = func;
             Data = data;

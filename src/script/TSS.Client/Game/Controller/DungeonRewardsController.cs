@@ -1,5 +1,4 @@
 using FennoRo.Infrastructure;
-using ExitGames.Logging;
 using System;
 using UnityEngine;
 using Models = FennoRo.Models;

@@ -2,7 +2,6 @@ using FennoRo.Infrastructure;
 using FennoRo.Models;
 using FennoRo.RPC;
 using FennoRo.ViewModels;
-using ExitGames.Logging;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using FennoRo.Models;
 using FennoRo.RPC;
 using FennoRo.ViewModels;
-using ExitGames.Logging;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -159,7 +159,7 @@ namespace FennoRo.Models
 				}
 
 				var m = Outline.GetPanel(x, y);
-				if (m.State == MapOutlinePanel.PanelState.Uninitialized) {
+				if (m.State == MapOutlinePanel.LoadingState.NotLoaded) {
 					var task = Outline.LoadAsync(x, y);
 					var r = MapOutlinePanel.GetPanelRangeFromPosition(x, y);
 					task.OnComplete(t => {

@@ -85,6 +85,29 @@ namespace FennoRo.RPC
 			return results;
 		}
 
+		public static JsonData ToJsonData<T>(this IEnumerable<T> list)
+		{
+			return list.ToJsonData(null);
+		}
+
+		public static JsonData GetValueOrDefault(this JsonData jsonData, string key)
+		{
+			JsonData value;
+			return jsonData != null && jsonData.TryGetValue(key, out value) ? value : null;
+		}
+
+		// Create<T> dispatches to the Create(JsonData, T) overload written for T.
+		public static T Create<T>(this JsonData jsonData, T dummy)
+		{
+			var create = typeof(JsonExtensions).GetMethod("Create", new[] { typeof(JsonData), typeof(T) });
+			return (T)create.Invoke(null, new object[] { jsonData, dummy });
+		}
+
+		public static T Create<T>(this JsonData jsonData)
+		{
+			return jsonData.Create(default(T));
+		}
+
 		public static string ToJson<T>(this IEnumerable<T> list)
 		{
 			return list.ToJson(x => {

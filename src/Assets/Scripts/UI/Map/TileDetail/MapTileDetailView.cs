@@ -160,7 +160,7 @@ public class MapTileDetailView : MonoBehaviour
 		{
 			_masterData = GameModel.Current.Master.MapTiles.Data.Find((MapTileMaster x) => x.PanelPatternId == 3000);
 			cityBackGround.SetCityPanel(tile, isVe);
-			cityPanels = CityViewModel.GetPanelPositionList(num);
+			cityPanels = CityViewModel.GetPanelPositionList(num).ToArray();
 			foreach (MaterialPanel item2 in _masterData.MaterialPanel)
 			{
 				if (item2.PanelId <= NormalPanelNum)
@@ -180,7 +180,7 @@ public class MapTileDetailView : MonoBehaviour
 		if (_masterData != null)
 		{
 			cityBackGround.SetCityPanel(tile, isVe);
-			normalPanels = CityViewModel.GetPanelPositionList(num);
+			normalPanels = CityViewModel.GetPanelPositionList(num).ToArray();
 			foreach (MaterialPanel item3 in _masterData.MaterialPanel)
 			{
 				if (item3.PanelId <= NormalPanelNum)

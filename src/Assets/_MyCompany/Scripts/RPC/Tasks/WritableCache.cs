@@ -17,7 +17,7 @@ namespace FennoRo.Models.Tasks
 
 	public class WritableCacheLoader<T> : CacheLoaderBase<T>
 	{
-	public	WritableCacheLoader(Func<string> dataPath, Func<string> worldId ,Func<string> cacheId, Func<IteratorTasks.Task<T>> loader, IToStringSerializer<T> serializer)
+	public	WritableCacheLoader(Func<string> dataPath, Func<string> worldId ,Func<string> cacheId, Func<Solleren.IteratorTasks.Task<T>> loader, IToStringSerializer<T> serializer)
 			: base(new StorageCache<T>(dataPath,  worldId, cacheId, serializer), loader)
 		{
 		}

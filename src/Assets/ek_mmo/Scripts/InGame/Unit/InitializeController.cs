@@ -1,7 +1,6 @@
 using FennoRo.Models;
 using FennoRo.RPC;
 using UnityEngine;
-using StatNames = FennoRo.RPC.CollectionsHelper.StatNames;
 
 public class InitializeController : MonoBehaviour
 {

@@ -33,17 +33,17 @@ namespace FennoRo.Models
             if (manager == null)
                 return;
 
-            var rightButton = new FennoRo.Models.CommonDialogWindow.ButtonStruct(rightText, f =>
+            var rightButton = new CommonDialogWindow.ButtonStruct(rightText, f =>
             {
                 if (rightAction != null)
                     rightAction();
                 manager.CloseDialog();
             }, null);
-            FennoRo.Models.CommonDialogWindow.ButtonStruct leftButton = null;
+            CommonDialogWindow.ButtonStruct leftButton = null;
 
             if (leftText != null)
             {
-                leftButton = new FennoRo.Models.CommonDialogWindow.ButtonStruct(leftText, f =>
+                leftButton = new CommonDialogWindow.ButtonStruct(leftText, f =>
                 {
                     if (leftAction != null)
                         leftAction();
@@ -51,7 +51,7 @@ namespace FennoRo.Models
                 }, null);
             }
 
-            manager.ShowDialog(message, rightButton, leftButton, null, FennoRo.Models.CommonDialogWindow.DialogSize.Auto, FennoRo.Models.CommonDialogWindow.AlignmentType.Center);
+            manager.ShowDialog(message, rightButton, leftButton, null, CommonDialogWindow.DialogSize.Auto, CommonDialogWindow.AlignmentType.Center);
         }
     }
 }

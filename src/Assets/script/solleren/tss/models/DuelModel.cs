@@ -26,7 +26,7 @@ namespace FennoRo.Models
 
         public event Action GetDuelResponded;
 
-        private Queue<DuelReport> duelReportQueue = new Queue<DuelReport>();
+        private System.Collections.Generic.Queue<DuelReport> duelReportQueue = new System.Collections.Generic.Queue<DuelReport>();
         private List<int> viewedReports;
 
         private int?[] _DuelCards = new int?[3];

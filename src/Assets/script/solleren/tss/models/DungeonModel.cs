@@ -42,12 +42,12 @@ namespace FennoRo.Models
             set{ _readId = value;}
         }
 
-        private readonly Queue<DungeonReport> _reportQueue = new Queue<DungeonReport>();
+        private readonly System.Collections.Generic.Queue<DungeonReport> _reportQueue = new System.Collections.Generic.Queue<DungeonReport>();
 
         /// <summary>
         /// 戦闘報告のキュー
         /// </summary>
-        public Queue<DungeonReport> ReportQueue
+        public System.Collections.Generic.Queue<DungeonReport> ReportQueue
         {
             get{ return _reportQueue;}
         }

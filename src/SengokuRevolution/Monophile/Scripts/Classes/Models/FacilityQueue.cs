@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using FennoRo.Models.Lists;
 using FennoRo.Models.Tasks;
-using FennoRo.Models.AssetModels;
 using Solleren.IteratorTasks;
 using FennoRo.RPC;
 using FennoRo.Models;

@@ -1037,7 +1037,7 @@ namespace FennoRo.Models
 
         public void ShowDialog(string confirmText,
                                CommonDialogWindow.ICommonDialogButton right,
-                               CommonDialogWindow.ICommonDialogButton left) {
+                               CommonDialogWindow.ICommonDialogButton left = null) {
             if (CommonObject != null) {
                 CommonObject.ShowDialog (
                     confirmText, right, left,

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Linq;
-using TextResource;
 using FennoRo.Models;
 using FennoRo;
 using System.Collections.Generic;

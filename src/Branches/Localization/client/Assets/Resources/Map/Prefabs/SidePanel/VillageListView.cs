@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TextResource;
 using FennoRo;
 using FennoRo.Models;
 using System.Linq;

@@ -11,7 +11,7 @@ namespace FennoRo
 		/// <summary>
 		/// 城下町の下層パネル画像のリソースパスを返す
 		/// </summary>
-		public static string GetCityBasePanelResourcePath(int backgroundId, int backgroundLevel, bool isExtraPanel)
+		public static string GetCityBasePanelResourcePath(int backgroundId, int backgroundLevel, bool isExtraPanel = false)
 		{
 			backgroundLevel = 1;
 			var fileName = isExtraPanel ? "Extra" : string.Empty;
@@ -22,7 +22,7 @@ namespace FennoRo
 		/// <summary>
 		/// 城下町の上層パネル画像のリソースパス
 		/// </summary>
-		public static string GetCityUpperPanelResourcePath(int backgroundId, int backgroundLevel, bool isExtraPanel)
+		public static string GetCityUpperPanelResourcePath(int backgroundId, int backgroundLevel, bool isExtraPanel = false)
 		{
 			backgroundId = 1;
 			backgroundLevel = 1;

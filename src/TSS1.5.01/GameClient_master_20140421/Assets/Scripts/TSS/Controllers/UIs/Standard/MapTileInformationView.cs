@@ -7,7 +7,6 @@ using FennoRo.Views;
 using FennoRo.Infrastructure;
 using FennoRo.ViewModels;
 using Solleren.IteratorTasks;
-using FennoRo.Models.Bonuses;
 
 public class MapTileInformationView : MonoBehaviour {
 
@@ -138,7 +137,7 @@ public class MapTileInformationView : MonoBehaviour {
             } else {
                 population.Text = "--";
             }
-            if (detail.Detail.Village.VillageType != (int)VillageType.Village) {
+            if (detail.Detail.Village.VillageType != (int)VillageType.CODE_VILLAGE_ATTRIBUTE_VILLAGE) {
                 forNonVillageObject.transform.localScale = new Vector3(0, 0, 0);
                 forVillageObject.transform.localScale = new Vector3(1, 1, 1);
             } else {

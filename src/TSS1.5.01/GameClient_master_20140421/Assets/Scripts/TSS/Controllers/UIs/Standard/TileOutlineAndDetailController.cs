@@ -147,7 +147,7 @@ public class TileOutlineAndDetailController : EventDrivenBehavior
         } else if (detailTile.Detail.RelationType == 3) {
             state = MapDetailViewState.NonAggressionTerritory;
         } else {
-            if (detailTile.Detail.Village.VillageType == (int)VillageType.Village) {
+            if (detailTile.Detail.Village.VillageType == (int)VillageType.CODE_VILLAGE_ATTRIBUTE_VILLAGE) {
                 if (detailTile.Detail.Village.User.UserId == GameModel.Current.User.SimpleUser.UserId) {
                     state = MapDetailViewState.OwnTerritory;
                 } else if (detailTile.Detail.Village.Alliance.AllianceId == GameModel.Current.User.Alliance.AllianceId) {
@@ -155,7 +155,7 @@ public class TileOutlineAndDetailController : EventDrivenBehavior
                 } else {
                     state = MapDetailViewState.EnemyTerritory;
                 }
-            } else if (detailTile.Detail.Village.VillageType == (int)VillageType.Fort) {
+            } else if (detailTile.Detail.Village.VillageType == (int)VillageType.CODE_VILLAGE_ATTRIBUTE_FORT) {
                 if (detailTile.Detail.Village.BackgroundId == 4) {
                     state = MapDetailViewState.NpcTerritory;
                 } else if (detailTile.Detail.Village.User.UserId == GameModel.Current.User.SimpleUser.UserId) {
@@ -165,8 +165,8 @@ public class TileOutlineAndDetailController : EventDrivenBehavior
                 } else {
                     state = MapDetailViewState.EnemyTerritory;
                 }
-            } else if (detailTile.Detail.Village.VillageType == (int)VillageType.Castle
-                       || detailTile.Detail.Village.VillageType == (int)VillageType.Karrow) {
+            } else if (detailTile.Detail.Village.VillageType == (int)VillageType.CODE_VILLAGE_ATTRIBUTE_CASTLE
+                       || detailTile.Detail.Village.VillageType == (int)VillageType.CODE_VILLAGE_ATTRIBUTE_CITADEL) {
 
                 if (detailTile.Detail.Village.BackgroundId == 3) {
                     state = MapDetailViewState.NpcTerritory;

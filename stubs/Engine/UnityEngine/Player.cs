@@ -93,6 +93,10 @@ namespace UnityEngine
 
         public static bool HasScene(string name) => name != null && scenes.ContainsKey(name);
 
+        // A root object of a scene under construction, standing for what the scene file holds: like a
+        // placeholder it supplies the children and components the code asks of it.
+        public static GameObject NewSceneObject(string name) => Wiring.NewPlaceholder(name, null);
+
         // Loads a registered scene now (outside a frame): what Application.LoadLevel does at the end of a frame.
         public static void LoadScene(string name)
         {

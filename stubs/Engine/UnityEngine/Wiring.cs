@@ -102,6 +102,10 @@ namespace UnityEngine
                 {
                     value = Activator.CreateInstance(ft);
                 }
+                else if (ft != typeof(Transform) && CanSupply(ft) && FindInAncestors(c.transform, ft) != null)
+                {
+                    value = FindInAncestors(c.transform, ft);
+                }
                 else if (ft == typeof(GameObject) || ft == typeof(Transform) || (CanSupply(ft) && !path.Contains(ft)))
                 {
                     if (depth >= MaxDepth)
@@ -131,6 +135,22 @@ namespace UnityEngine
                     f.SetValue(c, value);
                 }
             }
+        }
+
+        // A scene wires a reference to an enclosing object's component to that component, not to a new child.
+        private static Component FindInAncestors(Transform t, Type type)
+        {
+            for (; t != null; t = t.parent)
+            {
+                foreach (var component in t.gameObject.components)
+                {
+                    if (type.IsInstanceOfType(component))
+                    {
+                        return component;
+                    }
+                }
+            }
+            return null;
         }
 
         internal static FieldInfo[] SerializedFields(Type type)

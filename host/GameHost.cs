@@ -1,0 +1,244 @@
+// The host example: does what Unity does for this game and no more. It builds the scenes of the
+// scene table, runs the frame loop on the engine stand-in's virtual clock, and takes typed commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+namespace FennoRo.Host
+{
+    public class GameHost
+    {
+        // When set, replaces base_url of the shipped config (tests point it at their own server).
+        public string BaseUrl { get; set; }
+
+        public TextWriter Out { get; set; } = Console.Out;
+
+        public void Boot()
+        {
+            foreach (var pair in Scenes.Table)
+            {
+                var name = pair.Key;
+                var scene = pair.Value;
+                Player.RegisterScene(name, () => Build(name, scene));
+            }
+            Player.LoadScene(Scenes.First);
+        }
+
+        void Build(string name, Scenes.Scene scene)
+        {
+            Player.NewSceneObject("UIManager").AddComponent<UIManager>();
+            Player.NewSceneObject("GUICamera").AddComponent<Camera>();
+            var types = name == Scenes.First ? scene.Roots : Scenes.Common.Concat(scene.Roots);
+            var objects = new List<GameObject>();
+            foreach (var type in types)
+            {
+                var go = Player.NewSceneObject(type.Name);
+                go.active = false;
+                Configure(go.AddComponent(type), scene);
+                objects.Add(go);
+            }
+            foreach (var go in objects)
+            {
+                go.active = true;
+            }
+        }
+
+        // What the scene file sets on the components before they wake.
+        void Configure(Component component, Scenes.Scene scene)
+        {
+            var config = component as ConfigReader;
+            if (config != null)
+            {
+                var setting = Text("Config/config.orange");
+                if (BaseUrl != null)
+                {
+                    setting = Regex.Replace(setting, "(?m)^base_url;.*$", "base_url;" + BaseUrl);
+                }
+                config.settingData = new TextAsset(setting);
+                config.versionData = new TextAsset(Text("Config/version.dat"));
+                config.appDriverSetting = new TextAsset(Text("Config/appdriver_setting.dat"));
+                config.partytrackSetting = new TextAsset(Text("Config/partytrack_setting.dat"));
+                config.mobageSetting = new TextAsset(Text("Config/mobage_setting.dat"));
+            }
+            var terms = component as TermDefinition;
+            if (terms != null)
+            {
+                terms.RowData = new TextAsset(Text("Terms/TermDefinition.ja-jp"));
+            }
+            var sound = component as SoundManager;
+            if (sound != null)
+            {
+                // the clips built into the scene: those the code plays without an asset bundle (blank art)
+                var clips = new[] { "LoN_opening_64", "TSS_title_loop", "SoundBgm_Battle" };
+                SetField(sound, "implantAudioClip", clips.Select(clip => new AudioClip { name = clip }).ToList());
+            }
+            if (component is CommonObject)
+            {
+                GameObject footer = null;
+                if (scene.Footer)
+                {
+                    footer = (GameObject)Resources.Load("Common/Prefabs/Footer");
+                    footer.GetComponent<Footer>();
+                }
+                SetField(component, "FooterPrefab", footer);
+            }
+        }
+
+        static string Text(string path)
+        {
+            return ((TextAsset)Resources.Load(path, typeof(TextAsset))).text;
+        }
+
+        static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+        }
+
+        // Runs one command line; false on quit.
+        public bool Execute(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#"))
+            {
+                return true;
+            }
+            switch (parts[0])
+            {
+                case "frames":
+                    Player.Frames(parts.Length > 1 ? int.Parse(parts[1]) : 1);
+                    break;
+                case "show":
+                    Show();
+                    break;
+                case "tap":
+                    var control = Find(parts.Length > 1 ? string.Join(" ", parts.Skip(1)) : "");
+                    if (control != null && !Tap(control))
+                    {
+                        Out.WriteLine("not tappable: " + Path(((Component)control).transform));
+                    }
+                    break;
+                case "type":
+                    var field = Find(parts.Length > 1 ? parts[1] : "") as UITextField;
+                    if (field != null)
+                    {
+                        field.Type(parts.Length > 2 ? parts[2] : "");
+                    }
+                    break;
+                case "hook":
+                    var hook = GameObject.Find("WebHookController");
+                    if (hook != null && parts.Length > 1)
+                    {
+                        hook.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "");
+                    }
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, type <name> <text>, hook <method> <arg>, quit");
+                    break;
+            }
+            return true;
+        }
+
+        static bool Tap(object control)
+        {
+            var button = control as AutoSpriteControlBase;
+            return button != null ? button.Tap() : ((UIListItemContainer)control).Tap();
+        }
+
+        // Every visible control whose path ends with the given name or path.
+        public object Find(string name)
+        {
+            var found = Controls().OrderBy(c => c is UIListItemContainer).FirstOrDefault(c => Path(c.transform) == name || Path(c.transform).EndsWith("/" + name));
+            if (found == null)
+            {
+                Out.WriteLine("no visible control " + name);
+            }
+            return found;
+        }
+
+        static IEnumerable<Component> Controls()
+        {
+            return Visible().SelectMany(go => go.GetComponents<MonoBehaviour>())
+                .Where(c => (c is AutoSpriteControlBase && !((AutoSpriteControlBase)c).IsHidden()) || c is UIListItemContainer);
+        }
+
+        static IEnumerable<GameObject> Visible()
+        {
+            return Player.Roots().SelectMany(Subtree).Where(go => go.activeInHierarchy);
+        }
+
+        static IEnumerable<GameObject> Subtree(GameObject go)
+        {
+            yield return go;
+            foreach (Transform child in go.transform)
+            {
+                foreach (var descendant in Subtree(child.gameObject))
+                {
+                    yield return descendant;
+                }
+            }
+        }
+
+        // The path of names from the root; a name that siblings share gets #2, #3... after the first.
+        static string Path(Transform t)
+        {
+            var name = t.name;
+            if (t.parent != null)
+            {
+                var same = 0;
+                foreach (Transform sibling in t.parent)
+                {
+                    if (sibling == t) break;
+                    if (sibling.name == t.name) same++;
+                }
+                name = same == 0 ? name : name + "#" + (same + 1);
+            }
+            return t.parent == null ? name : Path(t.parent) + "/" + name;
+        }
+
+        static string Plain(string text)
+        {
+            return Regex.Replace(text ?? "", @"\[#[0-9A-Fa-f]{6}\]", "").Replace("\n", " / ");
+        }
+
+        // The scene name, every visible text and control (with the path to tap), and the open dialog.
+        public void Show()
+        {
+            Out.WriteLine("scene: " + Application.loadedLevelName);
+            foreach (var go in Visible())
+            {
+                foreach (var c in go.GetComponents<MonoBehaviour>())
+                {
+                    var text = c as SpriteText;
+                    var parent = go.transform.parent;
+                    var owner = parent == null ? null : parent.GetComponents<MonoBehaviour>().OfType<AutoSpriteControlBase>().FirstOrDefault();
+                    var item = parent == null ? null : parent.GetComponents<MonoBehaviour>().OfType<UIListItemContainer>().FirstOrDefault();
+                    if (text != null && !text.IsHidden() && Plain(text.Text).Trim() != "" && (owner == null || owner.spriteText != text) && (item == null || item.spriteText != text))
+                    {
+                        Out.WriteLine("  text    " + Path(go.transform) + ": " + Plain(text.Text));
+                    }
+                    var control = c as AutoSpriteControlBase;
+                    if (control != null && !control.IsHidden())
+                    {
+                        Out.WriteLine("  " + (control is UITextField ? "field" : "button").PadRight(7) + " " + Path(go.transform) + ": " + Plain(control.Text)
+                            + (control.controlIsEnabled ? "" : " (disabled)"));
+                    }
+                    var listItem = c as UIListItemContainer;
+                    if (listItem != null && !listItem.IsHidden())
+                    {
+                        Out.WriteLine("  item    " + Path(go.transform) + ": " + Plain(listItem.Text));
+                    }
+                    if (c is CommonDialogWindow)
+                    {
+                        Out.WriteLine("  dialog  " + Path(go.transform));
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using FennoRo.Models;
+using FennoRo.Models.Tasks;
+using FennoRo.RPC;
+using FennoRo.Views;
+using Solleren.IteratorTasks;
+using UnityEngine;
+using Xunit;
+
+namespace FennoRo.Tests
+{
+    // A server call made the way the game makes it: XxxAsync -> API -> WWW -> the server -> the parsed
+    // response, the task stepped by CoroutineTaskScheduler on the engine's frames.
+    public class ApiClientTests
+    {
+        class Runner : MonoBehaviour
+        {
+        }
+
+        static Task<T> Run<T>(Task<T> task)
+        {
+            var runner = new GameObject("runner").AddComponent<Runner>();
+            ITaskScheduler scheduler = new CoroutineTaskScheduler(runner.StartCoroutine);
+            scheduler.StartTask(task);
+            Player.Frames(10);
+            Assert.True(task.IsDone);
+            return task;
+        }
+
+        [Fact]
+        public void ServerCallIsParsedAndAnErrorEnvelopeReachesTheHandler()
+        {
+            using (var harness = new Harness())
+            {
+                var api = new API(harness.Server.BaseUrl + "/api");
+
+                var worlds = Run(api.GetForceLoginWorldAsync());
+                Assert.Null(worlds.Error);
+                Assert.Equal(new[] { "Fenno", "Ro" }, worlds.Result.GameWorld.Select(w => w.WorldName));
+
+                // the world in maintenance refuses a login with an rpcoderError envelope
+                api.BaseUrl = worlds.Result.GameWorld[1].BaseUrl + "/api";
+                var login = Run(api.UserLoginWorldAsync("demo-login-token", 2, "device", "", null));
+                var error = login.Error.InnerExceptions.OfType<RpcoderException>().Single();
+                Assert.Equal(API.TRANSITION, error.ErrorType);
+                Assert.Equal("WorldSelection", error.TargetScene);
+
+                string handled = null;
+                api.ErrorHandler = (type, message, scene) => handled = type + ":" + scene;
+                var routine = api.UserLoginWorld("demo-login-token", 2, "device", "", null, r => { });
+                while (routine.MoveNext()) Player.Frame();
+                Assert.Equal("TRANSITION:WorldSelection", handled);
+            }
+        }
+    }
+}

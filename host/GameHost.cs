@@ -12,8 +12,8 @@ namespace FennoRo.Host
 {
     public class GameHost
     {
-        // When set, replaces base_url of the shipped config (tests point it at their own server).
-        public string BaseUrl { get; set; }
+        // Lines of the shipped config.orange to replace (tests point base_url at their own server).
+        public Dictionary<string, string> Settings { get; } = new Dictionary<string, string>();
 
         public TextWriter Out { get; set; } = Console.Out;
 
@@ -32,6 +32,10 @@ namespace FennoRo.Host
         {
             Player.NewSceneObject("UIManager").AddComponent<UIManager>();
             Player.NewSceneObject("GUICamera").AddComponent<Camera>();
+            foreach (var other in scene.Objects)
+            {
+                Player.NewSceneObject(other);
+            }
             var types = name == Scenes.First ? scene.Roots : Scenes.Common.Concat(scene.Roots);
             var objects = new List<GameObject>();
             foreach (var type in types)
@@ -54,9 +58,9 @@ namespace FennoRo.Host
             if (config != null)
             {
                 var setting = Text("Config/config.orange");
-                if (BaseUrl != null)
+                foreach (var pair in Settings)
                 {
-                    setting = Regex.Replace(setting, "(?m)^base_url;.*$", "base_url;" + BaseUrl);
+                    setting = Regex.Replace(setting, "(?m)^" + pair.Key + ";.*$", pair.Key + ";" + pair.Value);
                 }
                 config.settingData = new TextAsset(setting);
                 config.versionData = new TextAsset(Text("Config/version.dat"));
@@ -68,6 +72,10 @@ namespace FennoRo.Host
             if (terms != null)
             {
                 terms.RowData = new TextAsset(Text("Terms/TermDefinition.ja-jp"));
+            }
+            if (scene.Roots.Contains(component.GetType()))
+            {
+                ConfigureRoot(component, scene);
             }
             var sound = component as SoundManager;
             if (sound != null)
@@ -82,9 +90,58 @@ namespace FennoRo.Host
                 if (scene.Footer)
                 {
                     footer = (GameObject)Resources.Load("Common/Prefabs/Footer");
-                    footer.GetComponent<Footer>();
+                    var menu = (UIScrollList)FieldValue(footer.GetComponent<Footer>(), "menuList");
+                    if (menu.sceneItems.Length == 0)
+                    {
+                        menu.sceneItems = Scenes.FooterMenu.Select(entry => FooterItem(menu, entry.Key, entry.Value)).ToArray();
+                    }
                 }
                 SetField(component, "FooterPrefab", footer);
+            }
+        }
+
+        // A button of the footer prefab's menu: it calls its method of the footer when tapped.
+        static GameObject FooterItem(UIScrollList menu, string name, string method)
+        {
+            var item = Player.NewSceneObject(name);
+            item.transform.parent = menu.transform;
+            var button = item.AddComponent<UIListItem>();
+            button.scriptWithMethodToInvoke = menu.transform.parent.GetComponent<Footer>();
+            button.methodToInvoke = method;
+            return item;
+        }
+
+        // The scene's own settings of its root component: links, saved-inactive objects, filled arrays.
+        static void ConfigureRoot(Component component, Scenes.Scene scene)
+        {
+            foreach (var link in scene.Links)
+            {
+                var path = link.Key.Split('.');
+                var owner = path.Take(path.Length - 1).Aggregate((object)component, FieldValue);
+                SetField(owner, path.Last(), link.Value.Split('.').Aggregate((object)component, FieldValue));
+            }
+            for (var i = 0; i < scene.Panels.Length; i++)
+            {
+                var panel = component.transform.Find(scene.Panels[i]).GetComponent<UIPanel>();
+                panel.index = i;
+                GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>().AddChild(panel.gameObject);
+            }
+            foreach (var inactive in scene.Inactive)
+            {
+                component.transform.Find(inactive).gameObject.active = false;
+            }
+            foreach (var array in scene.Arrays)
+            {
+                var items = (System.Collections.IList)FieldValue(component, array.Key);
+                var type = items.GetType().IsArray ? items.GetType().GetElementType() : items.GetType().GetGenericArguments()[0];
+                var filled = Array.CreateInstance(type, array.Value);
+                for (var i = 0; i < array.Value; i++)
+                {
+                    var child = Player.NewSceneObject(array.Key + (i + 1));
+                    child.transform.parent = component.transform;
+                    filled.SetValue(child.AddComponent(type), i);
+                }
+                SetField(component, array.Key, items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
             }
         }
 
@@ -93,13 +150,32 @@ namespace FennoRo.Host
             return ((TextAsset)Resources.Load(path, typeof(TextAsset))).text;
         }
 
+        static object FieldValue(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
         static void SetField(object target, string name, object value)
         {
             target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
         }
 
-        // Runs one command line; false on quit.
+        // Runs one command line; false on quit. As in Unity, an exception of the game's input handlers is logged.
         public bool Execute(string line)
+        {
+            try
+            {
+                return Run(line);
+            }
+            catch (Exception e)
+            {
+                Player.Exceptions.Add(e);
+                Debug.LogException(e);
+                return true;
+            }
+        }
+
+        bool Run(string line)
         {
             var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0 || parts[0].StartsWith("#"))
@@ -129,10 +205,14 @@ namespace FennoRo.Host
                     }
                     break;
                 case "hook":
-                    var hook = GameObject.Find("WebHookController");
-                    if (hook != null && parts.Length > 1)
+                    // the objects the device plugins send their messages to
+                    foreach (var receiver in new[] { "WebHookController", "MobageListener" })
                     {
-                        hook.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "");
+                        var hook = GameObject.Find(receiver);
+                        if (hook != null && parts.Length > 1)
+                        {
+                            hook.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "", SendMessageOptions.DontRequireReceiver);
+                        }
                     }
                     break;
                 case "quit":

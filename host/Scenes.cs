@@ -2,6 +2,7 @@
 // objects in the order Unity wakes them. Every scene also holds the common objects.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using FennoRo.Models;
 
 namespace FennoRo.Host
@@ -16,15 +17,38 @@ namespace FennoRo.Host
         public class Scene
         {
             public Type[] Roots;
-            public bool Footer;    // in-game scenes have the footer, whose Start fades the scene in
+            public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
+            public string[] Objects = { };     // other named objects of the scene that the code finds by name
+            public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field -> length
+            public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene
+            public string[] Inactive = { };    // objects saved inactive (panels and dialogs not shown yet), as paths under the root
+            public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
         }
 
         public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene>
         {
-            { First, new Scene { Roots = new[] { typeof(SharedObject), typeof(ConfigReader), typeof(TermDefinition), typeof(WebHookController), typeof(SceneChanger), typeof(Fader), typeof(CommonObject), typeof(SoundManager), typeof(InitializeController) } } },
+            { First, new Scene { Roots = new[] { typeof(SharedObject), typeof(ConfigReader), typeof(TermDefinition), typeof(WebHookController), typeof(SceneChanger), typeof(Fader), typeof(CommonObject), typeof(SoundManager), typeof(MobageListener), typeof(InitializeController) } } },
+            { "Title", new Scene { Roots = new[] { typeof(TitleController), typeof(MobageButton), typeof(MobageLegalButton) } } },
             { "ForceLogin", new Scene { Roots = new[] { typeof(ForceLoginController) } } },
+            { "WorldSelection", new Scene { Roots = new[] { typeof(WorldSelectionController) } } },
+            { "WorldSwitching", new Scene { Roots = new[] { typeof(WorldSwitchingController) }, Footer = true } },
+            { "UserRegistration", new Scene { Roots = new[] { typeof(RegisterNewWorldController) }, Objects = new[] { "UIPanelManager" },
+                Links = { { "userNameEntryView.goddessSpeechView", "goddessSpeech" } },
+                Inactive = new[] { "userNameEntryView", "locationSelectView", "userNameEntryView/userRegistrationConfirmDialog" },
+                Panels = new[] { "goddessSpeech", "userNameEntryView", "locationSelectView" } } },
+            { "CheckMobageLogin", new Scene { Roots = new[] { typeof(CheckMobageLogin) } } },
+            { "MobageConfirmLogin", new Scene { Roots = new[] { typeof(MobageConfirmLoginController) } } },
+            { "Campaign", new Scene { Roots = new[] { typeof(CampaignController) } } },
+            { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
             { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
+            { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
         };
+
+        // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.
+        public static readonly KeyValuePair<string, string>[] FooterMenu = new[]
+        {
+            "City", "Map", "Deck", "Quest", "Lot", "Union", "Duel", "Dungeon", "Report", "Alliance", "Mail", "Ranking", "Profile", "Help", "Shop", "InGameNews", "Title",
+        }.Select(name => new KeyValuePair<string, string>(name, "On" + name + "Button")).ToArray();
 
         // Scenes the code names whose code is not in the first commit.
         public static readonly string[] NotInBuild = { "Quest", "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin", "LeagueDuel", "TakeOverWorld", "TakeOverUserRegistration" };

@@ -27,7 +27,8 @@ namespace FennoRo.Tests
             Player.DataFolder = folder;
             GameModel.Current = (GameModel)Activator.CreateInstance(typeof(GameModel), true);
             Server = GameServer.Start(0);
-            Host = new GameHost { BaseUrl = Server.BaseUrl, Out = output };
+            Host = new GameHost { Out = output };
+            Host.Settings["base_url"] = Server.BaseUrl;
         }
 
         public Harness Boot()

@@ -58,6 +58,7 @@ namespace FennoRo.Stubs
             // each area of endpoints registers its handlers here
             RegisterStartup();
             RegisterMasters();
+            RegisterMobage();
 
             Listen(port);
             Task.Run(Serve);

@@ -35,7 +35,37 @@ namespace FennoRo.Stubs
         JObject LoginAnswer(Player player)
         {
             State.Login(player);
-            return new JObject { ["login_user_info"] = JLoginUserInfo(player), ["campaign_info"] = null };
+            var bonus = DailyLoginBonus(player);
+            var info = JLoginUserInfo(player);
+            info["login_bonus"] = bonus;
+            var world = State.World(player.WorldId);
+            var campaign = world.CampaignUpdateDate == null ? null : new JObject { ["update_date"] = world.CampaignUpdateDate };
+            return new JObject { ["login_user_info"] = info, ["campaign_info"] = campaign };
+        }
+
+        static readonly int[][] BonusItems = { new[] { 1, 500 }, new[] { 2, 500 }, new[] { 3, 5 }, new[] { 1, 1000 }, new[] { 4, 1 } };
+        static readonly string[] BonusItemNames = { "", "Gold", "Mana", "Crystal", "Gacha ticket" };
+
+        /// <summary>The first login of a day gives the day's item of a five-day round (null on later logins).</summary>
+        JObject DailyLoginBonus(Player player)
+        {
+            var today = Clock().Date;
+            if (player.LastBonusDate == today) return null;
+            var dayCount = player.LastBonusDate == today.AddDays(-1) ? player.BonusDays % BonusItems.Length : 0;
+            player.LastBonusDate = today;
+            player.BonusDays = dayCount + 1;
+            var item = BonusItems[dayCount];
+            if (item[0] == 1) player.Money = Math.Min(player.MaxMoney, player.Money + item[1]);
+            if (item[0] == 2) player.Mana = Math.Min(player.MaxMana, player.Mana + item[1]);
+            if (item[0] == 3) player.Crystal += item[1];
+            return new JObject
+            {
+                ["bonus_type"] = 0,
+                ["message"] = "Day " + (dayCount + 1) + ": " + BonusItemNames[item[0]] + " x" + item[1],
+                ["day_count"] = dayCount,
+                ["period"] = null,
+                ["items"] = new JArray(BonusItems.Select(i => new JObject { ["item_name"] = BonusItemNames[i[0]], ["item_count"] = i[1], ["image_id"] = i[0] })),
+            };
         }
 
         void RefuseMaintenance(World world)
@@ -128,15 +158,23 @@ namespace FennoRo.Stubs
             var name = ((string)args["user_name"] ?? "").Trim();
             if (name.Length == 0 || name.Length > 12) throw new ServerError(RETENTION, "a name of 1 to 12 characters is needed");
             if (State.Players.Any(p => p.WorldId == world.Id && p.Name == name)) throw new ServerError(RETENTION, "the name " + name + " is taken");
+            var directionId = (int?)args["direction_id"] ?? 0;
+            if (directionId != 0 && !HasRoom(world, directionId)) throw new ServerError(RETENTION, "no room in that direction");
             State.Account(token);
-            var player = State.CreatePlayer(world, token, name, (int?)args["card_number"] ?? 0, (int?)args["direction_id"] ?? 0);
+            var player = State.CreatePlayer(world, token, name, (int?)args["card_number"] ?? 0, directionId);
             return LoginAnswer(player);
         }
 
-        /// <summary>Which directions still have room (all of them here).</summary>
+        /// <summary>Which directions still have room for a new castle.</summary>
         JObject DirectionInfo(JObject args)
         {
-            return new JObject { ["northeast"] = true, ["northwest"] = true, ["southeast"] = true, ["southwest"] = true };
+            var world = ArgWorld(args, WorldArg);
+            return new JObject { ["northeast"] = HasRoom(world, 1), ["northwest"] = HasRoom(world, 2), ["southeast"] = HasRoom(world, 3), ["southwest"] = HasRoom(world, 4) };
+        }
+
+        bool HasRoom(World world, int directionId)
+        {
+            return State.Players.Count(p => p.WorldId == world.Id && p.DirectionId == directionId) < world.DirectionCapacity;
         }
 
         JObject InitialCard(JObject args)

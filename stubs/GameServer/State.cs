@@ -25,6 +25,10 @@ namespace FennoRo.Stubs
         public bool IsMaxRegistCount;
         public bool TakingOver;
         public bool CanInvite;
+        /// <summary>Non-null: the date the world's login news (campaign) last changed; the client shows it once per change.</summary>
+        public string CampaignUpdateDate;
+        /// <summary>How many players each direction (1 NE, 2 NW, 3 SE, 4 SW) takes before it is full.</summary>
+        public int DirectionCapacity = 50;
     }
 
     /// <summary>A device's login token (game_login.php); it may own one player per world.</summary>
@@ -32,6 +36,8 @@ namespace FennoRo.Stubs
     {
         public string LoginToken;
         public string FirstOwnerId;
+        /// <summary>The Mobage user the account is bound to (null: none).</summary>
+        public string MobageUserId;
     }
 
     public class AllianceState
@@ -142,6 +148,9 @@ namespace FennoRo.Stubs
         public double FameTotal;
         public int MaxCardNum;
         public string BeginnerProtectedDate;
+        /// <summary>The day the login bonus was last given, and the days of the five-day round received before it.</summary>
+        public DateTime LastBonusDate;
+        public int BonusDays;
         public List<VillageState> Villages = new List<VillageState>();
         public List<CardState> Cards = new List<CardState>();
         public List<UnitState> Units = new List<UnitState>();
@@ -349,7 +358,7 @@ namespace FennoRo.Stubs
             Worlds.Add(new World
             {
                 Id = 1, Name = "Fenno", Comment = "The open world of the stand-in", Current = true,
-                Start = now.Date.AddDays(-30), End = now.Date.AddDays(90),
+                Start = now.Date.AddDays(-30), End = now.Date.AddDays(90), CampaignUpdateDate = GameServer.Date(now.Date.AddDays(-1)),
             });
             Worlds.Add(new World
             {

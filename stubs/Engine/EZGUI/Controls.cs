@@ -149,6 +149,11 @@ public class UIButton : AutoSpriteControlBase
     public SpriteRoot[] layers = new SpriteRoot[1];
     protected CONTROL_STATE m_ctrlState = CONTROL_STATE.NORMAL;
 
+    // What a prefab wires without code: the method of a script that the button calls on an input event.
+    public MonoBehaviour scriptWithMethodToInvoke;
+    public string methodToInvoke = "";
+    public POINTER_INFO.INPUT_EVENT whenToInvoke = POINTER_INFO.INPUT_EVENT.TAP;
+
     public CONTROL_STATE controlState
     {
         get { return m_ctrlState; }
@@ -210,6 +215,10 @@ public class UIButton : AutoSpriteControlBase
             }
         }
         base.OnInput(ref ptr);
+        if (ptr.evt == whenToInvoke && scriptWithMethodToInvoke != null && methodToInvoke != "")
+        {
+            scriptWithMethodToInvoke.SendMessage(methodToInvoke);
+        }
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
             ValueChanged();

@@ -291,9 +291,15 @@ public class UIListItemContainer : MonoBehaviour, IUIListObject
     }
 
     // Host-facing, as AutoSpriteControlBase.Tap(): PRESS, TAP, RELEASE with targetObj = this container.
+    // A tap on an item of a snapping list also stands for the swipe that stops the list on it.
     public bool Tap()
     {
-        return EZInput.Tap(this, hidden);
+        var tapped = EZInput.Tap(this, hidden);
+        if (tapped && list != null && list.snap)
+        {
+            list.ScrollToItem(this, 0f);
+        }
+        return tapped;
     }
 
     public void SetInputDelegate(EZInputDelegate del)

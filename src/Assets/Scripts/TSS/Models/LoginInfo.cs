@@ -4,7 +4,7 @@ namespace FennoRo.Models
 	{
 		string _loginToken;
 
-		ILoginToken loginTokenReader = new AndroidLoginTokenReader();
+		ILoginToken loginTokenReader = UnityEngine.Application.isEditor ? (ILoginToken)new EditorLoginTokenReader() : new AndroidLoginTokenReader();
 
 		/// <summary>
 		/// 最初のログイン時のユーザーIDです。

@@ -138,6 +138,19 @@ public class SceneChanger : MonoBehaviour, ISceneChanger
                 PlayerPrefs.Save();
             }
 		}
+		// ログインボーナスを受け取ったら、街へ行く前に一度だけ見せる
+		if(_nextSceneName == "City" && GameModel.Current.User != null && GameModel.Current.User.LoginBonus != null)
+		{
+			string bonusKey = "LoginBonus.WorldId" + GameModel.Current.GetWorldId();
+			string bonusStr = GameModel.Current.User.LoginBonus.ToString();
+			if(bonusStr != PlayerPrefs.GetString(bonusKey, string.Empty))
+			{
+				_nextSceneName = "LoginBonus";
+				isSceneStack = false;
+				PlayerPrefs.SetString(bonusKey, bonusStr);
+				PlayerPrefs.Save();
+			}
+		}
 		if(isSceneStack && _nextSceneName != Application.loadedLevelName)
 		{
             SceneStack.Push(_nextSceneName);

@@ -1,0 +1,237 @@
+using System;
+using System.IO;
+using System.Linq;
+using FennoRo.Models;
+using UnityEngine;
+using Xunit;
+
+namespace FennoRo.Tests
+{
+    // The jobs of the start and the login, each run from the program's start in the host.
+    public class LoginJobsTests
+    {
+        // The token the device keeps (the editor's token reader reads it from the cache folder).
+        static void StoreLoginToken(string token)
+        {
+            File.WriteAllText(Application.temporaryCachePath + "LoginToken.dat", token);
+        }
+
+        // No login news and today's bonus already received: a login goes straight to City.
+        static void Quiet(Harness harness)
+        {
+            harness.Server.State.World(1).CampaignUpdateDate = null;
+            foreach (var player in harness.Server.State.Players)
+            {
+                player.LastBonusDate = harness.Server.Clock().Date;
+            }
+        }
+
+        static void TitleToWorldSelection(Harness harness)
+        {
+            harness.Do("tap backButton", 60);
+            harness.Do("tap startButton", 60);
+        }
+
+        [Fact]
+        public void ForceLoginSearchesUsersAndLogsInToCity()
+        {
+            using (var harness = new Harness())
+            {
+                Quiet(harness);
+                harness.Boot();
+
+                harness.Do("type userIdInput abc");
+                harness.Do("tap searchButton");
+                Assert.Contains(Player.Exceptions, e => e is FormatException);
+                Assert.Contains("scene: ForceLogin", harness.Screen());
+
+                harness.Do("type userIdInput ");
+                harness.Do("type userNameInput Demo");
+                harness.Do("tap searchButton");
+                Assert.Contains("1001:DemoLord", harness.Screen());
+                Assert.DoesNotContain("1002:Rival", harness.Screen());
+
+                harness.Do("tap loginButton", 120);
+                Assert.Contains("scene: City", harness.Screen());
+                Assert.Equal("DemoLord", GameModel.Current.User.SimpleUser.UserName);
+                Assert.NotEmpty(GameModel.Current.Master.Cards.Data);
+            }
+        }
+
+        [Fact]
+        public void TitleLoginStoresTheAccountAndGoesToWorldSelection()
+        {
+            using (var harness = new Harness().Boot())
+            {
+                TitleToWorldSelection(harness);
+
+                Assert.Contains("scene: WorldSelection", harness.Screen());
+                var account = harness.Server.State.Accounts[GameModel.Current.LoginInfo.LoginToken];
+                Assert.Equal(account.FirstOwnerId, PlayerPrefs.GetString("FirstOwnerId"));
+                Assert.Equal(1, PlayerPrefs.GetInt("IsActivated"));
+            }
+        }
+
+        [Fact]
+        public void WorldSelectionShowsTheWorldAndEntersIt()
+        {
+            using (var harness = new Harness())
+            {
+                Quiet(harness);
+                StoreLoginToken("demo-login-token");
+                harness.Boot();
+                TitleToWorldSelection(harness);
+
+                var screen = harness.Screen();
+                Assert.Contains("worldComment: The open world of the stand-in", screen);
+                Assert.Contains("startButton: Enter the game", screen);
+
+                harness.Do("tap worldListItemPrefab(Clone)#2");
+                screen = harness.Screen();
+                Assert.Contains("worldComment: World Ro is in maintenance.", screen);
+                Assert.Contains("registButton: Register (disabled)", screen);
+
+                harness.Do("tap worldListItemPrefab(Clone)");
+                harness.Do("tap startButton", 120);
+                Assert.Contains("scene: City", harness.Screen());
+                Assert.Equal("true", PlayerPrefs.GetString("IsLogin"));
+                Assert.Equal(1, PlayerPrefs.GetInt("LoginWorldId"));
+            }
+        }
+
+        [Fact]
+        public void WorldSwitchingListsTheRegisteredWorldsAndSwitches()
+        {
+            using (var harness = new Harness())
+            {
+                Quiet(harness);
+                StoreLoginToken("demo-login-token");
+                harness.Boot();
+                TitleToWorldSelection(harness);
+                harness.Do("tap startButton", 120);
+
+                harness.Do("tap Title", 90);
+                var screen = harness.Screen();
+                Assert.Contains("scene: WorldSwitching", screen);
+                Assert.Contains("radioButtonPrefab(Clone): Fenno", screen);
+                Assert.DoesNotContain(": Ro", screen);
+
+                harness.Do("tap startButton", 120);
+                Assert.Contains("scene: City", harness.Screen());
+            }
+        }
+
+        [Fact]
+        public void RegistrationStoresTheUserAndLogsIn()
+        {
+            using (var harness = new Harness())
+            {
+                Quiet(harness);
+                harness.Boot();
+                TitleToWorldSelection(harness);
+                harness.Do("tap registButton", 60);
+                Assert.Contains("scene: UserRegistration", harness.Screen());
+
+                harness.Do("tap goddessSpeech/conversationView/tapButton", 90);
+                harness.Do("tap goddessSpeech/conversationView/tapButton");
+                harness.Do("type nameInputField Newbie");
+                harness.Do("tap nextButton");
+                harness.Do("tap AcceptButton", 120);
+                harness.Do("tap goddessSpeech/conversationView/tapButton", 90);
+                harness.Do("tap goddessSpeech/conversationView/tapButton", 120);
+
+                var player = harness.Server.State.Players.Single(p => p.Name == "Newbie");
+                Assert.Equal(GameModel.Current.LoginInfo.LoginToken, player.LoginToken);
+                Assert.Equal("Newbie", GameModel.Current.User.SimpleUser.UserName);
+                Assert.Contains("scene: LoginBonus", harness.Screen());
+            }
+        }
+
+        // The code's checks on the name and the starting place.
+        [Fact]
+        public void RegistrationChecksTheNameAndTheDirection()
+        {
+            using (var harness = new Harness())
+            {
+                harness.Server.State.World(1).DirectionCapacity = 1;
+                harness.Boot();
+                TitleToWorldSelection(harness);
+                harness.Do("tap registButton", 60);
+                harness.Do("tap goddessSpeech/conversationView/tapButton", 90);
+                harness.Do("tap goddessSpeech/conversationView/tapButton");
+
+                Assert.Contains("nextButton: Confirm (disabled)", harness.Screen());
+
+                // the field takes 12 characters at most, so the name never reaches the length check's message
+                harness.Do("type nameInputField ThirteenChars");
+                harness.Do("tap nextButton");
+                Assert.Contains("Name : ThirteenChar / ", harness.Screen());
+
+                harness.Do("tap SelectPositionButton", 60);
+                harness.Do("tap directionNEButton");
+                Assert.Contains(TermDefinition.Instance.NoVacancyDirection, harness.Screen());
+                harness.Do("tap rightButton");
+                harness.Do("tap directionNWButton");
+                Assert.Contains(string.Format(TermDefinition.Instance.ConfirmStartingLocation, TermDefinition.Instance.NorthWest), harness.Screen());
+            }
+        }
+
+        [Fact]
+        public void MobageSignInLeadsToTitleAndBindsTheAccount()
+        {
+            using (var harness = new Harness())
+            {
+                Quiet(harness);
+                harness.Host.Settings["mobage_mode"] = "true";
+                harness.Boot();
+
+                harness.Do("hook onLoginRequired x", 60);
+                Assert.Contains("scene: CheckMobageLogin", harness.Screen());
+                harness.Do("tap lightServiceStartButton", 60);
+                Assert.Contains("scene: Title", harness.Screen());
+
+                StoreLoginToken("demo-login-token");    // the device holds the demo player's token
+
+                harness.Do("tap startButton", 60);
+                harness.Do("tap startButton", 120);
+                GameModel.Current.SceneChanger.Change("ChargeCP");    // as the shop's Buy does when the CP are short
+                Player.Frames(60);
+                harness.Do("hook onLoginRequired x");
+                Assert.Contains("rightButton: " + TermDefinition.Instance.Accept, harness.Screen());
+                harness.Do("tap rightButton", 60);
+                Assert.Contains("scene: MobageConfirmLogin", harness.Screen());
+
+                harness.Do("hook onLoginComplete 4242");
+                Assert.Contains(TermDefinition.Instance.MobageLoginCompleteMessage, harness.Screen());
+                Assert.Equal("4242", harness.Server.State.Accounts["demo-login-token"].MobageUserId);
+                harness.Do("tap rightButton", 60);
+                Assert.Contains("scene: Title", harness.Screen());
+            }
+        }
+
+        [Fact]
+        public void CampaignAndLoginBonusAreShownOnceBeforeCity()
+        {
+            using (var harness = new Harness().Boot())
+            {
+                var demo = harness.Server.State.PlayerById(1001);
+                var money = demo.Money;
+                harness.Do("tap searchButton");
+                harness.Do("tap loginButton", 120);
+                Assert.Contains("scene: Campaign", harness.Screen());
+
+                harness.Do("tap closeButton", 60);
+                var screen = harness.Screen();
+                Assert.Contains("scene: LoginBonus", screen);
+                Assert.Contains("Message: Day 1: Gold x500", screen);
+                Assert.True(demo.Money >= money + 500);
+
+                harness.Do("tap NextButton", 90);
+                Assert.Contains("scene: City", harness.Screen());
+                GameModel.Current.SceneChanger.Change("City");
+                Player.Frames(60);
+                Assert.Contains("scene: City", harness.Screen());
+            }
+        }
+    }
+}

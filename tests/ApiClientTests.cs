@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using FennoRo.Models;
 using FennoRo.Models.Tasks;
 using FennoRo.RPC;
-using FennoRo.Views;
 using Solleren.IteratorTasks;
 using UnityEngine;
 using Xunit;
@@ -14,20 +12,6 @@ namespace FennoRo.Tests
     // response, the task stepped by CoroutineTaskScheduler on the engine's frames.
     public class ApiClientTests
     {
-        class Runner : MonoBehaviour
-        {
-        }
-
-        static Task<T> Run<T>(Task<T> task)
-        {
-            var runner = new GameObject("runner").AddComponent<Runner>();
-            ITaskScheduler scheduler = new CoroutineTaskScheduler(runner.StartCoroutine);
-            scheduler.StartTask(task);
-            Player.Frames(10);
-            Assert.True(task.IsDone);
-            return task;
-        }
-
         [Fact]
         public void ServerCallIsParsedAndAnErrorEnvelopeReachesTheHandler()
         {
@@ -35,13 +19,13 @@ namespace FennoRo.Tests
             {
                 var api = new API(harness.Server.BaseUrl + "/api");
 
-                var worlds = Run(api.GetForceLoginWorldAsync());
+                var worlds = Harness.Run(api.GetForceLoginWorldAsync());
                 Assert.Null(worlds.Error);
                 Assert.Equal(new[] { "Fenno", "Ro" }, worlds.Result.GameWorld.Select(w => w.WorldName));
 
                 // the world in maintenance refuses a login with an rpcoderError envelope
                 api.BaseUrl = worlds.Result.GameWorld[1].BaseUrl + "/api";
-                var login = Run(api.UserLoginWorldAsync("demo-login-token", 2, "device", "", null));
+                var login = Harness.Run(api.UserLoginWorldAsync("demo-login-token", 2, "device", "", null));
                 var error = login.Error.InnerExceptions.OfType<RpcoderException>().Single();
                 Assert.Equal(API.TRANSITION, error.ErrorType);
                 Assert.Equal("WorldSelection", error.TargetScene);

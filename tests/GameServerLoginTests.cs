@@ -1,10 +1,7 @@
 using System.Linq;
-using FennoRo.Models;
 using FennoRo.Models.Tasks;
 using FennoRo.RPC;
-using FennoRo.Views;
 using Solleren.IteratorTasks;
-using UnityEngine;
 using Xunit;
 
 namespace FennoRo.Tests
@@ -12,16 +9,9 @@ namespace FennoRo.Tests
     // Force login and world login through the client's own calls against the server stand-in.
     public class GameServerLoginTests
     {
-        class Runner : MonoBehaviour
-        {
-        }
-
         static T Result<T>(Task<T> task)
         {
-            ITaskScheduler scheduler = new CoroutineTaskScheduler(new GameObject("runner").AddComponent<Runner>().StartCoroutine);
-            scheduler.StartTask(task);
-            Player.Frames(10);
-            Assert.Null(task.Error);
+            Assert.Null(Harness.Run(task).Error);
             return task.Result;
         }
 

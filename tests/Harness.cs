@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using FennoRo.Host;
 using FennoRo.Models;
+using FennoRo.Views;
+using Solleren.IteratorTasks;
 using GameServer = FennoRo.Stubs.GameServer;
 using UnityEngine;
 using Xunit;
@@ -49,6 +51,20 @@ namespace FennoRo.Tests
         {
             Assert.True(Host.Execute(command));
             Player.Frames(frames);
+        }
+
+        class Runner : MonoBehaviour
+        {
+        }
+
+        // Steps a task the way the game does (CoroutineTaskScheduler on the engine's frames) until it ends.
+        public static Task<T> Run<T>(Task<T> task)
+        {
+            ITaskScheduler scheduler = new CoroutineTaskScheduler(new GameObject("runner").AddComponent<Runner>().StartCoroutine);
+            scheduler.StartTask(task);
+            Player.Frames(10);
+            Assert.True(task.IsDone);
+            return task;
         }
 
         public void Dispose()

@@ -25,6 +25,13 @@ namespace FennoRo.Host
                 var scene = pair.Value;
                 Player.RegisterScene(name, () => Build(name, scene));
             }
+            foreach (var prefab in Scenes.Prefabs)
+            {
+                foreach (var type in prefab.Value)
+                {
+                    Resources.Load(prefab.Key, type);
+                }
+            }
             Player.LoadScene(Scenes.First);
         }
 

@@ -44,6 +44,12 @@ namespace FennoRo.Host
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
         };
 
+        // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path -> its root's components.
+        public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
+        {
+            { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
+        };
+
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.
         public static readonly KeyValuePair<string, string>[] FooterMenu = new[]
         {

@@ -127,6 +127,15 @@ namespace FennoRo.Host
                 var owner = path.Take(path.Length - 1).Aggregate((object)component, FieldValue);
                 SetField(owner, path.Last(), link.Value.Split('.').Aggregate((object)component, FieldValue));
             }
+            foreach (var value in scene.Values)
+            {
+                var path = value.Key.Split('.');
+                SetField(path.Take(path.Length - 1).Aggregate((object)component, FieldValue), path.Last(), value.Value);
+            }
+            foreach (var placed in scene.Parents)
+            {
+                component.transform.Find(placed.Key).parent = component.transform.Find(placed.Value);
+            }
             for (var i = 0; i < scene.Panels.Length; i++)
             {
                 var panel = component.transform.Find(scene.Panels[i]).GetComponent<UIPanel>();

@@ -23,6 +23,8 @@ namespace FennoRo.Host
             public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene
             public string[] Inactive = { };    // objects saved inactive (panels and dialogs not shown yet), as paths under the root
             public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
+            public Dictionary<string, string> Parents = new Dictionary<string, string>();  // an object the scene holds under another: path -> parent path, under the root
+            public Dictionary<string, object> Values = new Dictionary<string, object>();   // a serialized value the scene sets: field (path of fields) -> value
         }
 
         public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene>
@@ -41,7 +43,17 @@ namespace FennoRo.Host
             { "Campaign", new Scene { Roots = new[] { typeof(CampaignController) } } },
             { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
             { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
-            { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
+            { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
+            { "ChargeCP_Google", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
+            { "ChargeCP_MyCard", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Values = { { "isMyCard", true } },
+                Links = { { "mycardController.billingDialog", "mycardSelectCPController" }, { "mycardController.billingPurchaseDialog", "mycardSelectPurchaseController" },
+                    { "mycardSelectCPController.nextController", "mycardSelectPurchaseController" } },
+                Inactive = new[] { "mycardController/billingDialog", "mycardController/billingPurchaseDialog", "mycardSelectCPController/nextController" } } },
+            { "Shop", new Scene { Roots = new[] { typeof(ShopController) }, Footer = true,
+                Parents = { { "purchaseTypeSelectDialog/dialogText", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/googlePurchaseButton", "purchaseTypeSelectDialog/view" },
+                    { "purchaseTypeSelectDialog/mycardPurchaseButton", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/closeButton", "purchaseTypeSelectDialog/view" } } } },
+            { "Lot", new Scene { Roots = new[] { typeof(LotController) }, Footer = true } },
+            { "Activation", new Scene { Roots = new[] { typeof(ActivationController) }, Inactive = new[] { "platformSelectPanel" } } },
         };
 
         // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path -> its root's components.

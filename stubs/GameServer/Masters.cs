@@ -1,6 +1,6 @@
 // Stand-in for the game server (not the real server): the master data read from master.json (cards,
 // card abilities, skills, facilities with levels, small masters, unit unlock messages, map tiles,
-// charge items, CP products, lot cards, the new player's start, asset bundle names), its versions,
+// charge items, CP products (MyCard's apart), lot cards, the new player's start, asset bundle names), its versions,
 // and the /master/* endpoints, /master/resource_info.php naming the blank bundles under /bundles/.
 using System;
 using System.Collections.Generic;
@@ -131,7 +131,7 @@ namespace FennoRo.Stubs
             return new JObject
             {
                 ["solleren_smartict_unregistered"] = false,
-                ["cp_product_mst"] = Master.Data["cp_product_mst"].DeepClone(),
+                ["cp_product_mst"] = Master.Data[(string)args["device_name"] == "ANDROID-MYCARD" ? "mycard_product_mst" : "cp_product_mst"].DeepClone(),
                 ["campaign_message"] = null,
                 ["maintenance_message"] = null,
             };

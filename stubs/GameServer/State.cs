@@ -40,6 +40,14 @@ namespace FennoRo.Stubs
         public string MobageUserId;
     }
 
+    /// <summary>A payment started with a store or billing service (a Mobage transaction); nothing completes it here.</summary>
+    public class Transaction
+    {
+        public string Id;
+        public int UserId;
+        public string ProductId;
+    }
+
     public class AllianceState
     {
         public int Id;
@@ -199,6 +207,7 @@ namespace FennoRo.Stubs
         public List<Player> Players = new List<Player>();
         public List<AllianceState> Alliances = new List<AllianceState>();
         public Dictionary<string, Player> Sessions = new Dictionary<string, Player>();
+        public List<Transaction> Transactions = new List<Transaction>();
         public string AnnounceUpdateDate;
 
         /// <summary>When true, a newly registered player starts in the tutorial (is_tutorial), so the client goes to Quest.</summary>

@@ -36,7 +36,7 @@ public class ChargeCPController : GameEventDrivenBehavior
     [SerializeField]
     UIButton myCardPurchaseButton;
     [SerializeField]
-    MyCardSelectPurchaseDialogController mycardController;
+    MyCardPurchaseDialogController mycardController;
     [SerializeField]
     MyCardSelectCPDialogController mycardSelectCPController;
     [SerializeField]

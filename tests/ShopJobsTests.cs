@@ -1,0 +1,245 @@
+using System;
+using System.IO;
+using System.Linq;
+using FennoRo.Models;
+using FennoRo.RPC;
+using UnityEngine;
+using Xunit;
+
+namespace FennoRo.Tests
+{
+    // The jobs of the shop and the CP charge, each run from the program's start in the host.
+    public class ShopJobsTests
+    {
+        const string Gold7Days = "shopItemPrefab(Clone)/purchaseButton(Clone)";
+        const string Gold30Days = "shopItemPrefab(Clone)/purchaseButton(Clone)#2";
+        const string FirstProduct = "cpItemPrefab(Clone)/purchaseButtonPrefab(Clone)";
+
+        // Boots, force-logs in DemoLord (500 CP) straight to City (no login news, today's bonus received).
+        static Harness LoggedIn(Harness harness)
+        {
+            harness.Server.State.World(1).CampaignUpdateDate = null;
+            harness.Server.State.Players.ForEach(p => p.LastBonusDate = harness.Server.Clock().Date);
+            harness.Boot();
+            harness.Do("tap searchButton");
+            harness.Do("tap loginButton", 120);
+            Assert.Contains("scene: City", harness.Screen());
+            return harness;
+        }
+
+        static int ServerCp(Harness harness)
+        {
+            return harness.Server.State.PlayerById(1001).Cp;
+        }
+
+        [Fact]
+        public void ShopBuysAnItemWithCpAndOffersTheChargeWhenShort()
+        {
+            using (var harness = LoggedIn(new Harness()))
+            {
+                harness.Do("tap Shop", 90);
+                var screen = harness.Screen();
+                Assert.Contains("itemName: Gold Bonus", screen);
+                Assert.Contains("priceLower: 600CP", screen);
+
+                harness.Do("tap " + Gold7Days);
+                Assert.Contains("You have 500 CP / needs 100 CP", harness.Screen());
+                harness.Do("tap rightButton", 60);
+                Assert.Contains("dialogText: Gold Bonus purchased.", harness.Screen());
+                Assert.Equal(400, ServerCp(harness));
+                Assert.Equal(3, (int)harness.Server.State.PlayerById(1001).ChargeStatus.Single()["charge_group_id"]);
+
+                harness.Do("tap rightButton", 90);
+                screen = harness.Screen();
+                Assert.Contains("cpText: Current CP: 400", screen);
+                Assert.Contains("purchaseButton(Clone): " + TermDefinition.Instance.ExtendDays, screen);
+
+                harness.Do("tap " + Gold30Days);
+                Assert.Contains("You have 400 CP / needs 600 CP", harness.Screen());
+                harness.Do("tap rightButton", 90);
+                Assert.Contains("scene: ChargeCP", harness.Screen());
+                Assert.Equal(400, ServerCp(harness));
+            }
+        }
+
+        [Fact]
+        public void ChargeCpListsTheProductsAndAPurchaseComesBackUnpaid()
+        {
+            using (var harness = LoggedIn(new Harness()))
+            {
+                harness.Do("tap Shop", 90);
+                harness.Do("tap purchaseCPButton", 90);
+                var screen = harness.Screen();
+                Assert.Contains("scene: ChargeCP_Google", screen);
+                Assert.Contains("chargePoint: 100CP", screen);
+                Assert.Contains("chargePoint: 1200CP", screen);
+
+                harness.Do("tap " + FirstProduct);
+                harness.Do("tap rightButton", 60);
+                // the store answers with the purchase data; no store confirms it, so nothing is charged
+                harness.Do("hook AndroidPurchaseSignData {\"data\":[\"{\\\"productId\\\":\\\"fennoro.cp100\\\"}\"],\"signatures\":[\"c2ln\"]}", 60);
+                screen = harness.Screen();
+                Assert.DoesNotContain(TermDefinition.Instance.ChargeCPComplete, screen);
+                Assert.Contains("possessionCP: Current CP: 500", screen);
+
+                harness.Do("hook ConfirmReceipt receipt", 60);
+                Assert.Contains("not paid", harness.Screen());
+                Assert.Equal(500, ServerCp(harness));
+                Assert.Equal(500, GameModel.Current.User.UserPoint.Cp);
+            }
+        }
+
+        [Fact]
+        public void MyCardGivesTheBillingInfoAndAnswersBothWaysUnpaid()
+        {
+            using (var harness = new Harness())
+            {
+                harness.Host.Settings["is_mycard"] = "true";
+                LoggedIn(harness);
+                harness.Do("tap Shop", 90);
+                harness.Do("tap purchaseCPButton");
+                harness.Do("tap mycardPurchaseButton", 90);
+                Assert.Contains("scene: ChargeCP_MyCard", harness.Screen());
+
+                harness.Do("tap billingButton");
+                harness.Do("tap mycardSelectCPController/view/scrollList/mover/cpItemPrefab(Clone)#2/selectButton", 60);
+                Assert.Contains("view/message: " + TermDefinition.Instance.MyCard_Billing_CPItemListMessage, harness.Screen());
+                harness.Do("tap mycardSelectPurchaseController/view/scrollList/mover/cpItemPrefab(Clone)#2/selectButton", 60);
+                Assert.Contains("MyCard billing is not available: not paid.", harness.Screen());
+                harness.Do("tap rightButton");
+
+                harness.Do("tap eWalletButton");
+                harness.Do("tap eWalletDialog/view/scrollList/mover/cpItemPrefab(Clone)/selectButton", 60);
+                Assert.DoesNotContain("dialog ", harness.Screen());
+
+                harness.Do("hook MyCardResult 0|Not paid|500|0");
+                Assert.Contains("dialogText: Not paid", harness.Screen());
+                Assert.Equal(500, ServerCp(harness));
+                Assert.Equal(500, GameModel.Current.User.UserPoint.Cp);
+            }
+        }
+
+        [Fact]
+        public void MobagePurchaseIsAnsweredUnpaid()
+        {
+            using (var harness = new Harness())
+            {
+                harness.Host.Settings["mobage_mode"] = "true";
+                harness.Server.State.World(1).CampaignUpdateDate = null;
+                harness.Server.State.Players.ForEach(p => p.LastBonusDate = harness.Server.Clock().Date);
+                harness.Boot();
+                harness.Do("hook onLoginComplete 4242", 60);
+                harness.Do("tap searchButton");
+                harness.Do("tap loginButton", 120);
+                harness.Do("tap Shop", 90);
+                harness.Do("tap purchaseCPButton", 90);
+                harness.Do("hook onLoginComplete 4242", 60);
+
+                harness.Do("tap " + FirstProduct);
+                harness.Do("tap rightButton", 60);
+                var transaction = harness.Server.State.Transactions.Single();
+                Assert.Equal(1001, transaction.UserId);
+                Assert.Equal("fennoro.cp100", transaction.ProductId);
+                Assert.Equal(500, ServerCp(harness));
+                Assert.Contains("possessionCP: Current CP: 500", harness.Screen());
+            }
+        }
+
+        [Fact]
+        public void LotOpensTheGachaPageAndTakesItsUpdates()
+        {
+            using (var harness = LoggedIn(new Harness()))
+            {
+                var console = Console.Out;
+                var opened = new StringWriter();
+                Console.SetOut(opened);
+                try
+                {
+                    harness.Do("tap Lot", 60);
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                var session = harness.Server.State.PlayerById(1001).SessionId;
+                Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/gacha/index.php?TSSID=" + session, opened.ToString());
+
+                harness.Do("hook UpdateUserPoint %7B%22sp%22%3A100%2C%22cp%22%3A200%2C%22kp%22%3A0%7D");
+                Assert.Contains("cpText: 200", harness.Screen());
+                harness.Do("hook CardListUpdate x");
+                Assert.IsAssignableFrom<Solleren.IteratorTasks.Task>(GameModel.Current.Card.Cards.LoadIfInvalid());
+            }
+        }
+
+        [Fact]
+        public void ActivationShowsThePlatformMenuAndTakesItsAnswer()
+        {
+            using (var harness = LoggedIn(new Harness()))
+            {
+                harness.Do("tap Shop", 90);
+                harness.Do("tap ActivateButton", 60);
+                var screen = harness.Screen();
+                Assert.Contains("scene: Activation", screen);
+                Assert.DoesNotContain("platformSelectPanel", screen);
+
+                harness.Do("tap activateButton");
+                screen = harness.Screen();
+                Assert.Contains("platformSelectPanel/headerMessage: " + TermDefinition.Instance.SettingAccountMessage, screen);
+                Assert.Contains("platformSelectPanel/subMessage: " + TermDefinition.Instance.SettingAccountSubMessage, screen);
+                Assert.Contains("platformSelectPanel/backButton: " + TermDefinition.Instance.BackToGameMessage, screen);
+
+                harness.Do("hook ReceivedActivation true");
+                screen = harness.Screen();
+                Assert.Contains("dialogText: " + TermDefinition.Instance.ActivationSuccess, screen);
+                Assert.Contains("activateButton: " + TermDefinition.Instance.DoActivation + " (disabled)", screen);
+                Assert.True(GameModel.Current.LoginInfo.IsActivated);
+            }
+        }
+
+        // The confirm rules: the price against the CP, the end date against the world's end; and the not-enough popup.
+        [Fact]
+        public void PurchaseConfirmChecksThePriceAndTheEndDate()
+        {
+            using (var harness = LoggedIn(new Harness()))
+            {
+                var game = GameModel.Current;
+                var terms = TermDefinition.Instance;
+                var bought = 0;
+                Func<int, int, ChargeItemMaster> item = (price, days) => new ChargeItemMaster(3, "Gold Bonus", price, true, days, "", 3);
+                Func<string> dialog = () => { Player.Frames(5); var s = harness.Screen(); game.CloseDialog(); Player.Frames(5); return s; };
+
+                game.ShopConfirmPurchasePopup(item(600, 7), "", () => bought++);
+                Assert.Contains(terms.NotEnoughCPWannaBuyCP, dialog());
+
+                game.ShopConfirmPurchasePopup(item(100, 7), "", () => bought++);
+                Player.Frames(5);
+                var screen = harness.Screen();
+                Assert.Contains(terms.CannotRefundCP, screen);
+                harness.Do("tap rightButton");
+                Assert.Equal(1, bought);
+
+                game.ShopConfirmPurchasePopup(item(100, 100), "", () => bought++);
+                Assert.Contains(terms.CPBackAferWorldEndMessage, dialog());
+
+                var pastTheEnd = game.WorldEndDate.AddDays(1).ToString();
+                game.ShopConfirmPurchasePopup(item(100, 7), pastTheEnd, () => bought++);
+                screen = dialog();
+                Assert.Contains(string.Format(terms.CannotBuyMoreThanThis, "Gold Bonus"), screen);
+                Assert.DoesNotContain("leftButton", screen);
+
+                var called = false;
+                game.ShopNotEnoughCPPopup(600, () => called = true);
+                Player.Frames(5);
+                harness.Do("tap rightButton");
+                Assert.True(called);
+
+                game.User.IsSoldCp = false;
+                game.ShopNotEnoughCPPopup(600);
+                screen = dialog();
+                Assert.Contains("rightButton: " + terms.Back, screen);
+                Assert.DoesNotContain(terms.Buy, screen);
+                Assert.Equal(1, bought);
+            }
+        }
+    }
+}

@@ -360,6 +360,10 @@ public class UIStateToggleBtn : AutoSpriteControlBase
     public int defaultState;
     protected int curStateIndex;
 
+    // What a prefab wires without code: the method of a script that the button calls when tapped.
+    public MonoBehaviour scriptWithMethodToInvoke;
+    public string methodToInvoke = "";
+
     protected override void Awake()
     {
         curStateIndex = defaultState;
@@ -461,6 +465,10 @@ public class UIStateToggleBtn : AutoSpriteControlBase
         {
             ToggleState();
             ValueChanged();
+            if (scriptWithMethodToInvoke != null && methodToInvoke != "")
+            {
+                scriptWithMethodToInvoke.SendMessage(methodToInvoke);
+            }
         }
         base.OnInput(ref ptr);
     }

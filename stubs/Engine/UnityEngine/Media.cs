@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: rendering, animation, audio, physics, GUI and asset bundles as plain no-ops that keep
 // what is set on them - Camera (Camera.main made on demand), Renderer, Material, Shader, Texture, Mesh, Animation,
-// AudioSource, ParticleSystem, colliders, Physics (never hits), LayerMask, GUI, Font, AssetBundle.
+// AudioSource, ParticleSystem, colliders, Physics (never hits), LayerMask, GUI (drawn text kept), Font, AssetBundle.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -407,18 +407,59 @@ namespace UnityEngine
         }
     }
 
-    // OnGUI never runs here; these calls draw nothing and are never pressed.
+    // OnGUI runs once a frame after LateUpdate (see Player.Frame). The labels and buttons drawn in a pass are kept
+    // until the next pass, so the host can show them; a button the host presses answers true when next drawn.
     public sealed class GUI
     {
+        private static readonly List<string> labels = new List<string>();
+        private static readonly List<string> buttons = new List<string>();
+        private static string pressed;
+
         public static Color color { get; set; } = Color.white;
         public static Color backgroundColor { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
         public static int depth { get; set; }
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
+        public static void Label(Rect position, string text) => labels.Add(text);
+        public static void Box(Rect position, string text) => labels.Add(text);
         public static void DrawTexture(Rect position, Texture image) { }
-        public static bool Button(Rect position, string text) => false;
         public static string TextField(Rect position, string text) => text;
+
+        public static bool Button(Rect position, string text)
+        {
+            buttons.Add(text);
+            if (pressed != text)
+            {
+                return false;
+            }
+            pressed = null;
+            return true;
+        }
+
+        // Host-facing: what the last pass drew, and a press of a button it drew (false if it drew none of that text).
+        public static IList<string> Labels => labels.AsReadOnly();
+        public static IList<string> Buttons => buttons.AsReadOnly();
+
+        public static bool Press(string text)
+        {
+            if (!buttons.Contains(text))
+            {
+                return false;
+            }
+            pressed = text;
+            return true;
+        }
+
+        internal static void BeginPass()
+        {
+            labels.Clear();
+            buttons.Clear();
+        }
+
+        internal static void Clear()
+        {
+            BeginPass();
+            pressed = null;
+        }
     }
 
     // Bundles hold nothing of their own: Load answers what Resources.Load would for that name and type.

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     // How the host and the tests drive the engine: register scenes, load one, run frames.
     // Each frame: Start (for new behaviours), FixedUpdate, Update, wait for the WWW requests made before this frame,
-    // coroutines, LateUpdate, WaitForEndOfFrame coroutines, deferred Destroy, then a level load asked during the frame.
+    // coroutines, LateUpdate, OnGUI, WaitForEndOfFrame coroutines, deferred Destroy, then a level load asked during the frame.
     public static class Player
     {
         public const float FrameTime = 1f / 30f;
@@ -149,6 +149,8 @@ namespace UnityEngine
                 DeliverRequests();
                 StepCoroutines(false);
                 CallAll("LateUpdate");
+                GUI.BeginPass();
+                CallAll("OnGUI");
                 inEndOfFrame = true;
                 StepCoroutines(true);
                 ProcessDestroys();
@@ -219,6 +221,7 @@ namespace UnityEngine
             Resources.ClearCache();
             PlayerPrefs.Unload();
             Application.ClearLogCallbacks();
+            GUI.Clear();
         }
 
         // The scene's root objects (not prefab assets), in creation order.

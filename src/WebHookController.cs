@@ -47,6 +47,19 @@ public class WebHookController : MonoBehaviour, INativeHook
         this.OnReceived("CardL" + "istU" + "pdate", string.Empty);
     }
 
+	// 端末のWebViewからの読み込み完了・失敗の通知
+	void WebViewLoadFinished(string url)
+	{
+        this.OnReceived("WebViewLoadFinished", url);
+	}
+
+	void WebViewLoadError(string error)
+	{
+        this.OnReceived("WebViewLoadError", error);
+        GameModel.Current.WebViewController.Close();
+        GameModel.Current.HandleRpcoderException(new RpcoderException("RETENTION", TermDefinition.Instance.NetworkError));
+	}
+
 	void SetLoginToken(string loginToken)
 	{
         this.OnReceived("Set"+"Logi"+"nTok"+"en", loginToken);

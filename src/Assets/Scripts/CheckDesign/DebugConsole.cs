@@ -11,6 +11,12 @@ public class DebugConsole : MonoBehaviour
 
     void Start()
     {
+        Application.RegisterLogCallback(HandleLog);
+    }
+
+    void OnDestroy()
+    {
+        Application.RegisterLogCallback(null);
     }
 
     void HandleLog(string logString, string stackTrace, LogType type)

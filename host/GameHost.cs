@@ -118,14 +118,26 @@ namespace FennoRo.Host
             return item;
         }
 
-        // The scene's own settings of its root component: links, saved-inactive objects, filled arrays.
+        // The scene's own settings of its root component: components on its objects, links and values (those of
+        // its fields), saved-inactive objects, filled arrays.
         static void ConfigureRoot(Component component, Scenes.Scene scene)
         {
-            foreach (var link in scene.Links)
+            foreach (var part in scene.Parts.Where(p => HasField(component, p.Key)))
             {
-                var path = link.Key.Split('.');
-                var owner = path.Take(path.Length - 1).Aggregate((object)component, FieldValue);
-                SetField(owner, path.Last(), link.Value.Split('.').Aggregate((object)component, FieldValue));
+                var target = part.Key.Split('.').Aggregate((object)component, FieldValue);
+                foreach (var type in part.Value)
+                {
+                    (target as GameObject ?? ((Component)target).gameObject).AddComponent(type);
+                }
+            }
+            foreach (var link in scene.Links.Where(l => HasField(component, l.Key)))
+            {
+                SetPath(component, link.Key, Scenes.Prefabs.ContainsKey(link.Value) ? Resources.Load(link.Value, typeof(GameObject))
+                    : link.Value.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries).Aggregate((object)component, FieldValue));
+            }
+            foreach (var value in scene.Values.Where(v => HasField(component, v.Key)))
+            {
+                SetPath(component, value.Key, value.Value);
             }
             for (var i = 0; i < scene.Panels.Length; i++)
             {
@@ -167,6 +179,17 @@ namespace FennoRo.Host
             target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
         }
 
+        static bool HasField(object target, string path)
+        {
+            return target.GetType().GetField(path.Split('.')[0], BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) != null;
+        }
+
+        static void SetPath(object target, string path, object value)
+        {
+            var names = path.Split('.');
+            SetField(names.Take(names.Length - 1).Aggregate(target, FieldValue), names.Last(), value);
+        }
+
         // Runs one command line; false on quit. As in Unity, an exception of the game's input handlers is logged.
         public bool Execute(string line)
         {
@@ -198,7 +221,12 @@ namespace FennoRo.Host
                     Show();
                     break;
                 case "tap":
-                    var control = Find(parts.Length > 1 ? string.Join(" ", parts.Skip(1)) : "");
+                    var name = parts.Length > 1 ? string.Join(" ", parts.Skip(1)) : "";
+                    if (GUI.Press(name))    // a button drawn by OnGUI, named by its text
+                    {
+                        break;
+                    }
+                    var control = Find(name);
                     if (control != null && !Tap(control))
                     {
                         Out.WriteLine("not tappable: " + Path(((Component)control).transform));
@@ -293,7 +321,7 @@ namespace FennoRo.Host
             return Regex.Replace(text ?? "", @"\[#[0-9A-Fa-f]{6}\]", "").Replace("\n", " / ");
         }
 
-        // The scene name, every visible text and control (with the path to tap), and the open dialog.
+        // The scene name, every visible text and control (with the path to tap), the open dialog, what OnGUI drew.
         public void Show()
         {
             Out.WriteLine("scene: " + Application.loadedLevelName);
@@ -304,7 +332,8 @@ namespace FennoRo.Host
                     var text = c as SpriteText;
                     var parent = go.transform.parent;
                     var owner = parent == null ? null : parent.GetComponents<MonoBehaviour>().OfType<AutoSpriteControlBase>().FirstOrDefault();
-                    var item = parent == null ? null : parent.GetComponents<MonoBehaviour>().OfType<UIListItemContainer>().FirstOrDefault();
+                    var item = go.GetComponents<MonoBehaviour>().OfType<UIListItemContainer>().FirstOrDefault()
+                        ?? (parent == null ? null : parent.GetComponents<MonoBehaviour>().OfType<UIListItemContainer>().FirstOrDefault());
                     if (text != null && !text.IsHidden() && Plain(text.Text).Trim() != "" && (owner == null || owner.spriteText != text) && (item == null || item.spriteText != text))
                     {
                         Out.WriteLine("  text    " + Path(go.transform) + ": " + Plain(text.Text));
@@ -325,6 +354,15 @@ namespace FennoRo.Host
                         Out.WriteLine("  dialog  " + Path(go.transform));
                     }
                 }
+            }
+            // what OnGUI drew in the last frame: labels, and buttons (tapped by their text)
+            foreach (var label in GUI.Labels.Where(l => Plain(l).Trim() != ""))
+            {
+                Out.WriteLine("  gui     " + Plain(label));
+            }
+            foreach (var button in GUI.Buttons)
+            {
+                Out.WriteLine("  gui     [" + button + "]");
             }
         }
     }

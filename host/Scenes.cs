@@ -20,7 +20,9 @@ namespace FennoRo.Host
             public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
             public string[] Objects = { };     // other named objects of the scene that the code finds by name
             public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field -> length
-            public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene
+            public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene (its path of fields, "" for the root), or to a prefab of Prefabs
+            public Dictionary<string, object> Values = new Dictionary<string, object>();  // other values the scene file sets: field (path of fields) -> value
+            public Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>();   // components the scene file puts on an object of a field (path of fields) -> types
             public string[] Inactive = { };    // objects saved inactive (panels and dialogs not shown yet), as paths under the root
             public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
         }
@@ -29,7 +31,7 @@ namespace FennoRo.Host
         {
             { First, new Scene { Roots = new[] { typeof(SharedObject), typeof(ConfigReader), typeof(TermDefinition), typeof(WebHookController), typeof(SceneChanger), typeof(Fader), typeof(CommonObject), typeof(SoundManager), typeof(MobageListener), typeof(InitializeController) } } },
             { "Title", new Scene { Roots = new[] { typeof(TitleController), typeof(MobageButton), typeof(MobageLegalButton) } } },
-            { "ForceLogin", new Scene { Roots = new[] { typeof(ForceLoginController) } } },
+            { "ForceLogin", new Scene { Roots = new[] { typeof(ForceLoginController), typeof(DebugConsole) }, Parts = { { "loginButton", new[] { typeof(LoginButtonView) } } } } },
             { "WorldSelection", new Scene { Roots = new[] { typeof(WorldSelectionController) } } },
             { "WorldSwitching", new Scene { Roots = new[] { typeof(WorldSwitchingController) }, Footer = true } },
             { "UserRegistration", new Scene { Roots = new[] { typeof(RegisterNewWorldController) }, Objects = new[] { "UIPanelManager" },
@@ -42,12 +44,37 @@ namespace FennoRo.Host
             { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
             { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
+            { "Mail", WebPage(typeof(MailController)) },
+            { "Help", WebPage(typeof(HelpController)) },
+            { "InGameNews", WebPage(typeof(InGameNewsController)) },
+            { "Alliance", WebPage(typeof(AllianceController)) },
+            { "Report", WebPage(typeof(ReportController)) },
+            { "Ranking", WebPage(typeof(RankingController)) },
+            { "Social", WebPage(typeof(SocialController)) },
+            { "Quest", WebPage(typeof(QuestController)) },
+            { "WorldPresentBox", WebPage(typeof(WorldPresentBoxController)) },
+            { "StopAccountExplanation", new Scene { Roots = new[] { typeof(StopAccountExplanationController) } } },
+            { "ClearUserLog", new Scene { Roots = new[] { typeof(ClearUserLogController) } } },
+            // the design check: the URL panel, the debug display (log, frames per second, memory) and the web view test
+            { "HtmlView", new Scene { Roots = new[] { typeof(HtmlViewController), typeof(MapDebugDisplay), typeof(CallUIWebViewTest) },
+                Parts = { { "panel", new[] { typeof(UrlPanelController) } }, { "fps", new[] { typeof(FramePerSecondDisplay) } }, { "memory", new[] { typeof(MemoryUsageDisplay) } } },
+                Links = { { "button.scriptWithMethodToInvoke", "" } },
+                Values = { { "button.methodToInvoke", "OnDisplayButton" }, { "button.stateNames", new[] { "Off", "On" } } } } },
         };
+
+        // An in-game web page: the footer, and the reload object its controller shows on an error.
+        static Scene WebPage(Type controller)
+        {
+            return new Scene { Roots = new[] { controller }, Footer = true, Links = { { "reloadPrefab", ReloadPrefab } } };
+        }
+
+        const string ReloadPrefab = "Common/Prefabs/CommonReload";
 
         // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path -> its root's components.
         public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
         {
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
+            { ReloadPrefab, new[] { typeof(CommonReloadObject) } },
         };
 
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.
@@ -57,6 +84,6 @@ namespace FennoRo.Host
         }.Select(name => new KeyValuePair<string, string>(name, "On" + name + "Button")).ToArray();
 
         // Scenes the code names whose code is not in the first commit.
-        public static readonly string[] NotInBuild = { "Quest", "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin", "LeagueDuel", "TakeOverWorld", "TakeOverUserRegistration" };
+        public static readonly string[] NotInBuild = { "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin", "LeagueDuel", "TakeOverWorld", "TakeOverUserRegistration" };
     }
 }

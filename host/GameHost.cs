@@ -41,7 +41,11 @@ namespace FennoRo.Host
             Player.NewSceneObject("GUICamera").AddComponent<Camera>();
             foreach (var other in scene.Objects)
             {
-                Player.NewSceneObject(other);
+                var go = Player.NewSceneObject(other);
+                if (other == "MainCamera")
+                {
+                    go.tag = "MainCamera";    // as Unity's scenes tag their main camera
+                }
             }
             var types = name == Scenes.First ? scene.Roots : Scenes.Common.Concat(scene.Roots);
             var objects = new List<GameObject>();
@@ -52,6 +56,7 @@ namespace FennoRo.Host
                 Configure(go.AddComponent(type), scene);
                 objects.Add(go);
             }
+            ConfigureRoot(objects.First(go => go.name == scene.Roots[0].Name).GetComponent(scene.Roots[0]), scene);
             foreach (var go in objects)
             {
                 go.active = true;
@@ -79,10 +84,6 @@ namespace FennoRo.Host
             if (terms != null)
             {
                 terms.RowData = new TextAsset(Text("Terms/TermDefinition.ja-jp"));
-            }
-            if (scene.Roots.Contains(component.GetType()))
-            {
-                ConfigureRoot(component, scene);
             }
             var sound = component as SoundManager;
             if (sound != null)
@@ -118,24 +119,52 @@ namespace FennoRo.Host
             return item;
         }
 
-        // The scene's own settings of its root component: links, saved-inactive objects, filled arrays.
+        // The scene's own settings, once every root object exists (paths from the first root's component):
+        // held components, links, saved-inactive objects, filled arrays.
         static void ConfigureRoot(Component component, Scenes.Scene scene)
         {
+            foreach (var held in scene.Holds)
+            {
+                var go = SceneObject(component, held.Key);
+                foreach (var type in held.Value.Where(type => go.GetComponent(type) == null))
+                {
+                    go.AddComponent(type);
+                }
+            }
             foreach (var link in scene.Links)
             {
                 var path = link.Key.Split('.');
-                var owner = path.Take(path.Length - 1).Aggregate((object)component, FieldValue);
-                SetField(owner, path.Last(), link.Value.Split('.').Aggregate((object)component, FieldValue));
+                var owner = Walk(component, path.Take(path.Length - 1));
+                var field = owner.GetType().GetField(path.Last(), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                var placeholder = field.GetValue(owner) as UnityEngine.Object;
+                object value = null;
+                if (link.Value != null)
+                {
+                    var target = link.Value.Contains('/') || link.Value.StartsWith("@") ? SceneObject(component, link.Value) : Walk(component, link.Value.Split('.'));
+                    var go = target as GameObject ?? ((Component)target).gameObject;
+                    value = field.FieldType.IsInstanceOfType(target) ? target : field.FieldType == typeof(GameObject) ? go : (object)go.GetComponent(field.FieldType);
+                }
+                field.SetValue(owner, value);
+                // the scene wires the field, so the placeholder child made for it is not in the scene
+                var made = placeholder is Component ? ((Component)placeholder).gameObject : placeholder as GameObject;
+                if (made != null && made.name == field.Name && !ReferenceEquals(value, placeholder))
+                {
+                    UnityEngine.Object.DestroyImmediate(made);
+                }
             }
             for (var i = 0; i < scene.Panels.Length; i++)
             {
-                var panel = component.transform.Find(scene.Panels[i]).GetComponent<UIPanel>();
+                var panel = SceneObject(component, scene.Panels[i]).GetComponent<UIPanel>();
                 panel.index = i;
                 GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>().AddChild(panel.gameObject);
             }
             foreach (var inactive in scene.Inactive)
             {
-                component.transform.Find(inactive).gameObject.active = false;
+                SceneObject(component, inactive).active = false;
+            }
+            foreach (var hidden in scene.Hidden)
+            {
+                SceneObject(component, hidden).AddComponent<InitiallyHidden>();
             }
             foreach (var array in scene.Arrays)
             {
@@ -152,14 +181,57 @@ namespace FennoRo.Host
             }
         }
 
+        // EZ GUI's panel of initial state HIDDEN dismisses itself at its Start, after the other components' Start.
+        class InitiallyHidden : MonoBehaviour
+        {
+            void Start()
+            {
+                GetComponent<UIPanelBase>().Dismiss();
+            }
+        }
+
         static string Text(string path)
         {
             return ((TextAsset)Resources.Load(path, typeof(TextAsset))).text;
         }
 
+        // An object of the scene: a path under the root component's object, "/Name/child..." from a root object,
+        // or "@Resources/path:child..." in a prefab the scene refers to.
+        static GameObject SceneObject(Component root, string path)
+        {
+            if (path.StartsWith("@"))
+            {
+                var prefab = path.Substring(1).Split(':');
+                var go = (GameObject)Resources.Load(prefab[0], typeof(GameObject));
+                return prefab.Length == 1 ? go : go.transform.Find(prefab[1]).gameObject;
+            }
+            if (!path.StartsWith("/"))
+            {
+                return root.transform.Find(path).gameObject;
+            }
+            var parts = path.Substring(1).Split(new[] { '/' }, 2);
+            var top = Player.Roots().First(go => go.name == parts[0]);
+            return parts.Length == 1 ? top : top.transform.Find(parts[1]).gameObject;
+        }
+
+        // A path of fields from the root component, or from an object of the scene when it starts with one ("/Name.Type.field").
+        static object Walk(Component root, IEnumerable<string> path)
+        {
+            var first = path.FirstOrDefault();
+            return first == null ? root : path.Skip(1).Aggregate(first.Contains('/') || first.StartsWith("@") ? SceneObject(root, first) : FieldValue(root, first), FieldValue);
+        }
+
+        // A field of the target; on an object or a component without that field, the component of that type name on the object.
         static object FieldValue(object target, string name)
         {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+            var field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            return field != null || go == null ? field.GetValue(target) : go.GetComponent(ComponentType(name));
+        }
+
+        static Type ComponentType(string typeName)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
         }
 
         static void SetField(object target, string name, object value)

@@ -20,8 +20,10 @@ namespace FennoRo.Host
             public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
             public string[] Objects = { };     // other named objects of the scene that the code finds by name
             public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field -> length
-            public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene
+            public Dictionary<string, Type[]> Holds = new Dictionary<string, Type[]>();  // objects (paths) and the components they hold that the code doesn't add
+            public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene (a path of fields or objects; null: left empty)
             public string[] Inactive = { };    // objects saved inactive (panels and dialogs not shown yet), as paths under the root
+            public string[] Hidden = { };      // EZ GUI panels of initial state HIDDEN: they wake with the scene and hide at their Start
             public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
         }
 
@@ -40,7 +42,38 @@ namespace FennoRo.Host
             { "MobageConfirmLogin", new Scene { Roots = new[] { typeof(MobageConfirmLoginController) } } },
             { "Campaign", new Scene { Roots = new[] { typeof(CampaignController) } } },
             { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
-            { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
+            { "City", new Scene { Roots = new[] { typeof(CityController), typeof(VillagePanelView), typeof(HeaderView), typeof(NewInfoController), typeof(AdviceController), typeof(RecommendedAllianceController), typeof(VillageToTerritoryView) }, Footer = true,
+                Objects = new[] { "MainCamera", "PanelManager", "SidePanelButtons" },
+                Holds =
+                {
+                    { "/MainCamera", new[] { typeof(UnityEngine.Camera), typeof(CameraController) } },
+                    { "facilityOutlinePanel", new[] { typeof(FacilityOutlineView) } },
+                    { "facilityDetailPanel", new[] { typeof(FacilityDetailView) } },
+                    { "constructionPanel", new[] { typeof(ConstructionMenuView) } },
+                    { "facilityQueuePanel", new[] { typeof(FacilityQueueView) } },
+                    { "villageListPanel", new[] { typeof(VillageListView) } },
+                    { "@City/Prefabs/ConstructionListItem:ConstructionButton", new[] { typeof(UIButton) } },
+                    { "facilityOutlinePanel/FacilityDetailButton", new[] { typeof(UIButton) } },
+                },
+                Links =
+                {
+                    { "panelManager", "/PanelManager" },
+                    { "constructionPanel.ConstructionMenuView.ConstructionListItem", "@City/Prefabs/ConstructionListItem" },
+                    { "facilityQueuePanel.FacilityQueueView.facilityQueue", "@City/Prefabs/FacilityQueueItem" },
+                    { "villageListPanel.VillageListView.villageListItemPrefab", "@City/Prefabs/VillageListItem" },
+                    { "battleQueuePanel.BattleQueueView.battleQueueItem", "@City/Prefabs/BattleQueueItem" },
+                    { "/MainCamera.CameraController.targetCamera", "/MainCamera" },
+                    { "battleQueuePanel.BattleQueueView.controller", null },
+                    { "battleQueuePanel.BattleQueueView.sidePanelController", null },
+                    { "battleQueuePanel.BattleQueueView.uiPanelManager", "/PanelManager" },
+                    { "facilityOutlinePanel.FacilityOutlineView.detailButton", "facilityOutlinePanel/FacilityDetailButton" },
+                    { "facilityQueuePanel.FacilityQueueView.sidePanelButtons", "/SidePanelButtons" },
+                    { "villageListPanel.VillageListView.sidePanelButtons", "/SidePanelButtons" },
+                    { "battleQueuePanel.BattleQueueView.sidePanelButtons", "/SidePanelButtons" },
+                    { "/NewInfoController.NewInfoController.panelManager", "/PanelManager" },
+                    { "/NewInfoController.NewInfoController.battleQueueView", "battleQueuePanel" },
+                },
+                Hidden = new[] { "facilityOutlinePanel", "facilityDetailPanel", "facilityQueuePanel", "villageListPanel", "battleQueuePanel" } } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
         };
 
@@ -48,6 +81,7 @@ namespace FennoRo.Host
         public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
         {
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
+            { "Facility/Prefabs/Facility", new[] { typeof(FacilityView) } },
         };
 
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.

@@ -42,8 +42,8 @@ namespace FennoRo.Host
             { "MobageConfirmLogin", new Scene { Roots = new[] { typeof(MobageConfirmLoginController) } } },
             { "Campaign", new Scene { Roots = new[] { typeof(CampaignController) } } },
             { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
-            { "City", new Scene { Roots = new[] { typeof(CityController), typeof(VillagePanelView), typeof(HeaderView), typeof(NewInfoController), typeof(AdviceController), typeof(RecommendedAllianceController), typeof(VillageToTerritoryView) }, Footer = true,
-                Objects = new[] { "MainCamera", "PanelManager", "SidePanelButtons" },
+            { "City", new Scene { Roots = new[] { typeof(CityController), typeof(HeaderView), typeof(NewInfoController), typeof(AdviceController), typeof(RecommendedAllianceController), typeof(VillageToTerritoryView) }, Footer = true,
+                Objects = new[] { "MainCamera", "PanelManager", "SidePanelButtons", "VillagePanelView" },
                 Holds =
                 {
                     { "/MainCamera", new[] { typeof(UnityEngine.Camera), typeof(CameraController) } },
@@ -54,6 +54,7 @@ namespace FennoRo.Host
                     { "villageListPanel", new[] { typeof(VillageListView) } },
                     { "@City/Prefabs/ConstructionListItem:ConstructionButton", new[] { typeof(UIButton) } },
                     { "facilityOutlinePanel/FacilityDetailButton", new[] { typeof(UIButton) } },
+                    { "/VillagePanelView", new[] { typeof(VillagePanelView) } },    // wakes after the panels' views, whose Start it would skip by hiding their panels
                 },
                 Links =
                 {

@@ -78,6 +78,7 @@ public class FacilityQueueView : GameEventDrivenBehavior
         UpdateCompletedImmediatelyButton();
 
         background.CloseButton.SetInputDelegate(this.OnCloseButton);
+        finishConstructionNowButton.SetInputDelegate(this.cityController.ConfirmFinishConstructionNow);
         background.Title = TermDefinition.Instance.Header_ConstructionInformation;
     }
 

@@ -48,6 +48,8 @@ namespace FennoRo.Stubs
         public string Description;
         public int MaxMember = 20;
         public int? LatestMessageId;
+        /// <summary>The players who asked to join (alliance/join.php).</summary>
+        public List<int> JoinRequests = new List<int>();
     }
 
     public class FacilityState
@@ -350,7 +352,7 @@ namespace FennoRo.Stubs
             return card;
         }
 
-        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") and a rival 1002.</summary>
+        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle and a village, and a rival 1002.</summary>
         public void Seed()
         {
             var now = server.Clock();
@@ -391,6 +393,15 @@ namespace FennoRo.Stubs
             AddCard(demo, 5);
             demo.Units[0].MiddleCardId = second.CardId;
             demo.Cards.ForEach(c => c.TroopCount = 20);
+            var village = new VillageState
+            {
+                Id = nextVillageId++, Name = "DemoLord Village", X = home.X + 3, Y = home.Y + 2, Type = 1,
+                TroopMax = home.TroopMax, CostLimit = home.CostLimit, PanelPatternId = 1001,
+            };
+            village.Facilities.Add(new FacilityState { PanelId = 1, FacilityId = 201, Level = 1 });
+            village.Facilities.Add(new FacilityState { PanelId = 2, FacilityId = 100, Level = 1 });
+            village.Facilities.Add(new FacilityState { PanelId = 3, FacilityId = 100, Level = 1 });
+            demo.Villages.Add(village);
 
             var rivalAccount = new Account { LoginToken = "rival-login-token", FirstOwnerId = "rival-owner" };
             Accounts[rivalAccount.LoginToken] = rivalAccount;

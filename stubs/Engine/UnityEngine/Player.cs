@@ -446,11 +446,12 @@ namespace UnityEngine
             dying.ForEach(c => c.isDestroyed = true);
             all.ForEach(g => g.isDestroyed = true);
             obj.isDestroyed = true;
-            if (component != null && component.go != null)
+            // compared by reference: the object already counts as null (destroyed)
+            if (!ReferenceEquals(component, null) && !ReferenceEquals(component.go, null))
             {
                 component.go.components.Remove(component);
             }
-            if (go != null && go.transform.parentTransform != null)
+            if (!ReferenceEquals(go, null) && go.transform.parentTransform != null)
             {
                 go.transform.parentTransform.children.Remove(go.transform);
             }

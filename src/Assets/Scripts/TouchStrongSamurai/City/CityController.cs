@@ -680,6 +680,14 @@ public class CityController : GameEventDrivenBehavior
         return false;
     }
 
+    public void ConfirmFinishConstructionNow(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        ConfirmFinishConstructionNow();
+    }
+
     void ConfirmFinishConstructionNow()
     {
         var territoryQueue = GameModel.Current.Map.TerritoryQueue.GetByVillageID(GameModel.Current.City.CurrentVillageId);
@@ -733,6 +741,14 @@ public class CityController : GameEventDrivenBehavior
         }
 
         action(charge);
+    }
+
+    public void ConfirmDestroyFacility(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        ConfirmDestroyFacility();
     }
 
     void ConfirmDestroyFacility()

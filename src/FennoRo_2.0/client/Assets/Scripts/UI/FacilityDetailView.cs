@@ -151,6 +151,7 @@ public class FacilityDetailView : GameEventDrivenBehavior
                                                             facility.PanelId) : 0;
 
         UIButton destructionButton = this.destructionButton.GetComponent<UIButton>();
+        destructionButton.SetInputDelegate(this.cityController.ConfirmDestroyFacility);
 
         requirementText = string.Empty;
         canConstruct = true;

@@ -85,7 +85,7 @@ public class VillageListView : MonoBehaviour {
         CityModel cityModel = GameModel.Current.City;
         VillageSet villages = cityModel.Villages;
 
-        if (villages != null && villages != _villages) {
+        if (villages != null) {
             while (scrollList.Count < villages.Count()) {
                 var obj = Instantiate(villageListItemPrefab) as GameObject;
                 var container = obj.GetComponent<UIListItemContainer>();

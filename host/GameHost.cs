@@ -181,12 +181,23 @@ namespace FennoRo.Host
             }
         }
 
-        // EZ GUI's panel of initial state HIDDEN dismisses itself at its Start, after the other components' Start.
+        // EZ GUI's panel of initial state HIDDEN dismisses itself at its Start, after the other components' Start
+        // (not when the code has hidden it before and shows it later).
         class InitiallyHidden : MonoBehaviour
         {
+            int awake;
+
+            void Awake()
+            {
+                awake = Time.frameCount;
+            }
+
             void Start()
             {
-                GetComponent<UIPanelBase>().Dismiss();
+                if (Time.frameCount <= awake + 1)
+                {
+                    GetComponent<UIPanelBase>().Dismiss();
+                }
             }
         }
 

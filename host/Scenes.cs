@@ -83,6 +83,8 @@ namespace FennoRo.Host
         {
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
             { "Facility/Prefabs/Facility", new[] { typeof(FacilityView) } },
+            { "City/Prefabs/RecommendedAlliancePanel", new[] { typeof(UIPanel), typeof(RecommendedAllianceView) } },
+            { "City/Prefabs/RecommendedAllianceItem", new[] { typeof(RecommendedAllianceItemView) } },
         };
 
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.

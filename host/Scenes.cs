@@ -20,10 +20,11 @@ namespace FennoRo.Host
             public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
             public string[] Objects = { };     // other named objects of the scene that the code finds by name
             public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field -> length
-            public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene (its path of fields, "" for the root), or to a prefab of Prefabs
+            public Dictionary<string, Type[]> Holds = new Dictionary<string, Type[]>();  // objects (paths) and the components they hold that the code doesn't add
+            public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene (a path of fields or objects; null: left empty)
             public Dictionary<string, object> Values = new Dictionary<string, object>();  // other values the scene file sets: field (path of fields) -> value
-            public Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>();   // components the scene file puts on an object of a field (path of fields) -> types
             public string[] Inactive = { };    // objects saved inactive (panels and dialogs not shown yet), as paths under the root
+            public string[] Hidden = { };      // EZ GUI panels of initial state HIDDEN: they wake with the scene and hide at their Start
             public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
             public Dictionary<string, string> Parents = new Dictionary<string, string>();  // an object the scene holds under another: path -> parent path, under the root
         }
@@ -32,7 +33,7 @@ namespace FennoRo.Host
         {
             { First, new Scene { Roots = new[] { typeof(SharedObject), typeof(ConfigReader), typeof(TermDefinition), typeof(WebHookController), typeof(SceneChanger), typeof(Fader), typeof(CommonObject), typeof(SoundManager), typeof(MobageListener), typeof(InitializeController) } } },
             { "Title", new Scene { Roots = new[] { typeof(TitleController), typeof(MobageButton), typeof(MobageLegalButton) } } },
-            { "ForceLogin", new Scene { Roots = new[] { typeof(ForceLoginController), typeof(DebugConsole) }, Parts = { { "loginButton", new[] { typeof(LoginButtonView) } } } } },
+            { "ForceLogin", new Scene { Roots = new[] { typeof(ForceLoginController), typeof(DebugConsole) }, Holds = { { "loginButton", new[] { typeof(LoginButtonView) } } } } },
             { "WorldSelection", new Scene { Roots = new[] { typeof(WorldSelectionController) } } },
             { "WorldSwitching", new Scene { Roots = new[] { typeof(WorldSwitchingController) }, Footer = true } },
             { "UserRegistration", new Scene { Roots = new[] { typeof(RegisterNewWorldController) }, Objects = new[] { "UIPanelManager" },
@@ -43,13 +44,44 @@ namespace FennoRo.Host
             { "MobageConfirmLogin", new Scene { Roots = new[] { typeof(MobageConfirmLoginController) } } },
             { "Campaign", new Scene { Roots = new[] { typeof(CampaignController) } } },
             { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
-            { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
+            { "City", new Scene { Roots = new[] { typeof(CityController), typeof(HeaderView), typeof(NewInfoController), typeof(AdviceController), typeof(RecommendedAllianceController), typeof(VillageToTerritoryView) }, Footer = true,
+                Objects = new[] { "MainCamera", "PanelManager", "SidePanelButtons", "VillagePanelView" },
+                Holds =
+                {
+                    { "/MainCamera", new[] { typeof(UnityEngine.Camera), typeof(CameraController) } },
+                    { "facilityOutlinePanel", new[] { typeof(FacilityOutlineView) } },
+                    { "facilityDetailPanel", new[] { typeof(FacilityDetailView) } },
+                    { "constructionPanel", new[] { typeof(ConstructionMenuView) } },
+                    { "facilityQueuePanel", new[] { typeof(FacilityQueueView) } },
+                    { "villageListPanel", new[] { typeof(VillageListView) } },
+                    { "@City/Prefabs/ConstructionListItem:ConstructionButton", new[] { typeof(UIButton) } },
+                    { "facilityOutlinePanel/FacilityDetailButton", new[] { typeof(UIButton) } },
+                    { "/VillagePanelView", new[] { typeof(VillagePanelView) } },    // wakes after the panels' views, whose Start it would skip by hiding their panels
+                },
+                Links =
+                {
+                    { "panelManager", "/PanelManager" },
+                    { "constructionPanel.ConstructionMenuView.ConstructionListItem", "@City/Prefabs/ConstructionListItem" },
+                    { "facilityQueuePanel.FacilityQueueView.facilityQueue", "@City/Prefabs/FacilityQueueItem" },
+                    { "villageListPanel.VillageListView.villageListItemPrefab", "@City/Prefabs/VillageListItem" },
+                    { "battleQueuePanel.BattleQueueView.battleQueueItem", "@City/Prefabs/BattleQueueItem" },
+                    { "/MainCamera.CameraController.targetCamera", "/MainCamera" },
+                    { "battleQueuePanel.BattleQueueView.controller", null },
+                    { "battleQueuePanel.BattleQueueView.sidePanelController", null },
+                    { "battleQueuePanel.BattleQueueView.uiPanelManager", "/PanelManager" },
+                    { "facilityOutlinePanel.FacilityOutlineView.detailButton", "facilityOutlinePanel/FacilityDetailButton" },
+                    { "facilityQueuePanel.FacilityQueueView.sidePanelButtons", "/SidePanelButtons" },
+                    { "villageListPanel.VillageListView.sidePanelButtons", "/SidePanelButtons" },
+                    { "battleQueuePanel.BattleQueueView.sidePanelButtons", "/SidePanelButtons" },
+                    { "/NewInfoController.NewInfoController.panelManager", "/PanelManager" },
+                    { "/NewInfoController.NewInfoController.battleQueueView", "battleQueuePanel" },
+                },
+                Hidden = new[] { "facilityOutlinePanel", "facilityDetailPanel", "facilityQueuePanel", "villageListPanel", "battleQueuePanel" } } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_Google", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_MyCard", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Values = { { "isMyCard", true } },
                 Links = { { "mycardController.billingDialog", "mycardSelectCPController" }, { "mycardController.billingPurchaseDialog", "mycardSelectPurchaseController" },
-                    { "mycardSelectCPController.nextController", "mycardSelectPurchaseController" } },
-                Inactive = new[] { "mycardController/billingDialog", "mycardController/billingPurchaseDialog", "mycardSelectCPController/nextController" } } },
+                    { "mycardSelectCPController.nextController", "mycardSelectPurchaseController" } } } },
             { "Shop", new Scene { Roots = new[] { typeof(ShopController) }, Footer = true,
                 Parents = { { "purchaseTypeSelectDialog/dialogText", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/googlePurchaseButton", "purchaseTypeSelectDialog/view" },
                     { "purchaseTypeSelectDialog/mycardPurchaseButton", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/closeButton", "purchaseTypeSelectDialog/view" } } } },
@@ -68,15 +100,15 @@ namespace FennoRo.Host
             { "ClearUserLog", new Scene { Roots = new[] { typeof(ClearUserLogController) } } },
             // the design check: the URL panel, the debug display (log, frames per second, memory) and the web view test
             { "HtmlView", new Scene { Roots = new[] { typeof(HtmlViewController), typeof(MapDebugDisplay), typeof(CallUIWebViewTest) },
-                Parts = { { "panel", new[] { typeof(UrlPanelController) } }, { "fps", new[] { typeof(FramePerSecondDisplay) } }, { "memory", new[] { typeof(MemoryUsageDisplay) } } },
-                Links = { { "button.scriptWithMethodToInvoke", "" } },
-                Values = { { "button.methodToInvoke", "OnDisplayButton" }, { "button.stateNames", new[] { "Off", "On" } } } } },
+                Holds = { { "panel", new[] { typeof(UrlPanelController) } }, { "/MapDebugDisplay/fps", new[] { typeof(FramePerSecondDisplay) } }, { "/MapDebugDisplay/memory", new[] { typeof(MemoryUsageDisplay) } } },
+                Links = { { "/MapDebugDisplay.MapDebugDisplay.button.scriptWithMethodToInvoke", "/MapDebugDisplay" } },
+                Values = { { "/MapDebugDisplay.MapDebugDisplay.button.methodToInvoke", "OnDisplayButton" }, { "/MapDebugDisplay.MapDebugDisplay.button.stateNames", new[] { "Off", "On" } } } } },
         };
 
         // An in-game web page: the footer, and the reload object its controller shows on an error.
         static Scene WebPage(Type controller)
         {
-            return new Scene { Roots = new[] { controller }, Footer = true, Links = { { "reloadPrefab", ReloadPrefab } } };
+            return new Scene { Roots = new[] { controller }, Footer = true, Links = { { "reloadPrefab", "@" + ReloadPrefab } } };
         }
 
         const string ReloadPrefab = "Common/Prefabs/CommonReload";
@@ -86,6 +118,9 @@ namespace FennoRo.Host
         {
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
             { ReloadPrefab, new[] { typeof(CommonReloadObject) } },
+            { "Facility/Prefabs/Facility", new[] { typeof(FacilityView) } },
+            { "City/Prefabs/RecommendedAlliancePanel", new[] { typeof(UIPanel), typeof(RecommendedAllianceView) } },
+            { "City/Prefabs/RecommendedAllianceItem", new[] { typeof(RecommendedAllianceItemView) } },
         };
 
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.

@@ -24,6 +24,7 @@ namespace FennoRo.Tests
             harness.Do("tap searchButton");
             harness.Do("tap loginButton", 120);
             Assert.Contains("scene: City", harness.Screen());
+            harness.Do("tap leftButton");    // the dungeon guide
             return harness;
         }
 

@@ -60,6 +60,7 @@ namespace FennoRo.Stubs
             RegisterMasters();
             RegisterMobage();
             RegisterShop();
+            RegisterCity();
 
             Listen(port);
             Task.Run(Serve);

@@ -60,6 +60,7 @@ namespace FennoRo.Stubs
             RegisterMasters();
             RegisterMobage();
             RegisterShop();
+            RegisterDungeon();
 
             Listen(port);
             Task.Run(Serve);

@@ -170,6 +170,10 @@ namespace FennoRo.Stubs
         public List<JObject> QueueTerritory = new List<JObject>();
         public List<JObject> ChargeStatus = new List<JObject>();
         public List<JObject> AddcostStatus = new List<JObject>();
+        // dungeons (Dungeon.cs): each one's level and hunt rate, the units out hunting, the reports not yet read (DungeonReport JSON)
+        public Dictionary<int, DungeonProgress> Dungeons = new Dictionary<int, DungeonProgress>();
+        public List<Hunt> Hunts = new List<Hunt>();
+        public List<JObject> DungeonReports = new List<JObject>();
         public int UnreadMail;
         public int UnreadReport;
         public int Presents;

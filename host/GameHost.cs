@@ -25,6 +25,10 @@ namespace FennoRo.Host
                 var scene = pair.Value;
                 Player.RegisterScene(name, () => Build(name, scene));
             }
+            foreach (var array in Scenes.PrefabArrays)
+            {
+                Player.ArrayLengths[array.Key] = array.Value;
+            }
             foreach (var prefab in Scenes.Prefabs)
             {
                 foreach (var type in prefab.Value)

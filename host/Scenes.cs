@@ -64,6 +64,8 @@ namespace FennoRo.Host
             { "Social", WebPage(typeof(SocialController)) },
             { "Quest", WebPage(typeof(QuestController)) },
             { "WorldPresentBox", WebPage(typeof(WorldPresentBoxController)) },
+            { "Dungeon", new Scene { Roots = new[] { typeof(DungeonController) }, Footer = true } },
+            { "DungeonRewards", WebPage(typeof(DungeonRewardsController)) },
             { "StopAccountExplanation", new Scene { Roots = new[] { typeof(StopAccountExplanationController) } } },
             { "ClearUserLog", new Scene { Roots = new[] { typeof(ClearUserLogController) } } },
             // the design check: the URL panel, the debug display (log, frames per second, memory) and the web view test
@@ -86,6 +88,18 @@ namespace FennoRo.Host
         {
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
             { ReloadPrefab, new[] { typeof(CommonReloadObject) } },
+        };
+
+        // Serialized arrays and lists that the prefab files fill: (component, field) -> length.
+        public static readonly Dictionary<(Type, string), int> PrefabArrays = new Dictionary<(Type, string), int>
+        {
+            { (typeof(HuntTimeSelectionView), "selectButtons"), 3 },
+            { (typeof(DungeonTabController), "tabList"), 3 },
+            { (typeof(DungeonSimpleUnitView), "unitBases"), 3 },
+            { (typeof(DungeonReportView), "simpleGrowthList"), 3 },
+            { (typeof(DungeonGrowthDetailView), "elems"), 3 },
+            { (typeof(DungeonGrowthDetailElement), "beforeParamTexts"), 7 },
+            { (typeof(DungeonGrowthDetailElement), "afterParamTexts"), 7 },
         };
 
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.

@@ -37,6 +37,10 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        // Serialized arrays and lists that the scene and prefab files fill, wherever their component is made:
+        // (component type, field) -> length; each item is a placeholder child named after the field, 1-based.
+        public static Dictionary<(Type, string), int> ArrayLengths { get; } = new Dictionary<(Type, string), int>();
+
         public static string LoadedLevelName => levelName;
 
         // Folder that holds the Resources files (default: the first folder above the program with src/Assets/Resources).

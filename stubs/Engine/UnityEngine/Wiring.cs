@@ -84,6 +84,12 @@ namespace UnityEngine
         {
             foreach (var f in SerializedFields(c.GetType()))
             {
+                int length;
+                if (Player.ArrayLengths.TryGetValue((c.GetType(), f.Name), out length) && depth < MaxDepth)
+                {
+                    f.SetValue(c, FilledArray(c, f.FieldType, f.Name, length, depth, path));
+                    continue;
+                }
                 if (f.GetValue(c) != null)
                 {
                     continue;
@@ -135,6 +141,19 @@ namespace UnityEngine
                     f.SetValue(c, value);
                 }
             }
+        }
+
+        // An array or list that the file fills: placeholder children named field1, field2... with the item's component.
+        private static object FilledArray(Component c, Type ft, string name, int length, int depth, HashSet<Type> path)
+        {
+            var itemType = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+            var items = Array.CreateInstance(itemType, length);
+            for (int i = 0; i < length; i++)
+            {
+                var child = NewPlaceholder(name + (i + 1), c.transform);
+                items.SetValue(itemType == typeof(GameObject) ? child : (object)AddComponent(child, itemType, depth + 1, path), i);
+            }
+            return ft.IsArray ? items : Activator.CreateInstance(ft, items);
         }
 
         // A scene wires a reference to an enclosing object's component to that component, not to a new child.

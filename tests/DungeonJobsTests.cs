@@ -1,0 +1,280 @@
+using System;
+using System.IO;
+using System.Linq;
+using FennoRo.Models;
+using FennoRo.RPC;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace FennoRo.Tests
+{
+    // The jobs of the dungeon, each run from the program's start in the host (login → City → Dungeon).
+    public class DungeonJobsTests
+    {
+        const string UnitPanel = "DungeonUnitSelectionPanel(Clone)/";
+
+        // The server's clock runs this far ahead of the real one (the client takes the server's time at login).
+        TimeSpan ahead;
+
+        Harness NewHarness()
+        {
+            var harness = new Harness();
+            harness.Server.Clock = () => DateTime.Now + ahead;
+            return harness;
+        }
+
+        // Boots, force-logs in DemoLord (500 CP, unit 1 of cards 1 and 3) → City (no login news, today's bonus received) → Dungeon.
+        static Harness InDungeon(Harness harness)
+        {
+            LoggedIn(harness);
+            harness.Do("tap Dungeon", 90);
+            Assert.Contains("scene: Dungeon", harness.Screen());
+            return harness;
+        }
+
+        static Harness LoggedIn(Harness harness)
+        {
+            harness.Server.State.World(1).CampaignUpdateDate = null;
+            harness.Server.State.Players.ForEach(p => p.LastBonusDate = harness.Server.Clock().Date);
+            harness.Boot();
+            harness.Do("tap searchButton");
+            harness.Do("tap loginButton", 120);
+            Assert.Contains("scene: City", harness.Screen());
+            return harness;
+        }
+
+        static FennoRo.Stubs.Player Demo(Harness harness)
+        {
+            return harness.Server.State.PlayerById(1001);
+        }
+
+        // Sends DemoLord's unit to hunt on the server, as the client's hunt call does (in its session once logged in).
+        static void Hunt(Harness harness, int dungeonId, int huntTimeId)
+        {
+            var session = Demo(harness).SessionId ?? harness.Server.State.Login(Demo(harness));
+            var answer = harness.Server.Call("/dungeon/hunt.php", new JObject { ["TSSID"] = session, ["dungeon_id"] = dungeonId, ["unit_id"] = 1, ["hunt_time_id"] = huntTimeId });
+            Assert.Null(answer["rpcoderError"]);
+        }
+
+        // A one-minute hunt that ends: its report waits on the server.
+        void EndedHunt(Harness harness, int dungeonId)
+        {
+            Hunt(harness, dungeonId, 1);
+            ahead += TimeSpan.FromMinutes(2);
+            harness.Server.SettleHunts(Demo(harness));
+        }
+
+        [Fact]
+        public void HuntSendsAUnitThatThenShowsAsHunting()
+        {
+            using (var harness = InDungeon(NewHarness()))
+            {
+                Assert.Contains("unitCountText: Hunting unit count0/2", harness.Screen());
+                harness.Do("tap dungeonItemPrefab(Clone)/huntButton");
+                harness.Do("tap selectButtons2");
+                var screen = harness.Screen();
+                Assert.Contains("selectButtons3: 8 hours (disabled)", screen);
+                Assert.Contains(UnitPanel + "dungeonDetail: 02:00:00 / 0% → 20%", screen);
+                harness.Do("tap " + UnitPanel + "huntButton");
+                screen = harness.Screen();
+                Assert.Contains("Want to huntGoblin Cave / Hunt time 02:00:00 / Hunt rate 0% → 20%", screen);
+                Assert.Contains(TermDefinition.Instance.DeckCharacterUnderThree, screen);
+                harness.Do("tap rightButton", 60);
+
+                var hunt = Demo(harness).Hunts.Single();
+                Assert.Equal(1, hunt.DungeonId);
+                Assert.InRange((hunt.End - harness.Server.Clock()).TotalMinutes, 119, 120);
+                Assert.Equal(307, Demo(harness).Units[0].MoveType);
+                Assert.Equal(307, GameModel.Current.Card.Units.GetById(1).MoveType);
+                Assert.Contains("unitCountText: Hunting unit count1/2", harness.Screen());
+
+                // back in the dungeon: the hunt's time runs, and the unit can't hunt again
+                harness.Do("tap City", 90);
+                harness.Do("tap Dungeon", 90);
+                screen = harness.Screen();
+                Assert.Contains("dungeonItemPrefab(Clone)/remainingTime: Remaining time 01:59:", screen);
+                Assert.Contains("dungeonItemPrefab(Clone)/huntButton: Hunt (disabled)", screen);
+                harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");
+                harness.Do("tap selectButtons1");
+                screen = harness.Screen();
+                Assert.Contains(UnitPanel + "huntText: " + TermDefinition.Instance.AlreadyInHunting, screen);
+                Assert.Contains(UnitPanel + "huntButton: Hunt (disabled)", screen);
+            }
+        }
+
+        [Fact]
+        public void ReduceTimeSpendsCpOnTheHuntsAndAsksToBuyWhenShort()
+        {
+            using (var harness = NewHarness())
+            {
+                Hunt(harness, 1, 2);
+                InDungeon(harness);
+                harness.Do("tap reduceTimeButton");
+                var screen = harness.Screen();
+                Assert.Contains("Shorten the hunting time for 100 CP? (you -10%, alliance members -5%)", screen);
+                Assert.Contains("Goblin Cave Lv1: 01:59:", screen);
+                Assert.Contains("Current CP 500→400", screen);
+
+                harness.Do("tap rightButton", 60);
+                Assert.Contains(TermDefinition.Instance.ReduceDungeonTimeSuccessMessage, harness.Screen());
+                Assert.Equal(400, Demo(harness).Cp);
+                Assert.InRange((Demo(harness).Hunts.Single().End - harness.Server.Clock()).TotalMinutes, 107.5, 108.5);
+                Assert.Equal(400, GameModel.Current.User.UserPoint.Cp);
+                harness.Do("tap rightButton");
+
+                harness.Do("hook UpdateUserPoint {\"sp\":100,\"cp\":50,\"kp\":0}");
+                harness.Do("tap reduceTimeButton");
+                Assert.Contains(TermDefinition.Instance.NotEnoughCPWannaBuyCP, harness.Screen());
+                Assert.Equal(400, Demo(harness).Cp);
+            }
+        }
+
+        [Fact]
+        public void ReportsOfEndedHuntsShowGrowthAndTheRewardsPageOpens()
+        {
+            using (var harness = NewHarness())
+            {
+                EndedHunt(harness, 3);
+                EndedHunt(harness, 1);
+                InDungeon(harness);
+
+                // Wyvern Nest 95% + 5%: cleared, with its goal reward, and the next level
+                var screen = harness.Screen();
+                Assert.Contains("GoalReportPanel(Clone)/dungeonName: Wyvern Nest", screen);
+                Assert.Contains("nextDungeonMessage: Wyvern Nest Lv.2 has appeared.", screen);
+                Assert.Contains("simpleGrowthList1/growthInfo: Combat power 190 → 195", screen);
+                Assert.Contains("rewardItemPrefab(Clone)/text: Crystal x10", screen);
+                Assert.Contains("nextButton: " + TermDefinition.Instance.Next, screen);
+                harness.Do("tap detailButton");
+                screen = harness.Screen();
+                Assert.Contains("elems1/characterName: Aldric the Knight", screen);
+                Assert.Contains("elems1/beforeParamTexts2: 120 (+3)", screen);
+                Assert.Contains("elems2/afterParamTexts4: ▶ 16.5", screen);
+                harness.Do("tap exitButton");
+                harness.Do("tap GoalReportPanel(Clone)/nextButton");
+
+                screen = harness.Screen();
+                Assert.Contains("NormalReportPanel(Clone)/dungeonName: Goblin Cave", screen);
+                Assert.Contains("NormalReportPanel(Clone)/Rewards/rewardItemPrefab(Clone)/text: Money x100", screen);
+                Assert.Equal(2, Demo(harness).DungeonReports.Count);
+                harness.Do("tap NormalReportPanel(Clone)/nextButton");
+                Assert.Empty(Demo(harness).DungeonReports);
+                Assert.Contains("dungeonItemPrefab(Clone)#3/dungeonName: Wyvern NestLv.2", harness.Screen());
+
+                var console = Console.Out;
+                var opened = new StringWriter();
+                Console.SetOut(opened);
+                try
+                {
+                    harness.Do("tap dungeonItemPrefab(Clone)#2/rewardButton", 90);
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.Contains("scene: DungeonRewards", harness.Screen());
+                Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/dungeon/limited_info.php?TSSID=" + Demo(harness).SessionId + "&id=2", opened.ToString());
+            }
+        }
+
+        // The report queue: each report once, in order; the server hears of them only when the queue is empty or closed.
+        [Fact]
+        public void ReportQueueTakesEachReportOnceAndMarksThemReadWhenEmptied()
+        {
+            using (var harness = NewHarness())
+            {
+                EndedHunt(harness, 1);
+                EndedHunt(harness, 1);
+                EndedHunt(harness, 2);
+                LoggedIn(harness);
+                var dungeon = GameModel.Current.Dungeon;
+                Func<int[]> queued = () => dungeon.ReportQueue.Select(r => r.DungeonReportId).ToArray();
+                Func<int[]> onServer = () => Demo(harness).DungeonReports.Select(r => (int)r["dungeon_report_id"]).ToArray();
+                Func<int[]> load = () => { dungeon.GetDungeonAsync(); Player.Frames(10); return queued(); };
+                Assert.Equal(new[] { 1, 2, 3 }, load());
+                Assert.Equal(new[] { 1, 2, 3 }, load());
+                dungeon.DequeueDungeonReport();
+                Player.Frames(10);
+                Assert.Equal(1, dungeon.ReadId);
+                Assert.Equal(new[] { 1, 2, 3 }, onServer());
+
+                EndedHunt(harness, 2);
+                Assert.Equal(new[] { 2, 3, 4 }, load());
+                dungeon.DequeueDungeonReport();
+                dungeon.DequeueDungeonReport();
+                Player.Frames(10);
+                Assert.Equal(new[] { 1, 2, 3, 4 }, onServer());
+                dungeon.DequeueDungeonReport();
+                Player.Frames(10);
+                Assert.Empty(onServer());
+                Assert.Empty(load());
+
+                EndedHunt(harness, 1);
+                EndedHunt(harness, 1);
+                Assert.Equal(new[] { 5, 6 }, load());
+                dungeon.ClearDungeonReports();
+                Player.Frames(10);
+                Assert.Equal(6, dungeon.ReadId);
+                Assert.Empty(queued());
+                Assert.Empty(onServer());
+            }
+        }
+
+        // The unit panel's rules: the hunt rate capped at 100 (with the other units' hunts), then morale (unless the
+        // dungeon is morale-free), troops in production, a unit hunting, a unit out; an empty tab can't hunt.
+        [Fact]
+        public void UnitSelectionCapsTheHuntRateAndWarnsInOrder()
+        {
+            using (var harness = NewHarness())
+            {
+                Demo(harness).Cards.First(c => c.CardId == 1).Morale = 50;
+                var now = harness.Server.Now();
+                Demo(harness).QueueTroop.Add(new JObject { ["queue_id"] = 9, ["create_date"] = now, ["reserve_date"] = FennoRo.Stubs.GameServer.Date(harness.Server.Clock().AddHours(1)),
+                    ["operation_kind_id"] = 505, ["card_id"] = 3, ["troop_count"] = 10, ["reload_time"] = null });
+                InDungeon(harness);
+                harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");
+                harness.Do("tap selectButtons1");
+                var view = GameObject.Find("DungeonUnitSelectionPanel(Clone)").GetComponent<DungeonUnitSelectionView>();
+                var dungeon = GameModel.Current.Dungeon.CurrentDungeon;
+                var unit = GameModel.Current.Card.Units.GetById(1);
+                var terms = TermDefinition.Instance;
+                // the warning shown, checking that the hunt button is off exactly when there is one
+                Func<string> warning = () =>
+                {
+                    view.Reload();
+                    var lines = harness.Screen().Split('\n').Select(l => l.Trim()).ToList();
+                    var text = lines.FirstOrDefault(l => l.Contains(UnitPanel + "huntText: "));
+                    Assert.Contains("button  DungeonController/dungeonView/" + UnitPanel + "huntButton: Hunt" + (text != null ? " (disabled)" : ""), lines);
+                    return text == null ? "" : text.Substring(text.IndexOf("huntText: ") + 10);
+                };
+                Assert.Contains(UnitPanel + "dungeonDetail: 00:01:00 / 95% → 100%", harness.Screen());
+                Assert.Equal(terms.NotHaveEnoughMoraleToHunt, warning());
+
+                dungeon.HuntRateForAdding = 3;
+                view.SetData(dungeon, "00:01:00", dungeon.HuntDetail[0], null);
+                var detail = harness.Screen();
+                Assert.Contains(UnitPanel + "dungeonDetail: 00:01:00 / 98% → 100%", detail);
+                Assert.Contains(UnitPanel + "dungeonLabel: Hunt time / Hunt rate / " + terms.OtherUnitsAreHunting, detail);
+                Assert.Equal(terms.NotHaveEnoughMoraleToHunt, warning());
+                dungeon.HuntRateForAdding = 5;
+                Assert.Equal(terms.HuntRateMaxWarning, warning());
+                dungeon.HuntRateForAdding = null;
+
+                dungeon.IsMolaleFree = true;
+                Assert.Equal(terms.TroopProducing, warning());
+                GameModel.Current.Card.TroopQueue.Remove(9);
+                Assert.Equal("", warning());
+                unit.MoveType = 307;
+                Assert.Equal(terms.AlreadyInHunting, warning());
+                unit.MoveType = 302;
+                Assert.Equal(terms.InDispatchingCannotHunt, warning());
+
+                harness.Do("tap tabList2");
+                var screen = harness.Screen();
+                Assert.Contains(UnitPanel + "huntButton: Hunt (disabled)", screen);
+                Assert.DoesNotContain(UnitPanel + "huntText: ", screen);
+            }
+        }
+    }
+}

@@ -61,6 +61,7 @@ namespace FennoRo.Stubs
             RegisterMobage();
             RegisterShop();
             RegisterCity();
+            RegisterDungeon();
 
             Listen(port);
             Task.Run(Serve);

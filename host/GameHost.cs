@@ -153,18 +153,21 @@ namespace FennoRo.Host
             {
                 component.transform.Find(inactive).gameObject.active = false;
             }
-            foreach (var array in scene.Arrays)
+            foreach (var array in scene.Arrays.Where(a => HasField(component, a.Key)))
             {
-                var items = (System.Collections.IList)FieldValue(component, array.Key);
+                // a path of fields: the array of the component at its end
+                var names = array.Key.Split('.');
+                var owner = (Component)names.Take(names.Length - 1).Aggregate((object)component, FieldValue);
+                var items = (System.Collections.IList)FieldValue(owner, names.Last());
                 var type = items.GetType().IsArray ? items.GetType().GetElementType() : items.GetType().GetGenericArguments()[0];
                 var filled = Array.CreateInstance(type, array.Value);
                 for (var i = 0; i < array.Value; i++)
                 {
-                    var child = Player.NewSceneObject(array.Key + (i + 1));
-                    child.transform.parent = component.transform;
+                    var child = Player.NewSceneObject(names.Last() + (i + 1));
+                    child.transform.parent = owner.transform;
                     filled.SetValue(child.AddComponent(type), i);
                 }
-                SetField(component, array.Key, items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
+                SetField(owner, names.Last(), items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
             }
         }
 

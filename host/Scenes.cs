@@ -19,7 +19,7 @@ namespace FennoRo.Host
             public Type[] Roots;
             public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
             public string[] Objects = { };     // other named objects of the scene that the code finds by name
-            public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field -> length
+            public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field (path of fields) -> length
             public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene (its path of fields, "" for the root), or to a prefab of Prefabs
             public Dictionary<string, object> Values = new Dictionary<string, object>();  // other values the scene file sets: field (path of fields) -> value
             public Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>();   // components the scene file puts on an object of a field (path of fields) -> types
@@ -36,6 +36,14 @@ namespace FennoRo.Host
             { "WorldSelection", new Scene { Roots = new[] { typeof(WorldSelectionController) } } },
             { "WorldSwitching", new Scene { Roots = new[] { typeof(WorldSwitchingController) }, Footer = true } },
             { "UserRegistration", new Scene { Roots = new[] { typeof(RegisterNewWorldController) }, Objects = new[] { "UIPanelManager" },
+                Links = { { "userNameEntryView.goddessSpeechView", "goddessSpeech" } },
+                Inactive = new[] { "userNameEntryView", "locationSelectView", "userNameEntryView/userRegistrationConfirmDialog" },
+                Panels = new[] { "goddessSpeech", "userNameEntryView", "locationSelectView" } } },
+            { "TakeOverWorld", new Scene { Roots = new[] { typeof(TakeOverWorldController) }, Inactive = new[] { "noticePanel" } } },
+            { "TakeOverCards", new Scene { Roots = new[] { typeof(InputProxy), typeof(TakeOverCardsController) },
+                Parts = { { "deckView.confirmPanelObject", new[] { typeof(TakeOverCardsConfirmationPanel) } } } } },
+            { "TakeOverConfirmation", new Scene { Roots = new[] { typeof(TakeOverConfirmationController) }, Arrays = { { "view.tickets", 3 } } } },
+            { "TakeOverUserRegistration", new Scene { Roots = new[] { typeof(TakeOverUserRegistrationController) }, Objects = new[] { "UIPanelManager" },
                 Links = { { "userNameEntryView.goddessSpeechView", "goddessSpeech" } },
                 Inactive = new[] { "userNameEntryView", "locationSelectView", "userNameEntryView/userRegistrationConfirmDialog" },
                 Panels = new[] { "goddessSpeech", "userNameEntryView", "locationSelectView" } } },
@@ -95,6 +103,6 @@ namespace FennoRo.Host
         }.Select(name => new KeyValuePair<string, string>(name, "On" + name + "Button")).ToArray();
 
         // Scenes the code names whose code is not in the first commit.
-        public static readonly string[] NotInBuild = { "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin", "LeagueDuel", "TakeOverWorld", "TakeOverUserRegistration" };
+        public static readonly string[] NotInBuild = { "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin", "LeagueDuel" };
     }
 }

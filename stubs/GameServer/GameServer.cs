@@ -60,6 +60,7 @@ namespace FennoRo.Stubs
             RegisterMasters();
             RegisterMobage();
             RegisterShop();
+            RegisterTakeOver();
 
             Listen(port);
             Task.Run(Serve);

@@ -24,6 +24,8 @@ namespace FennoRo.Stubs
         public string ReasonForDeletion;
         public bool IsMaxRegistCount;
         public bool TakingOver;
+        /// <summary>How many cards of each earlier world, besides the main world's, a take-over carries.</summary>
+        public int TakingOverCardNum = 3;
         public bool CanInvite;
         /// <summary>Non-null: the date the world's login news (campaign) last changed; the client shows it once per change.</summary>
         public string CampaignUpdateDate;
@@ -174,6 +176,10 @@ namespace FennoRo.Stubs
         public int UnreadReport;
         public int Presents;
         public string Prefs = "{}";
+        /// <summary>Items kept (tickets), by name: count; a take-over carries them.</summary>
+        public Dictionary<string, int> Items = new Dictionary<string, int>();
+        /// <summary>The transfer offer's first bonus has been received.</summary>
+        public bool TransferOfferRewarded;
         public Dictionary<int, bool> PushNotify = new Dictionary<int, bool>();
         public string SessionId;
 
@@ -359,7 +365,8 @@ namespace FennoRo.Stubs
             return card;
         }
 
-        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") and a rival 1002.</summary>
+        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") and a rival 1002;
+        /// world 3, an earlier world of the demo account (its player "DemoSage"), and world 4, open for take-over.</summary>
         public void Seed()
         {
             var now = server.Clock();
@@ -405,6 +412,27 @@ namespace FennoRo.Stubs
             Accounts[rivalAccount.LoginToken] = rivalAccount;
             var rival = CreatePlayer(World(1), rivalAccount.LoginToken, "Rival", 2, 4);
             rival.IsTutorial = false;
+
+            // the take-over: the demo account's players of worlds 1 and 3 are its sources in world 4
+            demo.Items["Gacha ticket"] = 1;
+            Worlds.Add(new World
+            {
+                Id = 3, Name = "Kalevala", Comment = "An earlier world of the stand-in",
+                Start = now.Date.AddDays(-200), End = now.Date.AddDays(5),
+            });
+            Worlds.Add(new World
+            {
+                Id = 4, Name = "Pohjola", Comment = "A new world: carry your cards from the earlier worlds",
+                Start = now.Date, End = now.Date.AddDays(120), TakingOver = true,
+            });
+            var sage = CreatePlayer(World(3), demoAccount.LoginToken, "DemoSage", 2, 2);
+            sage.IsTutorial = false;
+            sage.Cp = 300;
+            sage.Items["Gacha ticket"] = 2;
+            sage.Items["Stamina potion"] = 3;
+            var strong = AddCard(sage, 3);
+            strong.UnionCount = 20;
+            strong.Status = new List<double> { 6000, 6000, 2000, 2500, 1000, 2, 40 };
         }
     }
 }

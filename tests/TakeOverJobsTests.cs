@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FennoRo.Models;
+using FennoRo.RPC;
+using UnityEngine;
+using Xunit;
+
+namespace FennoRo.Tests
+{
+    // The take-over of cards to a new world, each job run from the program's start in the host: Title →
+    // WorldSelection → Pohjola (world 4, open for take-over) → register. The demo account's sources: Fenno
+    // (world 1, DemoLord, 5 cards, an SR among them) and Kalevala (world 3, DemoSage, 3 cards, one strong).
+    public class TakeOverJobsTests
+    {
+        static Harness ToTakeOverWorld()
+        {
+            var harness = new Harness();
+            File.WriteAllText(Application.temporaryCachePath + "LoginToken.dat", "demo-login-token");
+            harness.Boot();
+            harness.Do("tap backButton", 60);
+            harness.Do("tap startButton", 60);
+            harness.Do("tap worldListItemPrefab(Clone)#4");
+            harness.Do("tap registButton", 150);
+            return harness;
+        }
+
+        // The main world (all its cards are carried): Fenno is the first item, Kalevala the third.
+        static void ChooseMainWorld(Harness harness, string item)
+        {
+            harness.Do("tap closeButton", 10);
+            harness.Do("tap " + item + "/selectionButton", 10);
+            harness.Do("tap rightButton", 150);
+        }
+
+        // Fenno as the main world; Kalevala's 3 cards are within the limit of 3, so all are set: Done, Next.
+        static void ToConfirmation(Harness harness)
+        {
+            ChooseMainWorld(harness, "worldListItemPrefab(Clone)");
+            harness.Do("tap rightButton", 10);
+            harness.Do("tap exitButton");
+            harness.Do("tap confirmPanelObject/nextButton", 150);
+        }
+
+        [Fact]
+        public void ChoosesTheWorldToTakeOverFrom()
+        {
+            using (var harness = ToTakeOverWorld())
+            {
+                var screen = harness.Screen();
+                Assert.Contains("scene: TakeOverWorld", screen);
+                Assert.Contains("noticeMessage: 3 cards can be taken over.", screen);
+                Assert.Contains("worldListItemPrefab(Clone)/userName: DemoLord", screen);
+                Assert.Contains("worldListItemPrefab(Clone)/cardNum: 5", screen);
+                Assert.Contains("worldListItemPrefab(Clone)#2/selectionButton: Take over main world (disabled)", screen);
+                Assert.Contains("worldListItemPrefab(Clone)#3/userName: DemoSage", screen);
+
+                ChooseMainWorld(harness, "worldListItemPrefab(Clone)#3");
+                Assert.Equal(3, GameModel.Current.TakeOver.SelectWorldId);
+                screen = harness.Screen();
+                Assert.Contains("scene: TakeOverCards", screen);
+                Assert.Contains("titleDeck: Take over cards (Fenno)", screen);
+            }
+        }
+
+        [Fact]
+        public void ChoosesTheCardsToCarry()
+        {
+            using (var harness = ToTakeOverWorld())
+            {
+                // Fenno's 5 cards, more than the limit: none is set, and Done asks for 3
+                ChooseMainWorld(harness, "worldListItemPrefab(Clone)#3");
+                harness.Do("tap rightButton", 10);
+                Assert.Contains("takeOverCardCount: 0/3", harness.Screen());
+                harness.Do("tap exitButton");
+                Assert.Contains("dialogText: Choose 3 cards.", harness.Screen());
+                harness.Do("tap rightButton");
+                harness.Do("tap backButton", 90);
+                Assert.Contains("scene: TakeOverWorld", harness.Screen());
+
+                // Kalevala's 3 cards are all set; going back with cards set asks first
+                ChooseMainWorld(harness, "worldListItemPrefab(Clone)");
+                Assert.Contains("Welcome to Kalevala. 3 cards are taken over.", harness.Screen());
+                harness.Do("tap rightButton", 10);
+                Assert.Contains("takeOverCardCount: 3/3", harness.Screen());
+                harness.Do("tap backButton");
+                Assert.Contains("dialogText: Take over set card warning", harness.Screen());
+                harness.Do("tap leftButton");
+
+                harness.Do("tap exitButton");
+                var screen = harness.Screen();
+                Assert.Contains("takeOverCardsOfWorldMessage: Kalevala: 3 cards", screen);
+                Assert.Contains("cardNameButton: Garrick the Guard", screen);
+                harness.Do("tap confirmPanelObject/nextButton", 150);
+                Assert.Contains("scene: TakeOverConfirmation", harness.Screen());
+                var chosen = GameModel.Current.TakeOver.SubWorldCards.Single();
+                Assert.Equal(3, chosen.WorldId);
+                Assert.Equal(harness.Server.State.FindPlayer("demo-login-token", 3).Cards.Select(c => c.CardId), chosen.CardId);
+            }
+        }
+
+        [Fact]
+        public void ConfirmationShowsCpItemsAndCardsPerWorld()
+        {
+            using (var harness = ToTakeOverWorld())
+            {
+                ToConfirmation(harness);
+
+                var screen = harness.Screen();
+                Assert.Contains("worldName: Take over after world:Pohjola", screen);
+                Assert.Contains("cpAmount: CP:800", screen);
+                Assert.Contains("tickets1: Gacha ticket×3", screen);
+                Assert.Contains("tickets2: Stamina potion×3", screen);
+                Assert.Contains("cardsOfMainWorld: All cards of Fenno", screen);
+                Assert.Contains("takeOverCardsOfWorld: Kalevala: 3 cards", screen);
+                Assert.Contains("cardNameButton: Sylph Archer", screen);
+                Assert.Contains("combatPower: Combat power / 11500", screen);
+            }
+        }
+
+        [Fact]
+        public void RegistersWithTheCarriedCardsAndTheNextLoginFindsThem()
+        {
+            using (var harness = ToTakeOverWorld())
+            {
+                ToConfirmation(harness);
+                harness.Do("tap decisionButton", 120);
+                Assert.Contains("nameInputField: DemoLord", harness.Screen());
+                harness.Do("tap nextButton");
+                harness.Do("tap AcceptButton", 120);
+                harness.Do("tap goddessSpeech/conversationView/tapButton", 90);
+                harness.Do("tap goddessSpeech/conversationView/tapButton", 120);
+                Assert.Contains("scene: LoginBonus", harness.Screen());
+
+                var state = harness.Server.State;
+                var player = state.FindPlayer("demo-login-token", 4);
+                var carried = state.FindPlayer("demo-login-token", 1).Cards.Concat(state.FindPlayer("demo-login-token", 3).Cards).Select(c => c.CardNumber);
+                Assert.Equal("DemoLord", player.Name);
+                Assert.Equal(10, player.Cards.Count);    // the 2 starting cards and the 8 carried
+                Assert.Equal(carried.OrderBy(n => n), player.Cards.Skip(2).Select(c => c.CardNumber).OrderBy(n => n));
+                Assert.Equal(50 + 800, player.Cp);
+                Assert.Equal(3, player.Items["Gacha ticket"]);
+
+                // log in again: City's footer, WorldSwitching, Pohjola (the third registered world)
+                harness.Do("tap NextButton", 90);
+                harness.Do("tap Title", 90);
+                harness.Do("tap radioButtonPrefab(Clone)#3");
+                harness.Do("tap startButton", 150);
+                Assert.Contains("scene: City", harness.Screen());
+                Assert.Equal(4, GameModel.Current.World.WorldId);
+                var cards = GameModel.Current.Card.Cards;
+                Assert.Equal(10, cards.Count());
+                Assert.Contains(cards, c => c.Status[1] == 6000);
+            }
+        }
+
+        // The sub worlds: the registered worlds other than the main one, stepped forward and back; the cards set per
+        // world; the warning about the SR or strong cards left behind.
+        [Fact]
+        public void SubWorldRules()
+        {
+            using (var harness = new Harness())
+            {
+                var model = new TakeOverModel(GameModel.Current);
+                model.TakingOverWorldInfo.AddRange(new[]
+                {
+                    new TakingOverWorldInfo(1, "A", "a", true, 5), new TakingOverWorldInfo(2, "B", null, false, null),
+                    new TakingOverWorldInfo(3, "C", "c", true, 4), new TakingOverWorldInfo(5, "E", "e", true, 2),
+                });
+                model.SelectWorldId = 3;
+                Assert.Equal(1, model.GetSubWorld().WorldId);
+                Assert.True(model.IsNextSubWorld());
+                Assert.True(model.ForwardSubWorld());
+                Assert.Equal(5, model.GetSubWorld().WorldId);
+                Assert.False(model.IsNextSubWorld());
+                Assert.True(model.BackSubWorld());
+                Assert.Equal(1, model.GetSubWorld().WorldId);
+                Assert.False(model.BackSubWorld());
+                Assert.False(model.IsPlayTakeOverWorldSingle());
+
+                model.SetSubWorldCards(1, new List<int> { 7 });
+                model.SetSubWorldCards(1, new List<int> { 8, 9 });
+                Assert.Equal(new[] { 8, 9 }, model.GetSubWorldCardIds(1));
+                Assert.Null(model.GetSubWorldCardIds(5));
+                model.SelectWorldId = 1;
+                Assert.Empty(model.SubWorldCards);
+                Assert.Equal(3, model.GetSubWorld().WorldId);
+
+                model.TakingOverWorldInfo.RemoveAll(w => w.WorldId != 1);
+                model.SelectWorldId = 1;
+                Assert.Null(model.GetSubWorld());
+                Assert.True(model.IsPlayTakeOverWorldSingle());
+            }
+
+            using (var harness = ToTakeOverWorld())
+            {
+                var terms = TermDefinition.Instance;
+                ChooseMainWorld(harness, "worldListItemPrefab(Clone)#3");
+                var takeOver = GameModel.Current.TakeOver;
+                var fenno = takeOver.SubWorldCardCharacterCache[1];
+                var ids = fenno.Select(c => c.CardId).ToList();
+                var sr = fenno.Single(c => c.CardNumber == 5).CardId;
+                Assert.Equal(string.Empty, takeOver.GetImportantCardsMessage(ids, fenno));
+                Assert.Equal(terms.TakeOverImportantCardsOfSR + terms.Of + terms.Card, takeOver.GetImportantCardsMessage(ids.Where(id => id != sr), fenno));
+
+                harness.Do("tap rightButton", 10);
+                harness.Do("tap backButton", 90);
+                ChooseMainWorld(harness, "worldListItemPrefab(Clone)");
+                var kalevala = takeOver.SubWorldCardCharacterCache[3];
+                Assert.Equal(string.Format(terms.TakeOverImportantCardsOfCombatPower, 10000) + terms.Of + terms.Card,
+                    takeOver.GetImportantCardsMessage(new int[0], kalevala));
+            }
+        }
+    }
+}

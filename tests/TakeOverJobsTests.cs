@@ -144,7 +144,8 @@ namespace FennoRo.Tests
                 // log in again: City's footer, WorldSwitching, Pohjola (the third registered world)
                 harness.Do("tap NextButton", 90);
                 harness.Do("tap Title", 90);
-                harness.Do("tap radioButtonPrefab(Clone)#3");
+                harness.Do("tap wordItem(Clone)#3/radioButtonPrefab(Clone)");
+                Assert.Contains("worldName: Pohjola", harness.Screen());
                 harness.Do("tap startButton", 150);
                 Assert.Contains("scene: City", harness.Screen());
                 Assert.Equal(4, GameModel.Current.World.WorldId);

@@ -62,6 +62,7 @@ namespace FennoRo.Stubs
             RegisterShop();
             RegisterCity();
             RegisterDungeon();
+            RegisterTakeOver();
 
             Listen(port);
             Task.Run(Serve);

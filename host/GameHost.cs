@@ -29,7 +29,14 @@ namespace FennoRo.Host
             {
                 foreach (var type in prefab.Value)
                 {
-                    Resources.Load(prefab.Key, type);
+                    Prefab(prefab.Key).GetComponent(type);
+                }
+            }
+            foreach (var prefab in Scenes.PrefabArrays)
+            {
+                foreach (var array in prefab.Value)
+                {
+                    FillArray(Prefab(prefab.Key).GetComponents<Component>().First(c => HasField(c, array.Key)), array.Key, array.Value);
                 }
             }
             Player.LoadScene(Scenes.First);
@@ -51,6 +58,24 @@ namespace FennoRo.Host
                 go.active = false;
                 Configure(go.AddComponent(type), scene);
                 objects.Add(go);
+            }
+            foreach (var part in scene.Components)
+            {
+                var path = part.Key.Split(new[] { '/' }, 2);
+                var owner = objects.First(go => go.name == path[0]).transform.Find(path[1]).gameObject;
+                foreach (var type in part.Value)
+                {
+                    owner.GetComponent(type);
+                }
+            }
+            // the prefab assets that the scene's serialized fields name
+            foreach (var component in objects.SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>(true)))
+            {
+                foreach (var asset in scene.Assets.Where(asset => HasField(component, asset.Key) && FieldValue(component, asset.Key) is GameObject))
+                {
+                    UnityEngine.Object.Destroy((GameObject)FieldValue(component, asset.Key));
+                    SetField(component, asset.Key, Prefab(asset.Value));
+                }
             }
             foreach (var go in objects)
             {
@@ -118,43 +143,71 @@ namespace FennoRo.Host
             return item;
         }
 
-        // The scene's own settings of its root component: links, saved-inactive objects, filled arrays.
+        // The scene's own settings of its root components: links, saved-inactive objects, filled arrays (each on the root it names).
         static void ConfigureRoot(Component component, Scenes.Scene scene)
         {
             foreach (var link in scene.Links)
             {
                 var path = link.Key.Split('.');
+                // "/Name": another root object of the scene, made before this one
+                var other = link.Value.StartsWith("/");
+                if (!HasField(component, path[0]) || (!other && !HasField(component, link.Value.Split('.')[0]))) continue;
                 var owner = path.Take(path.Length - 1).Aggregate((object)component, FieldValue);
-                SetField(owner, path.Last(), link.Value.Split('.').Aggregate((object)component, FieldValue));
+                var value = other ? Player.Roots().First(go => go.name == link.Value.Substring(1))
+                    : link.Value.Split('.').Aggregate((object)component, FieldValue);
+                if (owner.GetType().GetField(path.Last(), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType.IsInstanceOfType(value))
+                {
+                    SetField(owner, path.Last(), value);
+                }
             }
             for (var i = 0; i < scene.Panels.Length; i++)
             {
+                if (component.transform.Find(scene.Panels[i]) == null) continue;
                 var panel = component.transform.Find(scene.Panels[i]).GetComponent<UIPanel>();
                 panel.index = i;
                 GameObject.Find("UIPanelManager").GetComponent<UIPanelManager>().AddChild(panel.gameObject);
             }
-            foreach (var inactive in scene.Inactive)
+            foreach (var inactive in scene.Inactive.Where(path => component.transform.Find(path) != null))
             {
                 component.transform.Find(inactive).gameObject.active = false;
             }
-            foreach (var array in scene.Arrays)
+            foreach (var array in scene.Arrays.Where(array => HasField(component, array.Key)))
             {
-                var items = (System.Collections.IList)FieldValue(component, array.Key);
-                var type = items.GetType().IsArray ? items.GetType().GetElementType() : items.GetType().GetGenericArguments()[0];
-                var filled = Array.CreateInstance(type, array.Value);
-                for (var i = 0; i < array.Value; i++)
-                {
-                    var child = Player.NewSceneObject(array.Key + (i + 1));
-                    child.transform.parent = component.transform;
-                    filled.SetValue(child.AddComponent(type), i);
-                }
-                SetField(component, array.Key, items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
+                FillArray(component, array.Key, array.Value);
             }
+        }
+
+        // A serialized array or list of objects or components, filled with new children of the component's object.
+        static void FillArray(Component component, string field, int length)
+        {
+            var items = (System.Collections.IList)FieldValue(component, field);
+            var type = items.GetType().IsArray ? items.GetType().GetElementType() : items.GetType().GetGenericArguments()[0];
+            var filled = Array.CreateInstance(type, length);
+            for (var i = 0; i < length; i++)
+            {
+                var child = Player.NewSceneObject(field + (i + 1));
+                child.transform.parent = component.transform;
+                filled.SetValue(type == typeof(GameObject) ? (object)child : child.AddComponent(type), i);
+            }
+            SetField(component, field, items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
+        }
+
+        // A prefab asset, or with "path:child/path" a child of it.
+        static GameObject Prefab(string key)
+        {
+            var path = key.Split(':');
+            var prefab = (GameObject)Resources.Load(path[0], typeof(GameObject));
+            return path.Length == 1 ? prefab : prefab.transform.Find(path[1]).gameObject;
         }
 
         static string Text(string path)
         {
             return ((TextAsset)Resources.Load(path, typeof(TextAsset))).text;
+        }
+
+        static bool HasField(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) != null;
         }
 
         static object FieldValue(object target, string name)

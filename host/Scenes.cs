@@ -23,7 +23,24 @@ namespace FennoRo.Host
             public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene
             public string[] Inactive = { };    // objects saved inactive (panels and dialogs not shown yet), as paths under the root
             public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
+            public Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>();  // components of other objects: "Root/path/under/it" -> types
+            public Dictionary<string, string> Assets = new Dictionary<string, string>();    // serialized prefab fields (by name) of the scene's components -> prefab path
         }
+
+        // The card list and deck view under a deck scene's view (Deck, Union).
+        static Dictionary<string, Type[]> DeckComponents(string root)
+        {
+            return new Dictionary<string, Type[]>
+            {
+                { root + "/deckViewGameObject", new[] { typeof(DeckView), typeof(CardDragView) } },
+                { root + "/deckViewGameObject/cardListViewGameObject", new[] { typeof(CardListView) } },
+            };
+        }
+
+        static readonly Dictionary<string, string> CardAssets = new Dictionary<string, string>
+        {
+            { "cardPrefab", "Card/Prefabs/CardThumbnail" }, { "cardThumbnailPrefab", "Card/Prefabs/CardThumbnail" },
+        };
 
         public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene>
         {
@@ -42,12 +59,28 @@ namespace FennoRo.Host
             { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
             { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
+            { "Deck", new Scene { Roots = new[] { typeof(InputProxy), typeof(CardDeckView), typeof(DeckInitializer) }, Footer = true,
+                Links = { { "deckView", "/CardDeckView" } }, Components = DeckComponents("CardDeckView"), Assets = CardAssets } },
+            { "Union", new Scene { Roots = new[] { typeof(InputProxy), typeof(UnionDeckView), typeof(DeckInitializer) }, Footer = true,
+                Links = { { "deckView", "/UnionDeckView" } }, Components = DeckComponents("UnionDeckView"), Assets = CardAssets } },
+            { "UnionHistory", new Scene { Roots = new[] { typeof(UnionHistoryController) }, Footer = true } },
         };
 
-        // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path -> its root's components.
+        // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path (":child/path"
+        // for a child of it) -> its components.
         public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
         {
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
+            { "Card/Prefabs/CardThumbnail", new[] { typeof(CardThumbnailView) } },
+            { "Card/Prefabs/CardThumbnail:Button", new[] { typeof(UIButton) } },
+            { "Card/Prefabs/CardDetailPanel:StatusView", new[] { typeof(CardStatusView) } },
+            { "Card/Prefabs/CardDetailPanel:SkillView", new[] { typeof(CardSkillView) } },
+        };
+
+        // The serialized arrays a prefab fills: prefab path (":child/path") -> field -> length.
+        public static readonly Dictionary<string, Dictionary<string, int>> PrefabArrays = new Dictionary<string, Dictionary<string, int>>
+        {
+            { "Card/Prefabs/CardDetailPanel:StatusView", new Dictionary<string, int> { { "statusList", 11 } } },
         };
 
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.

@@ -56,17 +56,16 @@ namespace FennoRo.Host
             {
                 var go = Player.NewSceneObject(type.Name);
                 go.active = false;
-                Configure(go.AddComponent(type), scene);
-                objects.Add(go);
-            }
-            foreach (var part in scene.Components)
-            {
-                var path = part.Key.Split(new[] { '/' }, 2);
-                var owner = objects.First(go => go.name == path[0]).transform.Find(path[1]).gameObject;
-                foreach (var type in part.Value)
+                var component = go.AddComponent(type);
+                foreach (var part in scene.Components.Where(part => part.Key.StartsWith(go.name + "/")))
                 {
-                    owner.GetComponent(type);
+                    foreach (var other in part.Value)
+                    {
+                        go.transform.Find(part.Key.Substring(go.name.Length + 1)).gameObject.GetComponent(other);
+                    }
                 }
+                Configure(component, scene);
+                objects.Add(go);
             }
             // the prefab assets that the scene's serialized fields name
             foreach (var component in objects.SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>(true)))
@@ -155,7 +154,12 @@ namespace FennoRo.Host
                 var owner = path.Take(path.Length - 1).Aggregate((object)component, FieldValue);
                 var value = other ? Player.Roots().First(go => go.name == link.Value.Substring(1))
                     : link.Value.Split('.').Aggregate((object)component, FieldValue);
-                if (owner.GetType().GetField(path.Last(), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType.IsInstanceOfType(value))
+                var type = owner.GetType().GetField(path.Last(), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType;
+                if (other && typeof(Component).IsAssignableFrom(type))
+                {
+                    value = ((GameObject)value).GetComponent(type);
+                }
+                if (type.IsInstanceOfType(value))
                 {
                     SetField(owner, path.Last(), value);
                 }
@@ -264,6 +268,14 @@ namespace FennoRo.Host
                         field.Type(parts.Length > 2 ? parts[2] : "");
                     }
                     break;
+                case "drag":
+                    var dragged = Find(parts.Length > 1 ? parts[1] : "") as AutoSpriteControlBase;
+                    var point = parts.Length > 2 ? Point(parts[2]) : null;
+                    if (dragged != null && point != null)
+                    {
+                        Drag(dragged, point.Value);
+                    }
+                    break;
                 case "hook":
                     // the objects the device plugins send their messages to
                     foreach (var receiver in new[] { "WebHookController", "MobageListener" })
@@ -278,10 +290,58 @@ namespace FennoRo.Host
                 case "quit":
                     return false;
                 default:
-                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, type <name> <text>, hook <method> <arg>, quit");
+                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, type <name> <text>, drag <name|path> <name|path|x,y>, hook <method> <arg>, quit");
                     break;
             }
             return true;
+        }
+
+        // A finger drag: the pointer presses the control, moves to the point and is lifted there; EZ GUI hands the control
+        // PRESS, DRAG and RELEASE_OFF, and the mouse that the game's touch layer reads moves the same way.
+        void Drag(AutoSpriteControlBase control, Vector3 to)
+        {
+            var from = control.transform.position;
+            if (!control.controlIsEnabled || control.IsHidden())
+            {
+                Out.WriteLine("not draggable: " + Path(control.transform));
+                return;
+            }
+            try
+            {
+                UnityEngine.Input.SetMouse(from, true);
+                Pointer(control, POINTER_INFO.INPUT_EVENT.PRESS, from, from);
+                Player.Frames(2);
+                UnityEngine.Input.SetMouse(to, true);
+                Pointer(control, POINTER_INFO.INPUT_EVENT.DRAG, from, to);
+                Player.Frames(2);
+            }
+            finally
+            {
+                UnityEngine.Input.SetMouse(to, false);
+            }
+            Pointer(control, POINTER_INFO.INPUT_EVENT.RELEASE_OFF, from, to);
+        }
+
+        static void Pointer(AutoSpriteControlBase control, POINTER_INFO.INPUT_EVENT evt, Vector3 from, Vector3 at)
+        {
+            var ptr = POINTER_INFO.For(control, evt);
+            ptr.origPos = from;
+            ptr.devicePos = at;
+            control.OnInput(ref ptr);
+        }
+
+        // "x,y" (world coordinates), or the position of a visible control.
+        Vector3? Point(string text)
+        {
+            var xy = text.Split(',');
+            float x, y;
+            if (xy.Length == 2 && float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+                && float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y))
+            {
+                return new Vector3(x, y, 0f);
+            }
+            var target = Find(text) as Component;
+            return target == null ? (Vector3?)null : target.transform.position;
         }
 
         static bool Tap(object control)

@@ -34,12 +34,14 @@ namespace FennoRo.Host
             {
                 { root + "/deckViewGameObject", new[] { typeof(DeckView), typeof(CardDragView) } },
                 { root + "/deckViewGameObject/cardListViewGameObject", new[] { typeof(CardListView) } },
+                { root + "/deckViewGameObject/sortDialogPanel", new[] { typeof(SortDialogWindow) } },
             };
         }
 
         static readonly Dictionary<string, string> CardAssets = new Dictionary<string, string>
         {
             { "cardPrefab", "Card/Prefabs/CardThumbnail" }, { "cardThumbnailPrefab", "Card/Prefabs/CardThumbnail" },
+            { "listItemPrefab", "Common/Prefabs/SortListItem" },
         };
 
         public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene>
@@ -60,9 +62,11 @@ namespace FennoRo.Host
             { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
             { "Deck", new Scene { Roots = new[] { typeof(InputProxy), typeof(CardDeckView), typeof(DeckInitializer) }, Footer = true,
-                Links = { { "deckView", "/CardDeckView" } }, Components = DeckComponents("CardDeckView"), Assets = CardAssets } },
+                Objects = new[] { "UIPanelManager" }, Links = { { "deckView", "/CardDeckView" }, { "panelManager", "/UIPanelManager" } }, Components = DeckComponents("CardDeckView"), Assets = CardAssets,
+                Inactive = new[] { "deckViewGameObject/sortDialogPanel", "costUpDailogGameObject", "unitSelectPanel" } } },
             { "Union", new Scene { Roots = new[] { typeof(InputProxy), typeof(UnionDeckView), typeof(DeckInitializer) }, Footer = true,
-                Links = { { "deckView", "/UnionDeckView" } }, Components = DeckComponents("UnionDeckView"), Assets = CardAssets } },
+                Objects = new[] { "UIPanelManager" }, Links = { { "deckView", "/UnionDeckView" }, { "uiPanelManager", "/UIPanelManager" } }, Components = DeckComponents("UnionDeckView"), Assets = CardAssets,
+                Inactive = new[] { "deckViewGameObject/sortDialogPanel" } } },
             { "UnionHistory", new Scene { Roots = new[] { typeof(UnionHistoryController) }, Footer = true } },
         };
 
@@ -73,6 +77,8 @@ namespace FennoRo.Host
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
             { "Card/Prefabs/CardThumbnail", new[] { typeof(CardThumbnailView) } },
             { "Card/Prefabs/CardThumbnail:Button", new[] { typeof(UIButton) } },
+            { "Common/Prefabs/SortListItem", new[] { typeof(UIListItemContainer) } },
+            { "Common/Prefabs/SortListItem:Radio", new[] { typeof(UIButton) } },
             { "Card/Prefabs/CardDetailPanel:StatusView", new[] { typeof(CardStatusView) } },
             { "Card/Prefabs/CardDetailPanel:SkillView", new[] { typeof(CardSkillView) } },
         };

@@ -59,6 +59,7 @@ namespace FennoRo.Stubs
             RegisterStartup();
             RegisterMasters();
             RegisterMobage();
+            RegisterCards();
 
             Listen(port);
             Task.Run(Serve);

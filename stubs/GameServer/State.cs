@@ -162,6 +162,8 @@ namespace FennoRo.Stubs
         public List<JObject> QueueTerritory = new List<JObject>();
         public List<JObject> ChargeStatus = new List<JObject>();
         public List<JObject> AddcostStatus = new List<JObject>();
+        /// <summary>Skills kept in the stock (the client's SkillStock: stock_id, skill).</summary>
+        public List<JObject> SkillStock = new List<JObject>();
         public int UnreadMail;
         public int UnreadReport;
         public int Presents;

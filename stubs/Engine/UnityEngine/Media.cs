@@ -26,7 +26,8 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float aspect => (float)Screen.width / Screen.height;
-        public Rect pixelRect => new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height);
+        // Screen and world coordinates are the same here, and the GUI is laid out around the origin: the screen is centred on it.
+        public Rect pixelRect => new Rect((m_Rect.x - 0.5f) * Screen.width, (m_Rect.y - 0.5f) * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height);
         public float pixelWidth => pixelRect.width;
         public float pixelHeight => pixelRect.height;
 

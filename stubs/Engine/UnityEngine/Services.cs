@@ -394,19 +394,34 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // No touches, no mouse buttons, no keys: the game's own touch layer stays idle; taps come through EZ GUI.
+    // No touches and no keys; taps come through EZ GUI. The mouse (the editor's pointer, which the game's own touch
+    // layer reads) moves and presses its left button only when the host drags (SetMouse).
     public sealed class Input
     {
+        private static bool mouseHeld;
+        private static int mouseChangedFrame = -1;
+
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
         public static bool multiTouchEnabled { get; set; }
-        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector3 mousePosition { get; private set; }
         public static Vector3 acceleration => Vector3.zero;
         public static bool anyKey => false;
         public static Touch GetTouch(int index) => new Touch();
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
+        public static bool GetMouseButtonDown(int button) => GetMouseButton(button) && mouseChangedFrame == Time.frameCount;
+        public static bool GetMouseButtonUp(int button) => button == 0 && !mouseHeld && mouseChangedFrame == Time.frameCount;
+
+        // Host-facing: moves the pointer (screen = world here) and holds or releases the left button from the next frame.
+        public static void SetMouse(Vector3 position, bool held)
+        {
+            mousePosition = position;
+            if (held != mouseHeld)
+            {
+                mouseHeld = held;
+                mouseChangedFrame = Time.frameCount + 1;
+            }
+        }
         public static bool GetKey(KeyCode key) => false;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;

@@ -39,6 +39,7 @@ namespace FennoRo.Host
                     FillArray(Prefab(prefab.Key).GetComponents<Component>().First(c => HasField(c, array.Key)), array.Key, array.Value);
                 }
             }
+            SetFields(Scenes.Prefabs.Keys.Select(key => Prefab(key.Split(':')[0])).Distinct().ToList(), Scenes.PrefabFields);
             Player.LoadScene(Scenes.First);
         }
 
@@ -67,15 +68,7 @@ namespace FennoRo.Host
                 Configure(component, scene);
                 objects.Add(go);
             }
-            // the prefab assets that the scene's serialized fields name
-            foreach (var component in objects.SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>(true)))
-            {
-                foreach (var asset in scene.Assets.Where(asset => HasField(component, asset.Key) && FieldValue(component, asset.Key) is GameObject))
-                {
-                    UnityEngine.Object.Destroy((GameObject)FieldValue(component, asset.Key));
-                    SetField(component, asset.Key, Prefab(asset.Value));
-                }
-            }
+            SetFields(objects, scene.Fields);
             foreach (var go in objects)
             {
                 go.active = true;
@@ -142,6 +135,26 @@ namespace FennoRo.Host
             return item;
         }
 
+        // Serialized fields (by name) of the objects' components that name other objects of the scene or prefab assets;
+        // the placeholder made for such a field goes.
+        static void SetFields(IEnumerable<GameObject> objects, Dictionary<string, string> fields)
+        {
+            foreach (var component in objects.SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>(true)).ToList())
+            {
+                foreach (var field in fields.Where(field => HasField(component, field.Key)))
+                {
+                    var old = FieldValue(component, field.Key);
+                    var value = Resolve(field.Value, Field(component, field.Key).FieldType);
+                    var placeholder = old as GameObject ?? (old is Component ? ((Component)old).gameObject : null);
+                    if (placeholder != null && !ReferenceEquals(old, value) && placeholder.name == field.Key && placeholder.transform.parent == component.transform)
+                    {
+                        UnityEngine.Object.Destroy(placeholder);
+                    }
+                    SetField(component, field.Key, value);
+                }
+            }
+        }
+
         // The scene's own settings of its root components: links, saved-inactive objects, filled arrays (each on the root it names).
         static void ConfigureRoot(Component component, Scenes.Scene scene)
         {
@@ -152,13 +165,8 @@ namespace FennoRo.Host
                 var other = link.Value.StartsWith("/");
                 if (!HasField(component, path[0]) || (!other && !HasField(component, link.Value.Split('.')[0]))) continue;
                 var owner = path.Take(path.Length - 1).Aggregate((object)component, FieldValue);
-                var value = other ? Player.Roots().First(go => go.name == link.Value.Substring(1))
-                    : link.Value.Split('.').Aggregate((object)component, FieldValue);
-                var type = owner.GetType().GetField(path.Last(), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FieldType;
-                if (other && typeof(Component).IsAssignableFrom(type))
-                {
-                    value = ((GameObject)value).GetComponent(type);
-                }
+                var type = Field(owner, path.Last()).FieldType;
+                var value = other ? Resolve(link.Value, type) : link.Value.Split('.').Aggregate((object)component, FieldValue);
                 if (type.IsInstanceOfType(value))
                 {
                     SetField(owner, path.Last(), value);
@@ -196,6 +204,23 @@ namespace FennoRo.Host
             SetField(component, field, items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
         }
 
+        // "/Root/path/under/it": an object of the scene; otherwise a prefab asset. A component field gets its component.
+        static object Resolve(string value, Type type)
+        {
+            GameObject go;
+            if (value.StartsWith("/"))
+            {
+                var path = value.Substring(1).Split(new[] { '/' }, 2);
+                go = Player.Roots().First(root => root.name == path[0]);
+                go = path.Length == 1 ? go : go.transform.Find(path[1]).gameObject;
+            }
+            else
+            {
+                go = Prefab(value);
+            }
+            return typeof(Component).IsAssignableFrom(type) ? (object)go.GetComponent(type) : go;
+        }
+
         // A prefab asset, or with "path:child/path" a child of it.
         static GameObject Prefab(string key)
         {
@@ -209,19 +234,24 @@ namespace FennoRo.Host
             return ((TextAsset)Resources.Load(path, typeof(TextAsset))).text;
         }
 
+        static FieldInfo Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        }
+
         static bool HasField(object target, string name)
         {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) != null;
+            return Field(target, name) != null;
         }
 
         static object FieldValue(object target, string name)
         {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+            return Field(target, name).GetValue(target);
         }
 
         static void SetField(object target, string name, object value)
         {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+            Field(target, name).SetValue(target, value);
         }
 
         // Runs one command line; false on quit. As in Unity, an exception of the game's input handlers is logged.

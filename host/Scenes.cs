@@ -24,7 +24,7 @@ namespace FennoRo.Host
             public string[] Inactive = { };    // objects saved inactive (panels and dialogs not shown yet), as paths under the root
             public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
             public Dictionary<string, Type[]> Components = new Dictionary<string, Type[]>();  // components of other objects: "Root/path/under/it" -> types
-            public Dictionary<string, string> Assets = new Dictionary<string, string>();    // serialized prefab fields (by name) of the scene's components -> prefab path
+            public Dictionary<string, string> Fields = new Dictionary<string, string>();    // serialized fields (by name) of the scene's components -> "/Root/path" of a scene object, or a prefab path
         }
 
         // The card list and deck view under a deck scene's view (Deck, Union).
@@ -38,11 +38,14 @@ namespace FennoRo.Host
             };
         }
 
-        static readonly Dictionary<string, string> CardAssets = new Dictionary<string, string>
+        static Dictionary<string, string> DeckFields()
         {
-            { "cardPrefab", "Card/Prefabs/CardThumbnail" }, { "cardThumbnailPrefab", "Card/Prefabs/CardThumbnail" },
-            { "listItemPrefab", "Common/Prefabs/SortListItem" },
-        };
+            return new Dictionary<string, string>
+            {
+                { "cardPrefab", "Card/Prefabs/CardThumbnail" }, { "cardThumbnailPrefab", "Card/Prefabs/CardThumbnail" },
+                { "listItemPrefab", "Common/Prefabs/SortListItem" }, { "panelManager", "/UIPanelManager" }, { "uiPanelManager", "/UIPanelManager" },
+            };
+        }
 
         public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene>
         {
@@ -62,11 +65,22 @@ namespace FennoRo.Host
             { "City", new Scene { Roots = new[] { typeof(CityController) }, Footer = true } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true } },
             { "Deck", new Scene { Roots = new[] { typeof(InputProxy), typeof(CardDeckView), typeof(DeckInitializer) }, Footer = true,
-                Objects = new[] { "UIPanelManager" }, Links = { { "deckView", "/CardDeckView" }, { "panelManager", "/UIPanelManager" } }, Components = DeckComponents("CardDeckView"), Assets = CardAssets,
+                Objects = new[] { "UIPanelManager" }, Links = { { "deckView", "/CardDeckView" } }, Components = DeckComponents("CardDeckView"), Fields = DeckFields(),
                 Inactive = new[] { "deckViewGameObject/sortDialogPanel", "costUpDailogGameObject", "unitSelectPanel" } } },
             { "Union", new Scene { Roots = new[] { typeof(InputProxy), typeof(UnionDeckView), typeof(DeckInitializer) }, Footer = true,
-                Objects = new[] { "UIPanelManager" }, Links = { { "deckView", "/UnionDeckView" }, { "uiPanelManager", "/UIPanelManager" } }, Components = DeckComponents("UnionDeckView"), Assets = CardAssets,
-                Inactive = new[] { "deckViewGameObject/sortDialogPanel" } } },
+                Objects = new[] { "UIPanelManager" }, Links = { { "deckView", "/UnionDeckView" } },
+                Components = new Dictionary<string, Type[]>(DeckComponents("UnionDeckView"))
+                {
+                    { "UnionDeckView/unionWindowGameObject", new[] { typeof(GeneralUnionWindow) } },
+                    { "UnionDeckView/unionWarningObject", new[] { typeof(UnionWarningWindow) } },
+                    { "UnionDeckView/unionAnimationPanel", new[] { typeof(UnionAnimationView) } },
+                    { "UnionDeckView/unionResultWindowGameObject", new[] { typeof(UnionResultWindow) } },
+                    { "UnionDeckView/skillSelectDailogGameObject", new[] { typeof(SkillSelectDialogWindow) } },
+                    { "UnionDeckView/paymentDailogGameObject", new[] { typeof(PaymentDialogWindow) } },
+                },
+                Fields = new Dictionary<string, string>(DeckFields()) { { "unionWarningObject", "/UnionDeckView/unionWarningObject" }, { "unionDeckView", "/UnionDeckView" } },
+                Inactive = new[] { "deckViewGameObject/sortDialogPanel", "unionWindowGameObject", "unionWarningObject", "unionAnimationPanel", "unionResultWindowGameObject",
+                    "skillSelectDailogGameObject", "paymentDailogGameObject", "addSkillDeck" } } },
             { "UnionHistory", new Scene { Roots = new[] { typeof(UnionHistoryController) }, Footer = true } },
         };
 
@@ -81,6 +95,16 @@ namespace FennoRo.Host
             { "Common/Prefabs/SortListItem:Radio", new[] { typeof(UIButton) } },
             { "Card/Prefabs/CardDetailPanel:StatusView", new[] { typeof(CardStatusView) } },
             { "Card/Prefabs/CardDetailPanel:SkillView", new[] { typeof(CardSkillView) } },
+            { "Card/Prefabs/SkillOperatePanel", new[] { typeof(CardSkillOperateView) } },
+            { "Card/Prefabs/SkillUnionAddPanel", new[] { typeof(CardSkillUnionAddPanelView), typeof(CardSkillUnionAddView) } },
+            { "Card/Prefabs/SkillDetailItem", new[] { typeof(SkillDetail) } },
+        };
+
+        // Serialized prefab fields (by name) of the prefabs' components -> the prefab asset they name.
+        public static readonly Dictionary<string, string> PrefabFields = new Dictionary<string, string>
+        {
+            { "skillOperatePanelPrefab", "Card/Prefabs/SkillOperatePanel" }, { "skillDetailItemPrefab", "Card/Prefabs/SkillDetailItem" },
+            { "skillUnionAddPanelPrefab", "Card/Prefabs/SkillUnionAddPanel" }, { "cardSkillUnionAddPanel", "Card/Prefabs/SkillUnionAddPanel" },
         };
 
         // The serialized arrays a prefab fills: prefab path (":child/path") -> field -> length.

@@ -98,10 +98,10 @@ public class PaymentDialogWindow : MonoBehaviour
   private GameObject baseCardDisplay;
   private void Start()
   {
-    Message.Text = Constants.DefaultFontColor + TermDefinition.Instance.WannaSkillFromUnionFollowingCard;
+    Message.Text = Constants.DefaultFontColorTag + TermDefinition.Instance.WannaSkillFromUnionFollowingCard;
     materialCardLabel.Text = TermDefinition.Instance.MaterialCard + " [#FF3C3C]" + TermDefinition.Instance.UnionEndCautionLostCard;
     materialSkillLabel.Text = TermDefinition.Instance.Skill;
-    rateLabel.Text = Constants.DefaultFontColor + TermDefinition.Instance.SkillUnionSuccessRate;
+    rateLabel.Text = Constants.DefaultFontColorTag + TermDefinition.Instance.SkillUnionSuccessRate;
   }
   /// <summary>
   /// Destroies the card prefab.

@@ -44,7 +44,7 @@ public class SkillSelectDialogWindow : MonoBehaviour {
     background.CloseButton.SetInputDelegate(OnCloseButton);
     closeButton.SetInputDelegate(OnCloseButton);
     closeButton.Text = TermDefinition.Instance.Close;
-    message.Text = Constants.DefaultFontColor + TermDefinition.Instance.UnionSelectTheSkillMessage;
+    message.Text = Constants.DefaultFontColorTag + TermDefinition.Instance.UnionSelectTheSkillMessage;
   }
   /// <summary>
   /// Creates the skill prefab.

@@ -11,6 +11,7 @@ public class CardSkillView : MonoBehaviour
 
 	[SerializeField] private SpriteText header;
 	[SerializeField] private CommonUIButton skillDetailButton;
+	[SerializeField] private CommonUIButton skillUnionAddButton;
 
 	[SerializeField] private GameObject skillOutlinePrefab;
 	[SerializeField] private GameObject abilityOutlinePrefab;
@@ -39,6 +40,7 @@ public class CardSkillView : MonoBehaviour
 		header.Text = TermDefinition.Instance.SkillAndAbility;
 
 		skillDetailButton.Text = TermDefinition.Instance.ShowDetails;
+		skillUnionAddButton.Text = TermDefinition.Instance.SkillStockUnionAdd;
 		CreateSkillComponents();
 	}
 
@@ -46,6 +48,7 @@ public class CardSkillView : MonoBehaviour
 	{
 		// 詳細ボタンの初期化.
 		skillDetailButton.SetInputDelegate(OnSkillDetailButton);
+		skillUnionAddButton.SetInputDelegate(OnSkillUnionAddButton);
 	}
 
 	/// <summary>
@@ -112,10 +115,7 @@ public class CardSkillView : MonoBehaviour
 			{
 				skillDetail.SetButtonDelegate(pair.Card.Skill[index], (x) =>
 			             {
-					if (x.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
-					{
-						SkillDelete(pair.Card.CardId, pair.Card.Skill[index].SkillId);
-					}
+					OnSkillOperateButton(ref x);
 				});
 			}
 		}

@@ -287,8 +287,8 @@ public class CardDetailPopupView : GameEventDrivenBehavior
 	{
 		// 完了時間の表示文字列を更新
 		if(queueTroop != null) {
-			productionAmount.Text = Constants.DefaultFontColor + queueTroop.TroopCount.ToString() + TermDefinition.Instance.InProductionAmount;
-			productionTime.Text = Constants.DefaultFontColor +queueTroop.GetRemainingTimeString( GameModel.Current.Now );
+			productionAmount.Text = Constants.DefaultFontColorTag + queueTroop.TroopCount.ToString() + TermDefinition.Instance.InProductionAmount;
+			productionTime.Text = Constants.DefaultFontColorTag +queueTroop.GetRemainingTimeString( GameModel.Current.Now );
 		}
 	}
 	

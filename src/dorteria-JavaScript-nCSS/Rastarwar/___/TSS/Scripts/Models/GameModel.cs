@@ -1151,7 +1151,7 @@ namespace FennoRo.Models
             if (Current.User.IsSoldCp)
             {
                 Current.ShowDialog(
-                    TermDefinition.Instance.NotEnoughCPWannaBuyCP + "\n" + Constants.DefaultFontColor + string.Format(TermDefinition.Instance.CurrentCPAndNecessaryCP, userPoint, price),
+                    TermDefinition.Instance.NotEnoughCPWannaBuyCP + "\n" + Constants.DefaultFontColorTag + string.Format(TermDefinition.Instance.CurrentCPAndNecessaryCP, userPoint, price),
                     new CommonDialogWindow.ButtonStruct(TermDefinition.Instance.Buy,
                     (f) =>
                     {
@@ -1174,7 +1174,7 @@ namespace FennoRo.Models
             else
             {
                 Current.ShowDialog(
-                    TermDefinition.Instance.NotEnoughCPWannaBuyCP + "\n" + Constants.DefaultFontColor + string.Format(TermDefinition.Instance.CurrentCPAndNecessaryCP, userPoint, price),
+                    TermDefinition.Instance.NotEnoughCPWannaBuyCP + "\n" + Constants.DefaultFontColorTag + string.Format(TermDefinition.Instance.CurrentCPAndNecessaryCP, userPoint, price),
                     new CommonDialogWindow.ButtonStruct(TermDefinition.Instance.Back,
                     (f) =>
                     {
@@ -1211,7 +1211,7 @@ namespace FennoRo.Models
             {
                 Current.ShowDialog(
                     string.Format(TermDefinition.Instance.CannotBuyMoreThanThis, item.ChargeItemName) +
-                    "\n\n" + Constants.RedFontColor + TermDefinition.Instance.CannotPurchaseExtendValidDays + Constants.DefaultFontColor,
+                    "\n\n" + Constants.RedFontColorTag + TermDefinition.Instance.CannotPurchaseExtendValidDays + Constants.DefaultFontColorTag,
                     new CommonDialogWindow.ButtonStruct(TermDefinition.Instance.Close,
                                                         (f) =>
                                                         {

@@ -383,7 +383,8 @@ namespace FennoRo.Host
         // Every visible control whose path ends with the given name or path.
         public object Find(string name)
         {
-            var found = Controls().OrderBy(c => c is UIListItemContainer).FirstOrDefault(c => Path(c.transform) == name || Path(c.transform).EndsWith("/" + name));
+            var controls = Controls().OrderBy(c => c is UIListItemContainer).ToList();
+            var found = controls.FirstOrDefault(c => Path(c.transform) == name) ?? controls.FirstOrDefault(c => Path(c.transform).EndsWith("/" + name));
             if (found == null)
             {
                 Out.WriteLine("no visible control " + name);
@@ -414,20 +415,17 @@ namespace FennoRo.Host
             }
         }
 
-        // The path of names from the root; a name that siblings share gets #2, #3... after the first.
+        // The path of names from the root; a name that siblings (or roots) share gets #2, #3... after the first.
         static string Path(Transform t)
         {
             var name = t.name;
-            if (t.parent != null)
+            var same = 0;
+            foreach (var sibling in t.parent != null ? t.parent.Cast<Transform>() : Player.Roots().Select(root => root.transform))
             {
-                var same = 0;
-                foreach (Transform sibling in t.parent)
-                {
-                    if (sibling == t) break;
-                    if (sibling.name == t.name) same++;
-                }
-                name = same == 0 ? name : name + "#" + (same + 1);
+                if (sibling == t) break;
+                if (sibling.name == t.name) same++;
             }
+            name = same == 0 ? name : name + "#" + (same + 1);
             return t.parent == null ? name : Path(t.parent) + "/" + name;
         }
 

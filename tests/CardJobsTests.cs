@@ -208,6 +208,9 @@ namespace FennoRo.Tests
                 Assert.Equal(1, ServerCard(harness, 5).UnionCount);
                 Assert.Equal(0, Demo(harness).Sp);
                 Assert.Equal(1, GameModel.Current.Card.Cards.GetById(5).UnionCount);
+
+                harness.Do("tap historyButton", 60);
+                Assert.Contains("scene: UnionHistory", harness.Screen());
             }
         }
 

@@ -389,7 +389,7 @@ namespace FennoRo.Stubs
             {
                 ["card"] = JCard(card),
                 ["result_type"] = great ? 2 : 1,
-                ["help_message"] = "",
+                ["help_message"] = "A material that shares a skill with the base card gives that skill twice the experience.",
                 ["alliance_level"] = State.Alliance(player.AllianceId) != null ? 1 : 0,
                 ["resource"] = JResourceSet(player),
             };

@@ -186,6 +186,18 @@ namespace FennoRo.Tests
                 Assert.Empty(Demo(harness).QueueTroop);
                 Assert.Equal(3000, (int)Demo(harness).Mana);
                 Assert.Contains("troopButton: " + TermDefinition.Instance.ProduceServant, harness.Screen());
+
+                // a production whose time is up adds its troops to the card
+                harness.Do("tap troopButton");
+                harness.Do("type productionInputField 5");
+                harness.Do("tap productionButton");
+                harness.Do("tap rightButton");
+                var later = DateTime.Now.AddMinutes(10);
+                harness.Server.Clock = () => later;
+                GameModel.Current.StartTask(GameModel.Current.SynchronizeAsync());
+                UnityEngine.Player.Frames(90);
+                Assert.Empty(Demo(harness).QueueTroop);
+                Assert.Equal(25, GameModel.Current.Card.Cards.GetById(4).TroopCount);
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for the game server (not the real server): the endpoints of cards, units and unions - the card list,
 // protect and sell, troop production (train, cancel; a queue whose time is up adds its troops to the card), skill
 // delete, a unit's cards, the deck-cost slots bought with CP, union level-up, skill add by union (odds, paid with SP
-// or CP) and the skill stock. Chance (union results) is drawn from Dice, which tests may seed.
+// or CP) and the skill stock. Chance (union results) is drawn from a seeded generator, so a run repeats.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,8 +25,8 @@ namespace FennoRo.Stubs
         const int LearnSkillItem = 24;
         const int SkillStockItem = 27;
 
-        /// <summary>The draws of chance: union great success, skill learning.</summary>
-        public Random Dice { get; set; } = new Random(11);
+        // the draws of chance: union great success, skill learning
+        readonly Random dice = new Random(11);
 
         int nextTroopQueueId = 1, nextStockId = 1;
 
@@ -359,7 +359,7 @@ namespace FennoRo.Stubs
             Pay(player, UnionLevelUpCost(card) * materials.Count, 0);
 
             var master = CardMaster(card);
-            var great = Dice.NextDouble() < 0.1;
+            var great = dice.NextDouble() < 0.1;
             foreach (var material in materials)
             {
                 var materialMaster = CardMaster(material);
@@ -441,7 +441,7 @@ namespace FennoRo.Stubs
             {
                 Pay(player, UnionSkillCost, 0);
             }
-            var draw = Dice.NextDouble() * 100;
+            var draw = dice.NextDouble() * 100;
             var result = draw < chance / 10 ? 2 : draw < chance ? 1 : 0;
             if (result > 0)
             {

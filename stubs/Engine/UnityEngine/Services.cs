@@ -422,6 +422,7 @@ namespace UnityEngine
                 mouseChangedFrame = Time.frameCount + 1;
             }
         }
+
         public static bool GetKey(KeyCode key) => false;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;

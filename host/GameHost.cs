@@ -33,9 +33,10 @@ namespace FennoRo.Host
             {
                 foreach (var type in prefab.Value)
                 {
-                    Resources.Load(prefab.Key, type);
+                    SceneObject(null, "@" + prefab.Key).GetComponent(type);
                 }
             }
+            SetFields(null, Scenes.Prefabs.Keys.Select(key => SceneObject(null, "@" + key.Split(':')[0])).Distinct().ToList(), Scenes.PrefabFields);
             Player.LoadScene(Scenes.First);
         }
 
@@ -60,7 +61,9 @@ namespace FennoRo.Host
                 Configure(go.AddComponent(type), scene);
                 objects.Add(go);
             }
-            ConfigureRoot(objects.First(go => go.name == scene.Roots[0].Name).GetComponent(scene.Roots[0]), scene);
+            var root = objects.First(go => go.name == scene.Roots[0].Name).GetComponent(scene.Roots[0]);
+            ConfigureRoot(root, scene);
+            SetFields(root, objects, scene.Fields);
             foreach (var go in objects)
             {
                 go.active = true;
@@ -121,6 +124,28 @@ namespace FennoRo.Host
             button.scriptWithMethodToInvoke = menu.transform.parent.GetComponent<Footer>();
             button.methodToInvoke = method;
             return item;
+        }
+
+        // Serialized fields (by name) of the objects' components that name other objects of the scene ("/Name/child") or
+        // prefab assets ("@path:child"); the placeholder made for such a field goes.
+        static void SetFields(Component root, IEnumerable<GameObject> objects, Dictionary<string, string> fields)
+        {
+            foreach (var component in objects.SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>(true)).ToList())
+            {
+                foreach (var field in fields.Where(field => HasField(component, field.Key)))
+                {
+                    var old = FieldValue(component, field.Key);
+                    var type = Field(component, field.Key).FieldType;
+                    var go = SceneObject(root, field.Value);
+                    var value = typeof(Component).IsAssignableFrom(type) ? (object)go.GetComponent(type) : go;
+                    var placeholder = old as GameObject ?? (old is Component ? ((Component)old).gameObject : null);
+                    if (placeholder != null && !ReferenceEquals(old, value) && placeholder.name == field.Key && placeholder.transform.parent == component.transform)
+                    {
+                        UnityEngine.Object.Destroy(placeholder);
+                    }
+                    SetField(component, field.Key, value);
+                }
+            }
         }
 
         // The scene's own settings, once every root object exists (paths from the first root's component):
@@ -248,10 +273,20 @@ namespace FennoRo.Host
             return first == null ? root : path.Skip(1).Aggregate(first.Contains('/') || first.StartsWith("@") ? SceneObject(root, first) : FieldValue(root, first), FieldValue);
         }
 
+        static FieldInfo Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        }
+
+        static bool HasField(object target, string name)
+        {
+            return Field(target, name) != null;
+        }
+
         // A field of the target; on an object or a component without that field, the component of that type name on the object.
         static object FieldValue(object target, string name)
         {
-            var field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            var field = Field(target, name);
             var go = target as GameObject ?? (target as Component)?.gameObject;
             return field != null || go == null ? field.GetValue(target) : go.GetComponent(ComponentType(name));
         }
@@ -263,7 +298,7 @@ namespace FennoRo.Host
 
         static void SetField(object target, string name, object value)
         {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+            Field(target, name).SetValue(target, value);
         }
 
         // Runs one command line; false on quit. As in Unity, an exception of the game's input handlers is logged.
@@ -315,6 +350,14 @@ namespace FennoRo.Host
                         field.Type(parts.Length > 2 ? parts[2] : "");
                     }
                     break;
+                case "drag":
+                    var dragged = Find(parts.Length > 1 ? parts[1] : "") as AutoSpriteControlBase;
+                    var point = parts.Length > 2 ? Point(parts[2]) : null;
+                    if (dragged != null && point != null)
+                    {
+                        Drag(dragged, point.Value);
+                    }
+                    break;
                 case "hook":
                     // the objects the device plugins send their messages to
                     foreach (var receiver in new[] { "WebHookController", "MobageListener" })
@@ -329,10 +372,58 @@ namespace FennoRo.Host
                 case "quit":
                     return false;
                 default:
-                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, type <name> <text>, hook <method> <arg>, quit");
+                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, type <name> <text>, drag <name|path> <name|path|x,y>, hook <method> <arg>, quit");
                     break;
             }
             return true;
+        }
+
+        // A finger drag: the pointer presses the control, moves to the point and is lifted there; EZ GUI hands the control
+        // PRESS, DRAG and RELEASE_OFF, and the mouse that the game's touch layer reads moves the same way.
+        void Drag(AutoSpriteControlBase control, Vector3 to)
+        {
+            var from = control.transform.position;
+            if (!control.controlIsEnabled || control.IsHidden())
+            {
+                Out.WriteLine("not draggable: " + Path(control.transform));
+                return;
+            }
+            try
+            {
+                UnityEngine.Input.SetMouse(from, true);
+                Pointer(control, POINTER_INFO.INPUT_EVENT.PRESS, from, from);
+                Player.Frames(2);
+                UnityEngine.Input.SetMouse(to, true);
+                Pointer(control, POINTER_INFO.INPUT_EVENT.DRAG, from, to);
+                Player.Frames(2);
+            }
+            finally
+            {
+                UnityEngine.Input.SetMouse(to, false);
+            }
+            Pointer(control, POINTER_INFO.INPUT_EVENT.RELEASE_OFF, from, to);
+        }
+
+        static void Pointer(AutoSpriteControlBase control, POINTER_INFO.INPUT_EVENT evt, Vector3 from, Vector3 at)
+        {
+            var ptr = POINTER_INFO.For(control, evt);
+            ptr.origPos = from;
+            ptr.devicePos = at;
+            control.OnInput(ref ptr);
+        }
+
+        // "x,y" (world coordinates), or the position of a visible control.
+        Vector3? Point(string text)
+        {
+            var xy = text.Split(',');
+            float x, y;
+            if (xy.Length == 2 && float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+                && float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y))
+            {
+                return new Vector3(x, y, 0f);
+            }
+            var target = Find(text) as Component;
+            return target == null ? (Vector3?)null : target.transform.position;
         }
 
         static bool Tap(object control)
@@ -344,7 +435,8 @@ namespace FennoRo.Host
         // Every visible control whose path ends with the given name or path.
         public object Find(string name)
         {
-            var found = Controls().OrderBy(c => c is UIListItemContainer).FirstOrDefault(c => Path(c.transform) == name || Path(c.transform).EndsWith("/" + name));
+            var controls = Controls().OrderBy(c => c is UIListItemContainer).ToList();
+            var found = controls.FirstOrDefault(c => Path(c.transform) == name) ?? controls.FirstOrDefault(c => Path(c.transform).EndsWith("/" + name));
             if (found == null)
             {
                 Out.WriteLine("no visible control " + name);
@@ -375,20 +467,17 @@ namespace FennoRo.Host
             }
         }
 
-        // The path of names from the root; a name that siblings share gets #2, #3... after the first.
+        // The path of names from the root; a name that siblings (or roots) share gets #2, #3... after the first.
         static string Path(Transform t)
         {
             var name = t.name;
-            if (t.parent != null)
+            var same = 0;
+            foreach (var sibling in t.parent != null ? t.parent.Cast<Transform>() : Player.Roots().Select(root => root.transform))
             {
-                var same = 0;
-                foreach (Transform sibling in t.parent)
-                {
-                    if (sibling == t) break;
-                    if (sibling.name == t.name) same++;
-                }
-                name = same == 0 ? name : name + "#" + (same + 1);
+                if (sibling == t) break;
+                if (sibling.name == t.name) same++;
             }
+            name = same == 0 ? name : name + "#" + (same + 1);
             return t.parent == null ? name : Path(t.parent) + "/" + name;
         }
 

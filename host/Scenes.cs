@@ -27,6 +27,27 @@ namespace FennoRo.Host
             public string[] Hidden = { };      // EZ GUI panels of initial state HIDDEN: they wake with the scene and hide at their Start
             public string[] Panels = { };      // the panels of the scene's UIPanelManager, in index order, as paths under the root
             public Dictionary<string, string> Parents = new Dictionary<string, string>();  // an object the scene holds under another: path -> parent path, under the root
+            public Dictionary<string, string> Fields = new Dictionary<string, string>();    // serialized fields (by name) of any of the scene's components -> a scene object ("/Root/path") or a prefab ("@path")
+        }
+
+        // The card list and deck view under a deck scene's view (Deck, Union).
+        static Dictionary<string, Type[]> DeckHolds(string root)
+        {
+            return new Dictionary<string, Type[]>
+            {
+                { root + "/deckViewGameObject", new[] { typeof(DeckView), typeof(CardDragView) } },
+                { root + "/deckViewGameObject/cardListViewGameObject", new[] { typeof(CardListView) } },
+                { root + "/deckViewGameObject/sortDialogPanel", new[] { typeof(SortDialogWindow) } },
+            };
+        }
+
+        static Dictionary<string, string> DeckFields()
+        {
+            return new Dictionary<string, string>
+            {
+                { "cardPrefab", "@Card/Prefabs/CardThumbnail" }, { "cardThumbnailPrefab", "@Card/Prefabs/CardThumbnail" },
+                { "listItemPrefab", "@Common/Prefabs/SortListItem" }, { "panelManager", "/UIPanelManager" }, { "uiPanelManager", "/UIPanelManager" },
+            };
         }
 
         public static readonly Dictionary<string, Scene> Table = new Dictionary<string, Scene>
@@ -113,6 +134,25 @@ namespace FennoRo.Host
                 Holds = { { "panel", new[] { typeof(UrlPanelController) } }, { "/MapDebugDisplay/fps", new[] { typeof(FramePerSecondDisplay) } }, { "/MapDebugDisplay/memory", new[] { typeof(MemoryUsageDisplay) } } },
                 Links = { { "/MapDebugDisplay.MapDebugDisplay.button.scriptWithMethodToInvoke", "/MapDebugDisplay" } },
                 Values = { { "/MapDebugDisplay.MapDebugDisplay.button.methodToInvoke", "OnDisplayButton" }, { "/MapDebugDisplay.MapDebugDisplay.button.stateNames", new[] { "Off", "On" } } } } },
+            { "Deck", new Scene { Roots = new[] { typeof(InputProxy), typeof(CardDeckView), typeof(DeckInitializer) }, Footer = true,
+                Objects = new[] { "UIPanelManager" }, Links = { { "/DeckInitializer.DeckInitializer.deckView", "/CardDeckView" } }, Holds = DeckHolds("/CardDeckView"), Fields = DeckFields(),
+                Inactive = new[] { "/CardDeckView/deckViewGameObject/sortDialogPanel", "/CardDeckView/costUpDailogGameObject", "/CardDeckView/unitSelectPanel" } } },
+            { "Union", new Scene { Roots = new[] { typeof(InputProxy), typeof(UnionDeckView), typeof(DeckInitializer) }, Footer = true,
+                Objects = new[] { "UIPanelManager" }, Links = { { "/DeckInitializer.DeckInitializer.deckView", "/UnionDeckView" } },
+                Holds = new Dictionary<string, Type[]>(DeckHolds("/UnionDeckView"))
+                {
+                    { "/UnionDeckView/unionWindowGameObject", new[] { typeof(GeneralUnionWindow) } },
+                    { "/UnionDeckView/unionWarningObject", new[] { typeof(UnionWarningWindow) } },
+                    { "/UnionDeckView/unionAnimationPanel", new[] { typeof(UnionAnimationView) } },
+                    { "/UnionDeckView/unionResultWindowGameObject", new[] { typeof(UnionResultWindow) } },
+                    { "/UnionDeckView/skillSelectDailogGameObject", new[] { typeof(SkillSelectDialogWindow) } },
+                    { "/UnionDeckView/paymentDailogGameObject", new[] { typeof(PaymentDialogWindow) } },
+                },
+                Fields = new Dictionary<string, string>(DeckFields()) { { "unionWarningObject", "/UnionDeckView/unionWarningObject" }, { "unionDeckView", "/UnionDeckView" } },
+                Inactive = new[] { "/UnionDeckView/deckViewGameObject/sortDialogPanel", "/UnionDeckView/unionWindowGameObject", "/UnionDeckView/unionWarningObject",
+                    "/UnionDeckView/unionAnimationPanel", "/UnionDeckView/unionResultWindowGameObject", "/UnionDeckView/skillSelectDailogGameObject",
+                    "/UnionDeckView/paymentDailogGameObject", "/UnionDeckView/addSkillDeck" } } },
+            { "UnionHistory", new Scene { Roots = new[] { typeof(UnionHistoryController) }, Footer = true } },
         };
 
         // An in-game web page: the footer, and the reload object its controller shows on an error.
@@ -123,7 +163,8 @@ namespace FennoRo.Host
 
         const string ReloadPrefab = "Common/Prefabs/CommonReload";
 
-        // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path -> its root's components.
+        // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path (":child/path"
+        // for a child of it) -> its components.
         public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
         {
             { "Common/Prefabs/CommonDialog", new[] { typeof(CommonDialogWindow) } },
@@ -131,11 +172,28 @@ namespace FennoRo.Host
             { "Facility/Prefabs/Facility", new[] { typeof(FacilityView) } },
             { "City/Prefabs/RecommendedAlliancePanel", new[] { typeof(UIPanel), typeof(RecommendedAllianceView) } },
             { "City/Prefabs/RecommendedAllianceItem", new[] { typeof(RecommendedAllianceItemView) } },
+            { "Card/Prefabs/CardThumbnail", new[] { typeof(CardThumbnailView) } },
+            { "Card/Prefabs/CardThumbnail:Button", new[] { typeof(UIButton) } },
+            { "Common/Prefabs/SortListItem", new[] { typeof(UIListItemContainer) } },
+            { "Common/Prefabs/SortListItem:Radio", new[] { typeof(UIButton) } },
+            { "Card/Prefabs/CardDetailPanel:StatusView", new[] { typeof(CardStatusView) } },
+            { "Card/Prefabs/CardDetailPanel:SkillView", new[] { typeof(CardSkillView) } },
+            { "Card/Prefabs/SkillOperatePanel", new[] { typeof(CardSkillOperateView) } },
+            { "Card/Prefabs/SkillUnionAddPanel", new[] { typeof(CardSkillUnionAddPanelView), typeof(CardSkillUnionAddView) } },
+            { "Card/Prefabs/SkillDetailItem", new[] { typeof(SkillDetail) } },
+        };
+
+        // Serialized prefab fields (by name) of the prefabs' components -> the prefab asset they name.
+        public static readonly Dictionary<string, string> PrefabFields = new Dictionary<string, string>
+        {
+            { "skillOperatePanelPrefab", "@Card/Prefabs/SkillOperatePanel" }, { "skillDetailItemPrefab", "@Card/Prefabs/SkillDetailItem" },
+            { "skillUnionAddPanelPrefab", "@Card/Prefabs/SkillUnionAddPanel" }, { "cardSkillUnionAddPanel", "@Card/Prefabs/SkillUnionAddPanel" },
         };
 
         // Serialized arrays and lists that the prefab files fill: (component, field) -> length.
         public static readonly Dictionary<(Type, string), int> PrefabArrays = new Dictionary<(Type, string), int>
         {
+            { (typeof(CardStatusView), "statusList"), 11 },
             { (typeof(HuntTimeSelectionView), "selectButtons"), 3 },
             { (typeof(DungeonTabController), "tabList"), 3 },
             { (typeof(DungeonSimpleUnitView), "unitBases"), 3 },

@@ -93,7 +93,7 @@ namespace FennoRo.Tests
                 harness.Do("tap City", 90);
                 harness.Do("tap Dungeon", 90);
                 screen = harness.Screen();
-                Assert.Contains("dungeonItemPrefab(Clone)/remainingTime: Remaining time 01:59:", screen);
+                Assert.Matches(@"dungeonItemPrefab\(Clone\)/remainingTime: Remaining time (01:59:\d\d|02:00:00)", screen);    // the client's clock is the server's to the second
                 Assert.Contains("dungeonItemPrefab(Clone)/huntButton: Hunt (disabled)", screen);
                 harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");
                 harness.Do("tap selectButtons1");
@@ -113,7 +113,7 @@ namespace FennoRo.Tests
                 harness.Do("tap reduceTimeButton");
                 var screen = harness.Screen();
                 Assert.Contains("Shorten the hunting time for 100 CP? (you -10%, alliance members -5%)", screen);
-                Assert.Contains("Goblin Cave Lv1: 01:59:", screen);
+                Assert.Matches("Goblin Cave Lv1: (01:59:\\d\\d|02:00:00)", screen);
                 Assert.Contains("Current CP 500→400", screen);
 
                 harness.Do("tap rightButton", 60);

@@ -63,6 +63,7 @@ namespace FennoRo.Stubs
             RegisterCity();
             RegisterDungeon();
             RegisterTakeOver();
+            RegisterCards();
 
             Listen(port);
             Task.Run(Serve);

@@ -178,6 +178,8 @@ namespace FennoRo.Stubs
         public Dictionary<int, DungeonProgress> Dungeons = new Dictionary<int, DungeonProgress>();
         public List<Hunt> Hunts = new List<Hunt>();
         public List<JObject> DungeonReports = new List<JObject>();
+        /// <summary>Skills kept in the stock (the client's SkillStock: stock_id, skill).</summary>
+        public List<JObject> SkillStock = new List<JObject>();
         public int UnreadMail;
         public int UnreadReport;
         public int Presents;

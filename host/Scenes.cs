@@ -63,7 +63,13 @@ namespace FennoRo.Host
                 Panels = new[] { "goddessSpeech", "userNameEntryView", "locationSelectView" } } },
             { "TakeOverWorld", new Scene { Roots = new[] { typeof(TakeOverWorldController) }, Inactive = new[] { "noticePanel" } } },
             { "TakeOverCards", new Scene { Roots = new[] { typeof(InputProxy), typeof(TakeOverCardsController) },
-                Holds = { { "/TakeOverCardsController/deckView/confirmPanelObject", new[] { typeof(TakeOverCardsConfirmationPanel) } } } } },
+                Holds = new Dictionary<string, Type[]>(DeckHolds("/TakeOverCardsController/deckView")) { { "/TakeOverCardsController/deckView/confirmPanelObject", new[] { typeof(TakeOverCardsConfirmationPanel) } } },
+                Fields = DeckFields(), Values =
+                {
+                    { "/TakeOverCardsController/deckView/deckViewGameObject/cardListViewGameObject/cardPanelPrefab.CardPanel.posisionY", 136f },    // the list's row
+                    { "/TakeOverCardsController/deckView/cardPanelPrefab.TakeOverCardsSelectionPanel.itemSpacingX", 80f },    // the slots below it
+                },
+                Inactive = new[] { "/TakeOverCardsController/deckView/deckViewGameObject/sortDialogPanel" } } },
             { "TakeOverConfirmation", new Scene { Roots = new[] { typeof(TakeOverConfirmationController) }, Arrays = { { "view.tickets", 3 } } } },
             { "TakeOverUserRegistration", new Scene { Roots = new[] { typeof(TakeOverUserRegistrationController) }, Objects = new[] { "UIPanelManager" },
                 Links = { { "userNameEntryView.goddessSpeechView", "goddessSpeech" } },

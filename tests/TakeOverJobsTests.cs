@@ -42,6 +42,19 @@ namespace FennoRo.Tests
             harness.Do("tap confirmPanelObject/nextButton", 150);
         }
 
+        // Kalevala as the main world; Fenno's 5 cards (the list, newest first: the SR Morgath, Garrick, Miria, Sylph, Aldric) follow.
+        static void ToFennoCards(Harness harness)
+        {
+            ChooseMainWorld(harness, "worldListItemPrefab(Clone)#3");
+            harness.Do("tap rightButton", 10);
+        }
+
+        // A card of the list dragged to one of the five slots below it (x -160, -80, 0, 80, 160).
+        static void Drag(Harness harness, int place, int slot)
+        {
+            harness.Do("drag cardPanelManager/cardPanelPrefab(Clone)/CardThumbnail(Clone)" + (place > 1 ? "#" + place : "") + "/Button " + (slot * 80 - 160) + ",0", 10);
+        }
+
         [Fact]
         public void ChoosesTheWorldToTakeOverFrom()
         {
@@ -68,34 +81,36 @@ namespace FennoRo.Tests
         {
             using (var harness = ToTakeOverWorld())
             {
-                // Fenno's 5 cards, more than the limit: none is set, and Done asks for 3
-                ChooseMainWorld(harness, "worldListItemPrefab(Clone)#3");
-                harness.Do("tap rightButton", 10);
+                // Fenno's 5 cards, more than the limit of 3: none is set; Aldric is made strong
+                harness.Server.State.FindPlayer("demo-login-token", 1).Cards.Single(c => c.CardId == 1).Status = new List<double> { 6000, 6000, 2000, 2500, 1000, 2, 40 };
+                ToFennoCards(harness);
                 Assert.Contains("takeOverCardCount: 0/3", harness.Screen());
+                Drag(harness, 2, 0);
+                Assert.Contains("takeOverCardCount: 1/3", harness.Screen());
                 harness.Do("tap exitButton");
                 Assert.Contains("dialogText: Choose 3 cards.", harness.Screen());
                 harness.Do("tap rightButton");
-                harness.Do("tap backButton", 90);
-                Assert.Contains("scene: TakeOverWorld", harness.Screen());
-
-                // Kalevala's 3 cards are all set; going back with cards set asks first
-                ChooseMainWorld(harness, "worldListItemPrefab(Clone)");
-                Assert.Contains("Welcome to Kalevala. 3 cards are taken over.", harness.Screen());
-                harness.Do("tap rightButton", 10);
+                Drag(harness, 3, 1);
+                Drag(harness, 4, 2);
                 Assert.Contains("takeOverCardCount: 3/3", harness.Screen());
+
+                // going back with cards set asks first; Done warns of the SR and the strong card left behind
                 harness.Do("tap backButton");
                 Assert.Contains("dialogText: Take over set card warning", harness.Screen());
                 harness.Do("tap leftButton");
-
                 harness.Do("tap exitButton");
+                var terms = TermDefinition.Instance;
+                Assert.Contains("dialogText: " + string.Format(terms.TakeOverImportantCardsDialogMessage, terms.TakeOverImportantCardsOfSR + terms.And
+                    + string.Format(terms.TakeOverImportantCardsOfCombatPower, 10000) + terms.Of + terms.Card), harness.Screen());
+                harness.Do("tap rightButton");
                 var screen = harness.Screen();
-                Assert.Contains("takeOverCardsOfWorldMessage: Kalevala: 3 cards", screen);
-                Assert.Contains("cardNameButton: Garrick the Guard", screen);
+                Assert.Contains("takeOverCardsOfWorldMessage: Fenno: 3 cards", screen);
+                Assert.Contains("cardNameButton: Sylph Archer", screen);
                 harness.Do("tap confirmPanelObject/nextButton", 150);
                 Assert.Contains("scene: TakeOverConfirmation", harness.Screen());
                 var chosen = GameModel.Current.TakeOver.SubWorldCards.Single();
-                Assert.Equal(3, chosen.WorldId);
-                Assert.Equal(harness.Server.State.FindPlayer("demo-login-token", 3).Cards.Select(c => c.CardId), chosen.CardId);
+                Assert.Equal(1, chosen.WorldId);
+                Assert.Equal(new[] { 4, 3, 2 }, chosen.CardId);
             }
         }
 
@@ -123,9 +138,15 @@ namespace FennoRo.Tests
         {
             using (var harness = ToTakeOverWorld())
             {
-                ToConfirmation(harness);
+                // Kalevala's cards and three of Fenno's: no SR or strong card is left behind, so no warning
+                ToFennoCards(harness);
+                Drag(harness, 1, 0);
+                Drag(harness, 2, 1);
+                Drag(harness, 3, 4);
+                harness.Do("tap exitButton");
+                harness.Do("tap confirmPanelObject/nextButton", 150);
                 harness.Do("tap decisionButton", 120);
-                Assert.Contains("nameInputField: DemoLord", harness.Screen());
+                Assert.Contains("nameInputField: DemoSage", harness.Screen());
                 harness.Do("tap nextButton");
                 harness.Do("tap AcceptButton", 120);
                 harness.Do("tap goddessSpeech/conversationView/tapButton", 90);
@@ -134,9 +155,9 @@ namespace FennoRo.Tests
 
                 var state = harness.Server.State;
                 var player = state.FindPlayer("demo-login-token", 4);
-                var carried = state.FindPlayer("demo-login-token", 1).Cards.Concat(state.FindPlayer("demo-login-token", 3).Cards).Select(c => c.CardNumber);
-                Assert.Equal("DemoLord", player.Name);
-                Assert.Equal(10, player.Cards.Count);    // the 2 starting cards and the 8 carried
+                var carried = state.FindPlayer("demo-login-token", 1).Cards.Where(c => c.CardId >= 3).Concat(state.FindPlayer("demo-login-token", 3).Cards).Select(c => c.CardNumber);
+                Assert.Equal("DemoSage", player.Name);
+                Assert.Equal(8, player.Cards.Count);    // the 2 starting cards and the 6 carried
                 Assert.Equal(carried.OrderBy(n => n), player.Cards.Skip(2).Select(c => c.CardNumber).OrderBy(n => n));
                 Assert.Equal(50 + 800, player.Cp);
                 Assert.Equal(3, player.Items["Gacha ticket"]);
@@ -150,13 +171,13 @@ namespace FennoRo.Tests
                 Assert.Contains("scene: City", harness.Screen());
                 Assert.Equal(4, GameModel.Current.World.WorldId);
                 var cards = GameModel.Current.Card.Cards;
-                Assert.Equal(10, cards.Count());
+                Assert.Equal(8, cards.Count());
                 Assert.Contains(cards, c => c.Status[1] == 6000);
             }
         }
 
         // The sub worlds: the registered worlds other than the main one, stepped forward and back; the cards set per
-        // world; the warning about the SR or strong cards left behind.
+        // world.
         [Fact]
         public void SubWorldRules()
         {
@@ -191,25 +212,6 @@ namespace FennoRo.Tests
                 model.SelectWorldId = 1;
                 Assert.Null(model.GetSubWorld());
                 Assert.True(model.IsPlayTakeOverWorldSingle());
-            }
-
-            using (var harness = ToTakeOverWorld())
-            {
-                var terms = TermDefinition.Instance;
-                ChooseMainWorld(harness, "worldListItemPrefab(Clone)#3");
-                var takeOver = GameModel.Current.TakeOver;
-                var fenno = takeOver.SubWorldCardCharacterCache[1];
-                var ids = fenno.Select(c => c.CardId).ToList();
-                var sr = fenno.Single(c => c.CardNumber == 5).CardId;
-                Assert.Equal(string.Empty, takeOver.GetImportantCardsMessage(ids, fenno));
-                Assert.Equal(terms.TakeOverImportantCardsOfSR + terms.Of + terms.Card, takeOver.GetImportantCardsMessage(ids.Where(id => id != sr), fenno));
-
-                harness.Do("tap rightButton", 10);
-                harness.Do("tap backButton", 90);
-                ChooseMainWorld(harness, "worldListItemPrefab(Clone)");
-                var kalevala = takeOver.SubWorldCardCharacterCache[3];
-                Assert.Equal(string.Format(terms.TakeOverImportantCardsOfCombatPower, 10000) + terms.Of + terms.Card,
-                    takeOver.GetImportantCardsMessage(new int[0], kalevala));
             }
         }
     }

@@ -39,12 +39,18 @@ namespace FennoRo.Host
         {
             Player.NewSceneObject("UIManager").AddComponent<UIManager>();
             Player.NewSceneObject("GUICamera").AddComponent<Camera>();
+            var held = new List<GameObject>();
             foreach (var other in scene.Objects)
             {
                 var go = Player.NewSceneObject(other);
                 if (other == "MainCamera")
                 {
                     go.tag = "MainCamera";    // as Unity's scenes tag their main camera
+                }
+                if (scene.Holds.ContainsKey("/" + other))
+                {
+                    go.active = false;    // its components wake once the scene's settings are made, before the roots
+                    held.Add(go);
                 }
             }
             var types = name == Scenes.First ? scene.Roots : Scenes.Common.Concat(scene.Roots);
@@ -57,7 +63,7 @@ namespace FennoRo.Host
                 objects.Add(go);
             }
             ConfigureRoot(objects.First(go => go.name == scene.Roots[0].Name).GetComponent(scene.Roots[0]), scene);
-            foreach (var go in objects)
+            foreach (var go in held.Concat(objects))
             {
                 go.active = true;
             }
@@ -251,7 +257,7 @@ namespace FennoRo.Host
 
         static Type ComponentType(string typeName)
         {
-            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName) ?? a.GetType("UnityEngine." + typeName)).First(t => t != null);
         }
 
         static void SetField(object target, string name, object value)
@@ -301,6 +307,21 @@ namespace FennoRo.Host
                         Out.WriteLine("not tappable: " + Path(((Component)control).transform));
                     }
                     break;
+                case "touch":
+                    // touch <name|path> <x> <y>: a finger pressed and lifted at a screen point over a control (the mouse the
+                    // game's input layer reads goes down and up there), then the control's tap at that point
+                    var at = parts.Length > 2 ? parts[2].Split(' ') : new string[0];
+                    var touched = Find(parts.Length > 1 ? parts[1] : "") as AutoSpriteControlBase;
+                    if (touched != null && at.Length == 2)
+                    {
+                        var point = new Vector3(float.Parse(at[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+                        Player.Mouse(point, true);
+                        Player.Frames(1);
+                        Player.Mouse(point, false);
+                        Player.Frames(1);
+                        touched.Tap(point);
+                    }
+                    break;
                 case "type":
                     var field = Find(parts.Length > 1 ? parts[1] : "") as UITextField;
                     if (field != null)
@@ -322,7 +343,7 @@ namespace FennoRo.Host
                 case "quit":
                     return false;
                 default:
-                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, type <name> <text>, hook <method> <arg>, quit");
+                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, touch <name|path> <x> <y>, type <name> <text>, hook <method> <arg>, quit");
                     break;
             }
             return true;

@@ -77,6 +77,53 @@ namespace FennoRo.Host
                     { "/NewInfoController.NewInfoController.battleQueueView", "battleQueuePanel" },
                 },
                 Hidden = new[] { "facilityOutlinePanel", "facilityDetailPanel", "facilityQueuePanel", "villageListPanel", "battleQueuePanel" } } },
+            // the map: the camera over the tile views, the side panels under their manager (a child of MapController), the
+            // tile outline, detail and sortie panels loaded from their prefabs; the tutorial controller listens before MapController starts
+            { "Map", new Scene { Roots = new[] { typeof(TroopDispatchTutorialController), typeof(MapController), typeof(MapWholeView), typeof(TileOutlineAndDetailController), typeof(SortieController) }, Footer = true,
+                Objects = new[] { "MainCamera", "SidePanelButtons" },
+                Holds =
+                {
+                    { "/MainCamera", new[] { typeof(UnityEngine.Camera), typeof(CameraController) } },
+                    { "/MapController/SidePanelManager", new[] { typeof(UIPanelManager), typeof(MapSidePanelController) } },
+                    { "/MapController/SidePanelManager/villageListPanel", new[] { typeof(VillageListView) } },
+                    { "/MapController/SidePanelManager/inputAxisPanel", new[] { typeof(MapSearchAxisPanel) } },
+                    { "/MapController/SidePanelManager/battleQueuePanel", new[] { typeof(BattleQueueView) } },
+                    { "/MapWholeView/miniMapObject", new[] { typeof(MiniMapView) } },
+                },
+                Links =
+                {
+                    { "mapController", "/MapController" },
+                    { "sortieController", "/SortieController" },
+                    { "/MapController.MapController.sidePanelController", "/MapController/SidePanelManager" },
+                    { "/MapController.MapController.tileInformationPanelController", "/TileOutlineAndDetailController" },
+                    { "/MainCamera.CameraController.targetCamera", "/MainCamera" },
+                    { "/MapWholeView.MapWholeView.mapTile", "@Map/Prefabs/MapTile" },
+                    { "/MapController/SidePanelManager.MapSidePanelController.mapWholeView", "/MapWholeView" },
+                    { "/MapController/SidePanelManager.MapSidePanelController.sidePanelButtons", "/SidePanelButtons" },
+                    { "/MapController/SidePanelManager/villageListPanel.VillageListView.sidePanelButtons", "/SidePanelButtons" },
+                    { "/MapController/SidePanelManager/villageListPanel.VillageListView.villageListItemPrefab", "@Map/Prefabs/VillageListItem" },
+                    { "/MapController/SidePanelManager/battleQueuePanel.BattleQueueView.sidePanelButtons", "/SidePanelButtons" },
+                    { "/MapController/SidePanelManager/battleQueuePanel.BattleQueueView.battleQueueItem", "@Map/Prefabs/BattleQueueItem" },
+                },
+                Values =
+                {
+                    { "/MainCamera.CameraController.targetCamera.m_Orthographic", true },
+                    { "/MainCamera.CameraController.targetCamera.m_OrthographicSize", 160f },
+                    { "@Map/Prefabs/MapTile.SimpleSprite.height", 128f },
+                    { "@Map/Prefabs/MapTile.Animation.m_Animation", new UnityEngine.AnimationClip { name = "MapTileBlinker", length = 1f } },
+                    // the detail panel's buttons and the tiles they show for
+                    { DetailPanel + ".dispatchButton.buttonEnableStateList", States(MapDetailViewState.EmptyTerritory, MapDetailViewState.EnemyTerritory, MapDetailViewState.NpcTerritory, MapDetailViewState.AllianceTerritory, MapDetailViewState.OwnTerritory) },
+                    { DetailPanel + ".dispatchButton.isEnableAlways", true },
+                    { DetailPanel + ".levelUpButton.buttonEnableStateList", States(MapDetailViewState.OwnTerritory) },
+                    { DetailPanel + ".destructionButton.buttonEnableStateList", States(MapDetailViewState.OwnTerritory) },
+                    { DetailPanel + ".territoryToVillageButton.buttonEnableStateList", States(MapDetailViewState.OwnTerritory) },
+                    { DetailPanel + ".villageToTerritoryButton.buttonEnableStateList", States(MapDetailViewState.OwnFort) },
+                    { DetailPanel + ".controllVillageButton.buttonEnableStateList", States(MapDetailViewState.OwnFort, MapDetailViewState.OwnCastle) },
+                    { DetailPanel + ".controllVillageButton.isEnableAlways", true },
+                    { "/MapWholeView/miniMapObject.MiniMapView.frameObject.SimpleSprite.width", 200f },
+                    { "/MapWholeView/miniMapObject.MiniMapView.frameObject.SimpleSprite.height", 200f },
+                },
+                Hidden = new[] { "/MapController/SidePanelManager/villageListPanel", "/MapController/SidePanelManager/inputAxisPanel", "/MapController/SidePanelManager/battleQueuePanel" } } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_Google", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_MyCard", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Values = { { "isMyCard", true } },
@@ -112,6 +159,13 @@ namespace FennoRo.Host
         }
 
         const string ReloadPrefab = "Common/Prefabs/CommonReload";
+
+        const string DetailPanel = "@Map/Prefabs/MapTileDetailPanel.MapTileDetailView";
+
+        static List<MapDetailViewState> States(params MapDetailViewState[] states)
+        {
+            return states.ToList();
+        }
 
         // What the prefab files hold that the code asks of a prefab's instance before it wakes: prefab path -> its root's components.
         public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>

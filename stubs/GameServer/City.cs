@@ -1,8 +1,8 @@
 // Stand-in for the game server (not the real server): the endpoints of the City scene: build, level up,
 // rebuild and demolish facilities through the facility queue (costs paid, end times on the server clock, a
 // facility built or levelled when its time is up), cancel the last construction of a facility, finish the
-// village's constructions now with CP (charge item 16), return a village to a territory, ask to join an
-// alliance, and the delayed-queue check.
+// village's constructions now with CP (charge item 16), ask to join an alliance, and the delayed-queue check
+// (a village returned to a territory is in Map.cs, with the rest of the territory queue).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +25,6 @@ namespace FennoRo.Stubs
             Route("/facility/cancel.php", CancelFacility);
             Route("/facility/remove.php", RemoveFacility);
             Route("/facility/charge.php", FinishConstructionNow);
-            Route("/village/village_to_territory.php", VillageToTerritory);
             Route("/alliance/join.php", JoinAlliance);
             Route("/queue/delay_queue.php", DelayQueue);
         }
@@ -87,13 +86,7 @@ namespace FennoRo.Stubs
                     Complete(player, village, item);
                 }
             }
-            foreach (var item in player.QueueTerritory.Where(q => (int)q["operation_kind_id"] == OpVillageToTerritory && Reserve(q) <= now).ToList())
-            {
-                var village = player.Villages.First(v => v.Id == (int)item["village_id"]);
-                village.Type = 3;
-                village.Facilities.Clear();
-                player.QueueTerritory.Remove(item);
-            }
+            SettleMap(player);
         }
 
         void Complete(Player player, VillageState village, JObject item)
@@ -289,32 +282,6 @@ namespace FennoRo.Stubs
             player.Cp -= (int)charge["price"];
             Settle(player, village);
             return new JObject { ["login_user_info"] = JLoginUserInfo(player) };
-        }
-
-        /// <summary>A village (not the home castle) becomes a territory after a while.</summary>
-        JObject VillageToTerritory(JObject args)
-        {
-            var player = State.Session(args);
-            Settle(player);
-            var village = ArgVillage(player, args);
-            if (village.Type == 0 || village.Type == 3) throw new ServerError(RETENTION, "only a village can become a territory");
-            if (VillageQueue(player, village, false).Any()) throw new ServerError(RETENTION, "the village has constructions in progress");
-            if (player.QueueTerritory.Any(q => (int)q["village_id"] == village.Id)) throw new ServerError(RETENTION, "the village is already changing");
-            var now = Clock();
-            var item = new JObject
-            {
-                ["queue_id"] = nextQueueId++,
-                ["create_date"] = Date(now),
-                ["reserve_date"] = Date(now.AddMinutes(10)),
-                ["operation_kind_id"] = OpVillageToTerritory,
-                ["village_id"] = village.Id,
-                ["map_tile_x"] = village.X,
-                ["map_tile_y"] = village.Y,
-                ["return_fame"] = null,
-                ["reload_time"] = null,
-            };
-            player.QueueTerritory.Add(item);
-            return new JObject { ["action_type"] = OpVillageToTerritory, ["queue"] = item.DeepClone() };
         }
 
         /// <summary>A request to join an alliance of the player's world, for a player in none.</summary>

@@ -61,6 +61,7 @@ namespace FennoRo.Stubs
             RegisterMobage();
             RegisterShop();
             RegisterCity();
+            RegisterMap();
 
             Listen(port);
             Task.Run(Serve);

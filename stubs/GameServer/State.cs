@@ -77,7 +77,7 @@ namespace FennoRo.Stubs
         public string Name;
         public int X;
         public int Y;
-        /// <summary>0 castle (home), 1 village, 2 fort, 3 territory, 4 citadel (FennoRo.Map.VillageType).</summary>
+        /// <summary>0 castle (home), 1 village, 2 fort (a village the player made of a territory), 3 territory, 4 citadel (FennoRo.Map.VillageType).</summary>
         public int Type;
         public int TroopMax;
         public double CostLimit;
@@ -88,6 +88,8 @@ namespace FennoRo.Stubs
         public string ProtectDate;
         public int BackgroundId;
         public int BackgroundLevel = 1;
+        /// <summary>A territory's level (village_level).</summary>
+        public int Level = 1;
         public List<FacilityState> Facilities = new List<FacilityState>();
     }
 
@@ -270,6 +272,11 @@ namespace FennoRo.Stubs
             return player;
         }
 
+        public int NextVillageId()
+        {
+            return nextVillageId++;
+        }
+
         public AllianceState AddAlliance(int worldId, string name, string description)
         {
             var alliance = new AllianceState { Id = nextAllianceId++, WorldId = worldId, Name = name, Description = description };
@@ -310,15 +317,15 @@ namespace FennoRo.Stubs
                 player.PushNotify[(int)setting["id"]] = true;
             }
 
-            // place the castle in the chosen direction (1 NE, 2 NW, 3 SE, 4 SW; 0 = random), away from the others
+            // place the castle in the chosen direction (1 NE, 2 NW, 3 SE, 4 SW; 0 = random) of the map's centre (0, 0), away from the others
             var dir = directionId >= 1 && directionId <= 4 ? directionId : 1 + player.UserId % 4;
             var distance = 20 + 5 * Players.Count(p => p.WorldId == world.Id);
             var home = new VillageState
             {
                 Id = nextVillageId++,
                 Name = name + " Castle",
-                X = 500 + (dir == 1 || dir == 3 ? distance : -distance),
-                Y = 500 + (dir == 3 || dir == 4 ? distance : -distance),
+                X = dir == 1 || dir == 3 ? distance : -distance,
+                Y = dir == 3 || dir == 4 ? distance : -distance,
                 Type = 0,
                 TroopMax = (int)start["village_troop_max"],
                 CostLimit = (double)start["card_cost_limit"],
@@ -361,7 +368,7 @@ namespace FennoRo.Stubs
             return card;
         }
 
-        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle and a village, and a rival 1002.</summary>
+        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle, a village and a territory, and a rival 1002 with a territory near them.</summary>
         public void Seed()
         {
             var now = server.Clock();
@@ -404,18 +411,20 @@ namespace FennoRo.Stubs
             demo.Cards.ForEach(c => c.TroopCount = 20);
             var village = new VillageState
             {
-                Id = nextVillageId++, Name = "DemoLord Village", X = home.X + 3, Y = home.Y + 2, Type = 1,
+                Id = nextVillageId++, Name = "DemoLord Village", X = home.X + 3, Y = home.Y + 2, Type = 2,
                 TroopMax = home.TroopMax, CostLimit = home.CostLimit, PanelPatternId = 1001,
             };
             village.Facilities.Add(new FacilityState { PanelId = 1, FacilityId = 201, Level = 1 });
             village.Facilities.Add(new FacilityState { PanelId = 2, FacilityId = 100, Level = 1 });
             village.Facilities.Add(new FacilityState { PanelId = 3, FacilityId = 100, Level = 1 });
             demo.Villages.Add(village);
+            demo.Villages.Add(server.Territory(demo, home.X - 2, home.Y + 1));
 
             var rivalAccount = new Account { LoginToken = "rival-login-token", FirstOwnerId = "rival-owner" };
             Accounts[rivalAccount.LoginToken] = rivalAccount;
             var rival = CreatePlayer(World(1), rivalAccount.LoginToken, "Rival", 2, 4);
             rival.IsTutorial = false;
+            rival.Villages.Add(server.Territory(rival, home.X + 2, home.Y - 2));
         }
     }
 }

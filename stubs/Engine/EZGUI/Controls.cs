@@ -90,11 +90,11 @@ public class AutoSpriteControlBase : AutoSpriteBase, IUIObject
         OnInput(ref ptr);
     }
 
-    // Host-facing: a finger tap (PRESS, TAP, RELEASE with targetObj = this). Ignored, returning false, when the
-    // control is disabled, hidden or its GameObject inactive.
-    public bool Tap()
+    // Host-facing: a finger tap (PRESS, TAP, RELEASE with targetObj = this), at a screen point when given. Ignored,
+    // returning false, when the control is disabled, hidden or its GameObject inactive.
+    public bool Tap(Vector3 devicePos = default(Vector3))
     {
-        return EZInput.Tap(this, IsHidden());
+        return EZInput.Tap(this, IsHidden(), devicePos);
     }
 
     public void SetInputDelegate(EZInputDelegate del)

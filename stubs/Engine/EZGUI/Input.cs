@@ -34,7 +34,7 @@ public struct POINTER_INFO
     public bool active;
     public IUIObject targetObj;
 
-    // The pointer the stand-in delivers for a host tap: one touch at the origin on the given control.
+    // The pointer the stand-in delivers for a host tap: one touch on the given control (at the origin unless the host says).
     public static POINTER_INFO For(IUIObject target, INPUT_EVENT evt)
     {
         var ptr = new POINTER_INFO();
@@ -80,7 +80,7 @@ public interface IKeyFocusable
 internal static class EZInput
 {
     // The three events of a tap; false when the control would not take input.
-    internal static bool Tap(IUIObject target, bool hidden)
+    internal static bool Tap(IUIObject target, bool hidden, Vector3 devicePos = default(Vector3))
     {
         var behaviour = target as MonoBehaviour;
         if (behaviour == null || !target.controlIsEnabled || hidden || !behaviour.gameObject.active)
@@ -90,6 +90,7 @@ internal static class EZInput
         foreach (var evt in new[] { POINTER_INFO.INPUT_EVENT.PRESS, POINTER_INFO.INPUT_EVENT.TAP, POINTER_INFO.INPUT_EVENT.RELEASE })
         {
             var ptr = POINTER_INFO.For(target, evt);
+            ptr.devicePos = ptr.origPos = devicePos;
             target.OnInput(ref ptr);
         }
         return true;

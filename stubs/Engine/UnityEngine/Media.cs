@@ -52,8 +52,18 @@ namespace UnityEngine
         public static Camera current => main;
         public static Camera[] allCameras => Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o);
 
-        // Screen and world coordinates are the same here.
-        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+        // Screen and world coordinates are the same here, but for an orthographic camera, whose orthographicSize is half
+        // the height it sees around its position.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            if (!m_Orthographic)
+            {
+                return position;
+            }
+            var scale = 2f * m_OrthographicSize / pixelHeight;
+            return transform.position + new Vector3((position.x - pixelRect.x - pixelWidth / 2f) * scale, (position.y - pixelRect.y - pixelHeight / 2f) * scale, position.z);
+        }
+
         public Vector3 WorldToScreenPoint(Vector3 position) => position;
         public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
         public Vector3 ViewportToScreenPoint(Vector3 position) => new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);

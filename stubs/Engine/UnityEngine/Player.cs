@@ -222,6 +222,15 @@ namespace UnityEngine
             PlayerPrefs.Unload();
             Application.ClearLogCallbacks();
             GUI.Clear();
+            Mouse(Vector3.zero, false);
+        }
+
+        // The mouse's left button pressed (or released) at a screen point from the next frame on.
+        public static void Mouse(Vector3 position, bool pressed)
+        {
+            Input.pointer = position;
+            Input.pressed = pressed;
+            Input.changedFrame = Time.frameCount + 1;
         }
 
         // The scene's root objects (not prefab assets), in creation order.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: services - Application (the editor's play mode: isEditor, an editor platform,
 // LoadLevel through Player's scene registry, OpenURL printed), Debug (to the console), PlayerPrefs (kept in a file),
-// Resources (text files as TextAssets, placeholders for prefabs, blank art), Screen, Input (no touches),
+// Resources (text files as TextAssets, placeholders for prefabs, blank art), Screen, Input (the host's mouse),
 // SystemInfo and the Android bridge (dummy objects, default answers).
 using System;
 using System.Collections.Generic;
@@ -394,19 +394,24 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // No touches, no mouse buttons, no keys: the game's own touch layer stays idle; taps come through EZ GUI.
+    // No touches, no keys: the game's own touch layer stays idle; taps come through EZ GUI. The mouse's left button
+    // is pressed and released where the host says (Player.Mouse), as the editor's mouse would be.
     public sealed class Input
     {
+        internal static Vector3 pointer;
+        internal static bool pressed;
+        internal static int changedFrame = -1;
+
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
         public static bool multiTouchEnabled { get; set; }
-        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector3 mousePosition => pointer;
         public static Vector3 acceleration => Vector3.zero;
         public static bool anyKey => false;
         public static Touch GetTouch(int index) => new Touch();
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && pressed;
+        public static bool GetMouseButtonDown(int button) => button == 0 && pressed && changedFrame == Time.frameCount;
+        public static bool GetMouseButtonUp(int button) => button == 0 && !pressed && changedFrame == Time.frameCount;
         public static bool GetKey(KeyCode key) => false;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;

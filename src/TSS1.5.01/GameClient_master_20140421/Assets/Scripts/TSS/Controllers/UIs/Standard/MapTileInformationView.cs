@@ -137,7 +137,7 @@ public class MapTileInformationView : MonoBehaviour {
             } else {
                 population.Text = "--";
             }
-            if (detail.Detail.Village.VillageType != (int)VillageType.CODE_VILLAGE_ATTRIBUTE_VILLAGE) {
+            if (detail.Detail.Village.VillageType != (int)VillageType.CODE_VILLAGE_ATTRIBUTE_TERRITORY) {
                 forNonVillageObject.transform.localScale = new Vector3(0, 0, 0);
                 forVillageObject.transform.localScale = new Vector3(1, 1, 1);
             } else {

@@ -147,7 +147,7 @@ public class TileOutlineAndDetailController : EventDrivenBehavior
         } else if (detailTile.Detail.RelationType == 3) {
             state = MapDetailViewState.NonAggressionTerritory;
         } else {
-            if (detailTile.Detail.Village.VillageType == (int)VillageType.CODE_VILLAGE_ATTRIBUTE_VILLAGE) {
+            if (detailTile.Detail.Village.VillageType == (int)VillageType.CODE_VILLAGE_ATTRIBUTE_TERRITORY) {
                 if (detailTile.Detail.Village.User.UserId == GameModel.Current.User.SimpleUser.UserId) {
                     state = MapDetailViewState.OwnTerritory;
                 } else if (detailTile.Detail.Village.Alliance.AllianceId == GameModel.Current.User.Alliance.AllianceId) {

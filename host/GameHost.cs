@@ -183,16 +183,22 @@ namespace FennoRo.Host
             }
             foreach (var array in scene.Arrays)
             {
-                var items = (System.Collections.IList)FieldValue(component, array.Key);
+                var path = array.Key.Split('.');
+                var owner = (Component)Walk(component, path.Take(path.Length - 1));
+                var items = (System.Collections.IList)FieldValue(owner, path.Last());
+                if (items.Count == array.Value && items.Cast<object>().All(item => item != null))
+                {
+                    continue;    // a prefab's, filled at an earlier load of the scene
+                }
                 var type = items.GetType().IsArray ? items.GetType().GetElementType() : items.GetType().GetGenericArguments()[0];
                 var filled = Array.CreateInstance(type, array.Value);
                 for (var i = 0; i < array.Value; i++)
                 {
-                    var child = Player.NewSceneObject(array.Key + (i + 1));
-                    child.transform.parent = component.transform;
+                    var child = Player.NewSceneObject(path.Last() + (i + 1));
+                    child.transform.parent = owner.transform;
                     filled.SetValue(child.AddComponent(type), i);
                 }
-                SetField(component, array.Key, items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
+                SetField(owner, path.Last(), items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
             }
         }
 

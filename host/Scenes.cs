@@ -19,7 +19,7 @@ namespace FennoRo.Host
             public Type[] Roots;
             public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
             public string[] Objects = { };     // other named objects of the scene that the code finds by name
-            public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field -> length
+            public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field (path of fields) -> length
             public Dictionary<string, Type[]> Holds = new Dictionary<string, Type[]>();  // objects (paths) and the components they hold that the code doesn't add
             public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene (a path of fields or objects; null: left empty)
             public Dictionary<string, object> Values = new Dictionary<string, object>();  // other values the scene file sets: field (path of fields) -> value
@@ -104,6 +104,7 @@ namespace FennoRo.Host
                     { "/MapController/SidePanelManager/villageListPanel.VillageListView.villageListItemPrefab", "@Map/Prefabs/VillageListItem" },
                     { "/MapController/SidePanelManager/battleQueuePanel.BattleQueueView.sidePanelButtons", "/SidePanelButtons" },
                     { "/MapController/SidePanelManager/battleQueuePanel.BattleQueueView.battleQueueItem", "@Map/Prefabs/BattleQueueItem" },
+                    { "@Map/Prefabs/BattleQueueItem.BattleQueueListItem.returnTroopsNowButtonPrefab", "@Map/Prefabs/ReturnTroopsNowButton" },
                 },
                 Values =
                 {
@@ -111,6 +112,8 @@ namespace FennoRo.Host
                     { "/MainCamera.CameraController.targetCamera.m_OrthographicSize", 160f },
                     { "@Map/Prefabs/MapTile.SimpleSprite.height", 128f },
                     { "@Map/Prefabs/MapTile.Animation.m_Animation", new UnityEngine.AnimationClip { name = "MapTileBlinker", length = 1f } },
+                    { "/MapController/SidePanelManager/inputAxisPanel.MapSearchAxisPanel.inputTextX.numberOnly", true },
+                    { "/MapController/SidePanelManager/inputAxisPanel.MapSearchAxisPanel.inputTextY.numberOnly", true },
                     // the detail panel's buttons and the tiles they show for
                     { DetailPanel + ".dispatchButton.buttonEnableStateList", States(MapDetailViewState.EmptyTerritory, MapDetailViewState.EnemyTerritory, MapDetailViewState.NpcTerritory, MapDetailViewState.AllianceTerritory, MapDetailViewState.OwnTerritory) },
                     { DetailPanel + ".dispatchButton.isEnableAlways", true },
@@ -123,6 +126,7 @@ namespace FennoRo.Host
                     { "/MapWholeView/miniMapObject.MiniMapView.frameObject.SimpleSprite.width", 200f },
                     { "/MapWholeView/miniMapObject.MiniMapView.frameObject.SimpleSprite.height", 200f },
                 },
+                Arrays = { { "@Map/Prefabs/SortiePanel.SortieView.tabController.tabList", 3 }, { "@Map/Prefabs/SortiePanel.SortieView.unitView.unitBases", 3 } },
                 Hidden = new[] { "/MapController/SidePanelManager/villageListPanel", "/MapController/SidePanelManager/inputAxisPanel", "/MapController/SidePanelManager/battleQueuePanel" } } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_Google", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
@@ -143,6 +147,8 @@ namespace FennoRo.Host
             { "Social", WebPage(typeof(SocialController)) },
             { "Quest", WebPage(typeof(QuestController)) },
             { "WorldPresentBox", WebPage(typeof(WorldPresentBoxController)) },
+            { "UnitManager", WebPage(typeof(UnitManagerController)) },
+            { "ManageTerritory", WebPage(typeof(ManageTerritoryController)) },
             { "StopAccountExplanation", new Scene { Roots = new[] { typeof(StopAccountExplanationController) } } },
             { "ClearUserLog", new Scene { Roots = new[] { typeof(ClearUserLogController) } } },
             // the design check: the URL panel, the debug display (log, frames per second, memory) and the web view test

@@ -238,11 +238,11 @@ namespace FennoRo.Tests
         {
             using (var harness = City())
             {
-                Assert.Contains("adviceView/adviceText: Your fame now allows a new village.", harness.Screen());
+                Assert.Contains("adviceView/adviceText: You can now take a second village.", harness.Screen());
                 harness.Do("tap AdviceController/adviceView/button");
                 Assert.DoesNotContain("adviceText", harness.Screen());
                 var saved = Directory.GetFiles(Player.DataFolder, "Advice_1001_1.txt", SearchOption.AllDirectories).Single();
-                Assert.Contains("UNLOCKED_NEW_VILLAGE_1", File.ReadAllText(saved));
+                Assert.Contains("UNLOCKED_NEW_VILLAGE_2", File.ReadAllText(saved));
 
                 GameModel.Current.SceneChanger.Change("City");
                 Player.Frames(90);
@@ -280,8 +280,8 @@ namespace FennoRo.Tests
             {
                 harness.Do("tap areaButtonPrefab(Clone)");
                 var screen = harness.Screen();
-                Assert.Contains("VillageListItem(Clone)/cityText: DemoLord Castle(520,480)", screen);
-                Assert.Contains("VillageListItem(Clone)#2/cityText: DemoLord Village(523,482)", screen);
+                Assert.Contains("VillageListItem(Clone)/cityText: DemoLord Castle(20,-20)", screen);
+                Assert.Contains("VillageListItem(Clone)#2/cityText: DemoLord Village(23,-18)", screen);
 
                 harness.Do("tap VillageListItem(Clone)#2/moveButton", 90);
                 Assert.Equal(2, GameModel.Current.City.CurrentVillageId);

@@ -157,7 +157,7 @@ namespace FennoRo.Tests
             }
         }
 
-        // A schema link needs a login; the map hooks set the map's place and ask for the Map scene (not in the build yet).
+        // A schema link needs a login; the map hooks set the map's place and open the Map scene (a tile's detail, a village).
         [Fact]
         public void WebHookSchemaNeedsLoginAndMapHooksSetThePlace()
         {
@@ -177,14 +177,14 @@ namespace FennoRo.Tests
                 Assert.False(map.isTileDetail);
                 Assert.DoesNotContain("scene Map", printed.Take());
 
-                harness.Do("hook ShowTileDetail {\"x\":3,\"y\":4}", 60);
+                harness.Do("hook ShowTileDetail {\"x\":3,\"y\":4}", 90);
                 Assert.Equal(new Point(3, 4), map.CurrentTilePoint);
-                Assert.True(map.isTileDetail);
-                Assert.Contains("scene Map is not in the build", printed.Take());
+                Assert.False(map.isTileDetail);    // the Map scene has shown the tile's detail
+                Assert.Contains("MapTileDetailPanel/background/title: Empty tile name:Empty land", harness.Screen());
 
                 harness.Do("hook OpenMap 1");
                 Assert.Equal(1, GameModel.Current.City.CurrentVillageId);
-                Assert.Equal(new Point(520, 480), map.CurrentTilePoint);
+                Assert.Equal(new Point(20, -20), map.CurrentTilePoint);
             }
         }
 

@@ -170,7 +170,7 @@ namespace FennoRo.Models
             var item = GetById(queueId);
             if (item != null)
             {
-                if (item.OperationKindId == ((int)QueueOperationKind.ReInforcement))
+                if (item.OperationKindId == ((int)QueueOperationKind.UnitReturn))
                 {
                     GameModel.Current.IndicatorController.BeginIndicator();
                     Game.StartTask(Game.Api.ReturnTroopsNowAsync(queueId).OnComplete(t =>

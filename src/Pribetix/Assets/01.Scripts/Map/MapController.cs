@@ -243,7 +243,7 @@ public class MapController : EventDrivenBehavior
         if (!limit.Contains(tirePoint))
         {
             var x = limit.ClipX(tirePoint.X);
-            var y = limit.ClipX(tirePoint.Y);
+            var y = limit.ClipY(tirePoint.Y);
 
             var fixedVector = this.map.Coordinate.Convert(x, y);
             this.mapCamera.position = new Vector3(fixedVector.x, fixedVector.y, this.mapCamera.position.z);

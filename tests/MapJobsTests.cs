@@ -471,9 +471,10 @@ namespace FennoRo.Tests
             }
         }
 
-        // Items end when their time is up on the client's clock, but not while the server delays them (reload_time).
+        // Items end when their time is up on the client's clock, but not while the server delays them (reload_time); a battle
+        // item that ends synchronizes unless another ends within 5 seconds after it.
         [Fact]
-        public void TerritoryQueueItemsEndAtTheirTime()
+        public void QueueItemsEndAtTheirTime()
         {
             using (var harness = Map())
             {
@@ -493,6 +494,16 @@ namespace FennoRo.Tests
                 Assert.Equal(new[] { 202 }, ended.Select(q => q.OperationKindId));
                 Assert.Equal(new[] { 99 }, queue.Select(q => q.QueueId));
                 Assert.Equal(2, GameModel.Current.Map.WorldMap.GetByVillageId(3).Village.VillageLevel);
+
+                var synchronized = 0;
+                harness.Server.Log = line => { if (line.Contains("/startup/synchronize.php")) System.Threading.Interlocked.Increment(ref synchronized); };
+                var battles = GameModel.Current.Card.BattleQueue;
+                var now = GameModel.Current.Now;
+                battles.Add(new QueueBattle { QueueId = 70, OperationKindId = 302, UnitId = 1, ReserveDate = Stubs.GameServer.Date(now.AddSeconds(-1)) });
+                battles.Add(new QueueBattle { QueueId = 71, OperationKindId = 302, UnitId = 1, ReserveDate = Stubs.GameServer.Date(now.AddMinutes(10).AddSeconds(2)) });
+                battles.Update(now);
+                Player.Frames(90);    // the synchronization waits a second
+                Assert.Equal(1, synchronized);
             }
         }
     }

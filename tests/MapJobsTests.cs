@@ -234,12 +234,16 @@ namespace FennoRo.Tests
             using (var harness = Map())
             {
                 var demo = Demo(harness);
+                var start = harness.Server.Clock();
+                harness.Server.Clock = () => start;
                 Dispatch(harness);
+                harness.Server.Clock = () => start.AddMinutes(5);    // called back after 5 minutes, it is 5 minutes from home
                 harness.Do("tap attackButtonPrefab(Clone)");
                 harness.Do("tap cancelButtonPrefab(Clone)");
                 Assert.Contains("Cancel battle or not", harness.Screen());
                 harness.Do("tap rightButton", 60);
                 Assert.Equal(304, (int)demo.QueueBattle.Single()["operation_kind_id"]);
+                Assert.InRange((DateTime.Parse((string)demo.QueueBattle.Single()["reserve_date"]) - start.AddMinutes(10)).TotalSeconds, -1, 1);
                 Assert.Equal(304, demo.Units[0].MoveType);
 
                 harness.Do("tap attackButtonPrefab(Clone)");

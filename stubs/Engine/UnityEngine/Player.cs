@@ -222,7 +222,8 @@ namespace UnityEngine
             PlayerPrefs.Unload();
             Application.ClearLogCallbacks();
             GUI.Clear();
-            Mouse(Vector3.zero, false);
+            Input.pressed = false;
+            Input.changedFrame = -1;
         }
 
         // The mouse's left button pressed (or released) at a screen point from the next frame on.

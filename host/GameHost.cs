@@ -44,12 +44,18 @@ namespace FennoRo.Host
         {
             Player.NewSceneObject("UIManager").AddComponent<UIManager>();
             Player.NewSceneObject("GUICamera").AddComponent<Camera>();
+            var held = new List<GameObject>();
             foreach (var other in scene.Objects)
             {
                 var go = Player.NewSceneObject(other);
                 if (other == "MainCamera")
                 {
                     go.tag = "MainCamera";    // as Unity's scenes tag their main camera
+                }
+                if (scene.Holds.ContainsKey("/" + other))
+                {
+                    go.active = false;    // its components wake once the scene's settings are made, before the roots
+                    held.Add(go);
                 }
             }
             var types = name == Scenes.First ? scene.Roots : Scenes.Common.Concat(scene.Roots);
@@ -64,7 +70,7 @@ namespace FennoRo.Host
             var root = objects.First(go => go.name == scene.Roots[0].Name).GetComponent(scene.Roots[0]);
             ConfigureRoot(root, scene);
             SetFields(root, objects, scene.Fields);
-            foreach (var go in objects)
+            foreach (var go in held.Concat(objects))
             {
                 go.active = true;
             }
@@ -206,19 +212,22 @@ namespace FennoRo.Host
             }
             foreach (var array in scene.Arrays)
             {
-                // a path of fields: the array of the component at its end
-                var names = array.Key.Split('.');
-                var owner = (Component)Walk(component, names.Take(names.Length - 1));
-                var items = (System.Collections.IList)FieldValue(owner, names.Last());
+                var path = array.Key.Split('.');
+                var owner = (Component)Walk(component, path.Take(path.Length - 1));
+                var items = (System.Collections.IList)FieldValue(owner, path.Last());
+                if (items.Count == array.Value && items.Cast<object>().All(item => item != null))
+                {
+                    continue;    // a prefab's, filled at an earlier load of the scene
+                }
                 var type = items.GetType().IsArray ? items.GetType().GetElementType() : items.GetType().GetGenericArguments()[0];
                 var filled = Array.CreateInstance(type, array.Value);
                 for (var i = 0; i < array.Value; i++)
                 {
-                    var child = Player.NewSceneObject(names.Last() + (i + 1));
+                    var child = Player.NewSceneObject(path.Last() + (i + 1));
                     child.transform.parent = owner.transform;
                     filled.SetValue(child.AddComponent(type), i);
                 }
-                SetField(owner, names.Last(), items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
+                SetField(owner, path.Last(), items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
             }
         }
 
@@ -293,7 +302,7 @@ namespace FennoRo.Host
 
         static Type ComponentType(string typeName)
         {
-            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName) ?? a.GetType("UnityEngine." + typeName)).First(t => t != null);
         }
 
         static void SetField(object target, string name, object value)
@@ -343,6 +352,21 @@ namespace FennoRo.Host
                         Out.WriteLine("not tappable: " + Path(((Component)control).transform));
                     }
                     break;
+                case "touch":
+                    // touch <name|path> <x> <y>: a finger pressed and lifted at a screen point over a control (the mouse the
+                    // game's input layer reads goes down and up there), then the control's tap at that point
+                    var at = parts.Length > 2 ? parts[2].Split(' ') : new string[0];
+                    var touched = Find(parts.Length > 1 ? parts[1] : "") as AutoSpriteControlBase;
+                    if (touched != null && at.Length == 2)
+                    {
+                        var screenPoint = new Vector3(float.Parse(at[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+                        UnityEngine.Input.SetMouse(screenPoint, true);
+                        Player.Frames(1);
+                        UnityEngine.Input.SetMouse(screenPoint, false);
+                        Player.Frames(1);
+                        touched.Tap(screenPoint);
+                    }
+                    break;
                 case "type":
                     var field = Find(parts.Length > 1 ? parts[1] : "") as UITextField;
                     if (field != null)
@@ -372,7 +396,7 @@ namespace FennoRo.Host
                 case "quit":
                     return false;
                 default:
-                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, type <name> <text>, drag <name|path> <name|path|x,y>, hook <method> <arg>, quit");
+                    Out.WriteLine("commands: frames <n>, show, tap <name|path>, touch <name|path> <x> <y>, type <name> <text>, drag <name|path> <name|path|x,y>, hook <method> <arg>, quit");
                     break;
             }
             return true;
@@ -380,9 +404,11 @@ namespace FennoRo.Host
 
         // A finger drag: the pointer presses the control, moves to the point and is lifted there; EZ GUI hands the control
         // PRESS, DRAG and RELEASE_OFF, and the mouse that the game's touch layer reads moves the same way.
-        void Drag(AutoSpriteControlBase control, Vector3 to)
+        void Drag(AutoSpriteControlBase control, Vector3 target)
         {
-            var from = control.transform.position;
+            // the pointer in screen points, as the main camera sees the control and the target
+            var from = Camera.main.WorldToScreenPoint(control.transform.position);
+            var to = Camera.main.WorldToScreenPoint(target);
             if (!control.controlIsEnabled || control.IsHidden())
             {
                 Out.WriteLine("not draggable: " + Path(control.transform));

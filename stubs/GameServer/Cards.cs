@@ -231,11 +231,6 @@ namespace FennoRo.Stubs
             return new JObject { ["action_type"] = TrainTroops, ["queue"] = queue.DeepClone() };
         }
 
-        static IEnumerable<int?> CardIds(UnitState unit)
-        {
-            return new[] { unit.FrontCardId, unit.MiddleCardId, unit.BackCardId };
-        }
-
         /// <summary>The troops of cards with those in production for them.</summary>
         static int Troops(Player player, IEnumerable<CardState> cards)
         {

@@ -26,12 +26,12 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float aspect => (float)Screen.width / Screen.height;
-        // Screen and world coordinates are the same here, and the GUI is laid out around the origin: the screen is centred on it.
-        public Rect pixelRect => new Rect((m_Rect.x - 0.5f) * Screen.width, (m_Rect.y - 0.5f) * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height);
+        public Rect pixelRect => new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height);
         public float pixelWidth => pixelRect.width;
         public float pixelHeight => pixelRect.height;
 
-        // The first active camera tagged MainCamera; a placeholder "Main Camera" is made when there is none.
+        // The first active camera tagged MainCamera; a placeholder "Main Camera" is made when there is none: the GUI's
+        // orthographic camera at the origin, one unit a pixel.
         public static Camera main
         {
             get
@@ -44,8 +44,10 @@ namespace UnityEngine
                         return cam;
                     }
                 }
-                var created = new GameObject("Main Camera") { tag = "MainCamera", isPlaceholder = true };
-                return created.AddComponent<Camera>();
+                var created = new GameObject("Main Camera") { tag = "MainCamera", isPlaceholder = true }.AddComponent<Camera>();
+                created.orthographic = true;
+                created.orthographicSize = Screen.height / 2f;
+                return created;
             }
         }
 
@@ -53,9 +55,28 @@ namespace UnityEngine
         public static Camera current => main;
         public static Camera[] allCameras => Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o);
 
-        // Screen and world coordinates are the same here.
-        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
+        // Screen and world coordinates are the same here, but for an orthographic camera, whose orthographicSize is half
+        // the height it sees around its position.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            if (!m_Orthographic)
+            {
+                return position;
+            }
+            var scale = 2f * m_OrthographicSize / pixelHeight;
+            return transform.position + new Vector3((position.x - pixelRect.x - pixelWidth / 2f) * scale, (position.y - pixelRect.y - pixelHeight / 2f) * scale, position.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            if (!m_Orthographic)
+            {
+                return position;
+            }
+            var scale = pixelHeight / (2f * m_OrthographicSize);
+            var offset = position - transform.position;
+            return new Vector3(pixelRect.x + pixelWidth / 2f + offset.x * scale, pixelRect.y + pixelHeight / 2f + offset.y * scale, position.z);
+        }
         public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
         public Vector3 ViewportToScreenPoint(Vector3 position) => new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
         public Vector3 ViewportToWorldPoint(Vector3 position) => ViewportToScreenPoint(position);

@@ -226,6 +226,9 @@ namespace UnityEngine
             PlayerPrefs.Unload();
             Application.ClearLogCallbacks();
             GUI.Clear();
+            Input.mousePosition = Vector3.zero;
+            Input.mouseHeld = false;
+            Input.mouseChangedFrame = -1;
         }
 
         // The scene's root objects (not prefab assets), in creation order.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: services - Application (the editor's play mode: isEditor, an editor platform,
 // LoadLevel through Player's scene registry, OpenURL printed), Debug (to the console), PlayerPrefs (kept in a file),
-// Resources (text files as TextAssets, placeholders for prefabs, blank art), Screen, Input (no touches),
+// Resources (text files as TextAssets, placeholders for prefabs, blank art), Screen, Input (the host's mouse),
 // SystemInfo and the Android bridge (dummy objects, default answers).
 using System;
 using System.Collections.Generic;
@@ -398,13 +398,13 @@ namespace UnityEngine
     // layer reads) moves and presses its left button only when the host drags (SetMouse).
     public sealed class Input
     {
-        private static bool mouseHeld;
-        private static int mouseChangedFrame = -1;
+        internal static bool mouseHeld;
+        internal static int mouseChangedFrame = -1;
 
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
         public static bool multiTouchEnabled { get; set; }
-        public static Vector3 mousePosition { get; private set; }
+        public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration => Vector3.zero;
         public static bool anyKey => false;
         public static Touch GetTouch(int index) => new Touch();

@@ -84,8 +84,8 @@ namespace FennoRo.Models
 		{
 			// 同一時刻に終了した戦闘キューがあったら何もしない
 			var timeOverlap = this.Any(x => 
-				(item.GetReserveDate() - x.GetReserveDate()).Seconds != 0 && 
-				(x.GetReserveDate() - item.GetReserveDate()).Seconds < 5);
+				(item.GetReserveDate() - x.GetReserveDate()).TotalSeconds != 0 && 
+				(x.GetReserveDate() - item.GetReserveDate()).TotalSeconds < 5);
 
 			if (timeOverlap)
 				return;
@@ -170,7 +170,7 @@ namespace FennoRo.Models
             var item = GetById(queueId);
             if (item != null)
             {
-                if (item.OperationKindId == ((int)QueueOperationKind.ReInforcement))
+                if (item.OperationKindId == ((int)QueueOperationKind.UnitReturn))
                 {
                     GameModel.Current.IndicatorController.BeginIndicator();
                     Game.StartTask(Game.Api.ReturnTroopsNowAsync(queueId).OnComplete(t =>

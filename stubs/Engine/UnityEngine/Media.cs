@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -211,9 +212,19 @@ namespace UnityEngine
 
     public sealed class AnimationClip : Object
     {
+        private readonly List<AnimationEvent> clipEvents = new List<AnimationEvent>();
+
         public float length { get; set; }
         public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
+        public AnimationEvent[] events { get { return clipEvents.ToArray(); } set { clipEvents.Clear(); clipEvents.AddRange(value); } }
+        public void AddEvent(AnimationEvent evt) => clipEvents.Add(evt);
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
     }
 
     public sealed class AnimationState
@@ -229,12 +240,14 @@ namespace UnityEngine
         public float length => clip == null ? 0f : clip.length;
     }
 
-    // Clips have no length here, so nothing is ever playing.
+    // Clips have no length here, so nothing is ever playing: a clip played ends at the next frame, when its events call
+    // their functions on the object.
     public class Animation : Behaviour, IEnumerable
     {
         private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         [SerializeField] private AnimationClip m_Animation;
+        [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
         [SerializeField] private bool m_PlayAutomatically = true;
 
         public AnimationClip clip { get { return m_Animation; } set { m_Animation = value; } }
@@ -248,16 +261,16 @@ namespace UnityEngine
             {
                 if (!states.TryGetValue(name, out var state))
                 {
-                    state = new AnimationState { name = name, clip = new AnimationClip { name = name } };
+                    state = new AnimationState { name = name, clip = Array.Find(m_Animations, c => c != null && c.name == name) ?? new AnimationClip { name = name } };
                     states[name] = state;
                 }
                 return state;
             }
         }
 
-        public bool Play() => true;
-        public bool Play(string animation) => true;
-        public bool Play(string animation, PlayMode mode) => true;
+        public bool Play() => Ends(m_Animation);
+        public bool Play(string animation) => Ends(this[animation].clip);
+        public bool Play(string animation, PlayMode mode) => Play(animation);
         public void CrossFade(string animation) { }
         public void CrossFade(string animation, float fadeLength) { }
         public void Stop() { }
@@ -267,9 +280,28 @@ namespace UnityEngine
         public bool IsPlaying(string name) => false;
         public int GetClipCount() => states.Count;
         public AnimationClip GetClip(string name) => states.ContainsKey(name) ? states[name].clip : null;
-        public void AddClip(AnimationClip clip, string newName) => this[newName].clip = clip;
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            this[newName].clip = clip;
+            m_Animations = m_Animations.Concat(new[] { clip }).ToArray();
+        }
         public void RemoveClip(string clipName) => states.Remove(clipName);
         public IEnumerator GetEnumerator() => new List<AnimationState>(states.Values).GetEnumerator();
+
+        private bool Ends(AnimationClip played)
+        {
+            foreach (var e in played == null ? new AnimationEvent[0] : played.events)
+            {
+                Player.AnimationEvents.Add(() =>
+                {
+                    if (this != null && gameObject.activeInHierarchy)
+                    {
+                        gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+                    }
+                });
+            }
+            return true;
+        }
     }
 
     public sealed class AudioClip : Object

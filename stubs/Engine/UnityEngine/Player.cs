@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     // How the host and the tests drive the engine: register scenes, load one, run frames.
     // Each frame: Start (for new behaviours), FixedUpdate, Update, wait for the WWW requests made before this frame,
-    // coroutines, LateUpdate, OnGUI, WaitForEndOfFrame coroutines, deferred Destroy, then a level load asked during the frame.
+    // coroutines, the animation events, LateUpdate, OnGUI, WaitForEndOfFrame coroutines, deferred Destroy, then a level load asked during the frame.
     public static class Player
     {
         public const float FrameTime = 1f / 30f;
@@ -24,6 +24,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static readonly List<string> sceneOrder = new List<string>();
         private static string pendingLevel;
+        // The functions that animation events call at the end of the clips played (Animation.Play), at the next frame.
+        internal static readonly List<Action> AnimationEvents = new List<Action>();
         private static bool inFrame;
         private static bool inEndOfFrame;
         private static string resourcesRoot;
@@ -152,6 +154,7 @@ namespace UnityEngine
                 CallAll("Update");
                 DeliverRequests();
                 StepCoroutines(false);
+                RunAnimationEvents();
                 CallAll("LateUpdate");
                 GUI.BeginPass();
                 CallAll("OnGUI");
@@ -172,6 +175,16 @@ namespace UnityEngine
                 var level = pendingLevel;
                 pendingLevel = null;
                 LoadScene(level);
+            }
+        }
+
+        private static void RunAnimationEvents()
+        {
+            var events = AnimationEvents.ToArray();
+            AnimationEvents.Clear();
+            foreach (var call in events)
+            {
+                call();
             }
         }
 
@@ -214,6 +227,7 @@ namespace UnityEngine
             coroutines.Clear();
             pendingDestroy.Clear();
             requests.Clear();
+            AnimationEvents.Clear();
             pendingLevel = null;
             levelName = "";
             Exceptions.Clear();

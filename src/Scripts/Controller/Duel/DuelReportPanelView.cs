@@ -226,10 +226,10 @@ public class DuelReportPanelView : MonoBehaviour
 
         switch (type)
         {
-            case (int)RankBattleTypes.RankUp:
+            case (int)DuelUser.BattleTypeId.RankUp:
                 bgUv = rankUpBattleCutInBgUVs;
                 break;
-            case (int)RankBattleTypes.RankDown:
+            case (int)DuelUser.BattleTypeId.RankDown:
                 bgUv = rankDownBattleCutInBgUVs;
                 break;
         }

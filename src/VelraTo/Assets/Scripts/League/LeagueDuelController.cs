@@ -1,0 +1,68 @@
+using FennoRo.Infrastructure;
+using FennoRo.Models;
+using UnityEngine;
+
+// リーグ戦画面：DuelControllerが取得したリーグ情報を表示する
+public class LeagueDuelController : EventDrivenBehavior
+{
+    [SerializeField]
+    private LeagueDuelView view;
+
+    void Start()
+    {
+        view.SetData();
+
+        view.DuelButton.SetInputDelegate(OnDuelButton);
+        view.PlayTableButton.SetInputDelegate(OnPlayTableButton);
+        view.DeckButton.SetInputDelegate(OnDeckButton);
+        view.ReportButton.SetInputDelegate(OnReportButton);
+        view.HelpButton.SetInputDelegate(OnHelpButton);
+    }
+
+    private void OnDuelButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+            return;
+
+        GameModel.Current.SceneChanger.Change("Duel");
+    }
+
+    private void OnPlayTableButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+            return;
+
+        GameModel.Current.WebViewController.Close();
+        GameModel.Current.HtmlData.ShowLeagueDuel = true;
+        GameModel.Current.SceneChanger.Change("DuelPlayTable");
+    }
+
+    private void OnDeckButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+            return;
+
+        GameModel.Current.Card.IsDuel = true;
+        GameModel.Current.SceneChanger.Change("Deck");
+    }
+
+    private void OnReportButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+            return;
+
+        GameModel.Current.WebViewController.Close();
+        GameModel.Current.HtmlData.DuelId = null;
+        GameModel.Current.HtmlData.ShowLeagueDuel = true;
+        GameModel.Current.SceneChanger.Change("DuelHistory");
+    }
+
+    private void OnHelpButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+            return;
+
+        GameModel.Current.WebViewController.Close();
+        GameModel.Current.OpenPage("/pvp_league/reward");
+    }
+}

@@ -64,6 +64,7 @@ namespace FennoRo.Stubs
             RegisterDungeon();
             RegisterTakeOver();
             RegisterCards();
+            RegisterDuel();
 
             Listen(port);
             Task.Run(Serve);

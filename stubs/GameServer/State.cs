@@ -31,6 +31,8 @@ namespace FennoRo.Stubs
         public string CampaignUpdateDate;
         /// <summary>How many players each direction (1 NE, 2 NW, 3 SE, 4 SW) takes before it is full.</summary>
         public int DirectionCapacity = 50;
+        /// <summary>The limited-time duel: null or 0 not held, 1 in season, 2 its results (LoginUserInfo.limitedtime_duel_status).</summary>
+        public int? LimitedDuelStatus;
     }
 
     /// <summary>A device's login token (game_login.php); it may own one player per world.</summary>
@@ -178,6 +180,8 @@ namespace FennoRo.Stubs
         public Dictionary<int, DungeonProgress> Dungeons = new Dictionary<int, DungeonProgress>();
         public List<Hunt> Hunts = new List<Hunt>();
         public List<JObject> DungeonReports = new List<JObject>();
+        /// <summary>Rank, record, entered deck, reports not read and league (Duel.cs).</summary>
+        public DuelState Duel = new DuelState();
         /// <summary>Skills kept in the stock (the client's SkillStock: stock_id, skill).</summary>
         public List<JObject> SkillStock = new List<JObject>();
         public int UnreadMail;
@@ -429,6 +433,7 @@ namespace FennoRo.Stubs
             Accounts[rivalAccount.LoginToken] = rivalAccount;
             var rival = CreatePlayer(World(1), rivalAccount.LoginToken, "Rival", 2, 4);
             rival.IsTutorial = false;
+            server.SeedDuel(demo, rival);
 
             // the take-over: the demo account's players of worlds 1 and 3 are its sources in world 4
             demo.Items["Gacha ticket"] = 1;

@@ -37,6 +37,20 @@ namespace FennoRo.Host
                 }
             }
             SetFields(null, Scenes.Prefabs.Keys.Select(key => SceneObject(null, "@" + key.Split(':')[0])).Distinct().ToList(), Scenes.PrefabFields);
+            foreach (var animationEvent in Scenes.AnimationEvents)
+            {
+                var animation = SceneObject(null, "@" + animationEvent.Key.Item1).GetComponent<Animation>();
+                var clip = new AnimationClip { name = animationEvent.Key.Item2 };
+                clip.AddEvent(new AnimationEvent { functionName = animationEvent.Value });
+                if (clip.name == null)
+                {
+                    animation.clip = clip;
+                }
+                else
+                {
+                    animation.AddClip(clip, clip.name);
+                }
+            }
             Player.LoadScene(Scenes.First);
         }
 

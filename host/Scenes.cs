@@ -153,6 +153,11 @@ namespace FennoRo.Host
                     "/UnionDeckView/unionAnimationPanel", "/UnionDeckView/unionResultWindowGameObject", "/UnionDeckView/skillSelectDailogGameObject",
                     "/UnionDeckView/paymentDailogGameObject", "/UnionDeckView/addSkillDeck" } } },
             { "UnionHistory", new Scene { Roots = new[] { typeof(UnionHistoryController) }, Footer = true } },
+            { "Duel", new Scene { Roots = new[] { typeof(DuelController), typeof(DuelView) }, Footer = true,
+                Links = { { "view", "/DuelView" } }, Fields = { { "cardThumbnailPrefab", "@Card/Prefabs/CardThumbnail" } } } },
+            { "LeagueDuel", new Scene { Roots = new[] { typeof(LeagueDuelController) }, Footer = true } },
+            { "DuelHistory", WebPage(typeof(DuelHistoryController)) },
+            { "DuelPlayTable", WebPage(typeof(DuelPlayTableController)) },
         };
 
         // An in-game web page: the footer, and the reload object its controller shows on an error.
@@ -181,6 +186,26 @@ namespace FennoRo.Host
             { "Card/Prefabs/SkillOperatePanel", new[] { typeof(CardSkillOperateView) } },
             { "Card/Prefabs/SkillUnionAddPanel", new[] { typeof(CardSkillUnionAddPanelView), typeof(CardSkillUnionAddView) } },
             { "Card/Prefabs/SkillDetailItem", new[] { typeof(SkillDetail) } },
+            { "Duel/Prefabs/DuelReportPanel", new[] { typeof(UIPanel), typeof(DuelReportPanelView) } },
+            { "Duel/Prefabs/DuelReportPanel:versusAnimation", new[] { typeof(DuelAnimation) } },
+            { "Duel/Prefabs/DuelReportPanel:rankBattleCutInAnimation", new[] { typeof(DuelAnimation) } },
+            { "Duel/Prefabs/DuelCardColumn", new[] { typeof(DuelCardColumn) } },
+            { "Duel/Prefabs/DuelCardColumn:loadingIcon", new[] { typeof(PackedSprite) } },
+            { "Duel/Prefabs/WinLosePanel", new[] { typeof(UIPanel), typeof(WinLosePanelView) } },
+            { "Duel/Prefabs/WinLosePanel:winLoseSprite", new[] { typeof(DuelAnimation) } },
+            { "Duel/Prefabs/DuelRankUpDownPanel", new[] { typeof(UIPanel), typeof(DuelRankUpDownPanelView) } },
+            { "LeagueDuel/Prefabs/LeagueDuelResultPanel", new[] { typeof(UIPanel), typeof(LeagueDuelResultView) } },
+            { "LeagueDuel/Prefabs/LeagueDuelFinalResultPanel", new[] { typeof(UIPanel), typeof(LeagueDuelFinalResultView) } },
+        };
+
+        // The animation clips of the prefabs whose end calls a function (an animation event): (object, clip; null for
+        // the default clip) -> the function.
+        public static readonly Dictionary<(string, string), string> AnimationEvents = new Dictionary<(string, string), string>
+        {
+            { ("Duel/Prefabs/DuelReportPanel:versusAnimation", null), "DuelVersusAnimationEnd" },
+            { ("Duel/Prefabs/DuelReportPanel:rankBattleCutInAnimation", null), "DuelRankBattleCutInEnd" },
+            { ("Duel/Prefabs/WinLosePanel:winLoseSprite", "DuelWin"), "DuelWinOrLoseAnimationEnd" },
+            { ("Duel/Prefabs/WinLosePanel:winLoseSprite", "DuelLose"), "DuelWinOrLoseAnimationEnd" },
         };
 
         // Serialized prefab fields (by name) of the prefabs' components -> the prefab asset they name.
@@ -188,6 +213,7 @@ namespace FennoRo.Host
         {
             { "skillOperatePanelPrefab", "@Card/Prefabs/SkillOperatePanel" }, { "skillDetailItemPrefab", "@Card/Prefabs/SkillDetailItem" },
             { "skillUnionAddPanelPrefab", "@Card/Prefabs/SkillUnionAddPanel" }, { "cardSkillUnionAddPanel", "@Card/Prefabs/SkillUnionAddPanel" },
+            { "duelCardColumnPrefab", "@Duel/Prefabs/DuelCardColumn" },
         };
 
         // Serialized arrays and lists that the prefab files fill: (component, field) -> length.
@@ -201,6 +227,9 @@ namespace FennoRo.Host
             { (typeof(DungeonGrowthDetailView), "elems"), 3 },
             { (typeof(DungeonGrowthDetailElement), "beforeParamTexts"), 7 },
             { (typeof(DungeonGrowthDetailElement), "afterParamTexts"), 7 },
+            { (typeof(DuelView), "unitPositions"), 3 },
+            { (typeof(LeagueDuelResultView), "matchResults"), 3 },
+            { (typeof(LeagueDuelFinalResultView), "leagueResults"), 3 },
         };
 
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.
@@ -210,6 +239,6 @@ namespace FennoRo.Host
         }.Select(name => new KeyValuePair<string, string>(name, "On" + name + "Button")).ToArray();
 
         // Scenes the code names whose code is not in the first commit.
-        public static readonly string[] NotInBuild = { "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin", "LeagueDuel" };
+        public static readonly string[] NotInBuild = { "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin" };
     }
 }

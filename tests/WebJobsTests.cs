@@ -11,7 +11,7 @@ namespace FennoRo.Tests
     public class WebJobsTests
     {
         // What the program prints besides the screen: the editor's web view prints the URL it opens, Debug.Log its lines.
-        sealed class Printed : IDisposable
+        internal sealed class Printed : IDisposable
         {
             readonly TextWriter saved = Console.Out;
             readonly StringWriter writer = new StringWriter();

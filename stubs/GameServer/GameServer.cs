@@ -65,6 +65,7 @@ namespace FennoRo.Stubs
             RegisterTakeOver();
             RegisterCards();
             RegisterMap();
+            RegisterDuel();
 
             Listen(port);
             Task.Run(Serve);

@@ -1,10 +1,11 @@
 // Stand-in for the game server (not the real server): the HTTP listener on 127.0.0.1, the route
-// table (API path -> handler), the error envelope that API.HandleError reads, and the blank asset
-// bundles. Each area of endpoints is a partial file of this class (Startup.cs, Masters.cs, ...) that
+// table (API path -> handler), the error envelope that API.HandleError reads, and the asset bundles (blank, or
+// listing the assets master.json's bundle_assets gives them). Each area of endpoints is a partial file of this class (Startup.cs, Masters.cs, ...) that
 // registers its handlers in the constructor below.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -119,7 +120,9 @@ namespace FennoRo.Stubs
                 }
                 try
                 {
-                    return handler(args ?? new JObject()) ?? new JObject();
+                    var answer = handler(args ?? new JObject()) ?? new JObject();
+                    KeyQuestAnswer(args, answer);
+                    return answer;
                 }
                 catch (ServerError e)
                 {
@@ -222,7 +225,8 @@ namespace FennoRo.Stubs
                 if (path.StartsWith("/bundles/"))
                 {
                     if (Log != null) Log("GET " + path);
-                    Write(context.Response, 200, "application/octet-stream", new byte[8]);
+                    var listed = Master.Data["bundle_assets"]?[Path.GetFileNameWithoutExtension(path)];
+                    Write(context.Response, 200, "application/octet-stream", listed == null ? new byte[8] : Encoding.UTF8.GetBytes(string.Join("\n", listed.Select(x => (string)x))));
                     return;
                 }
                 if (!path.StartsWith("/api/"))

@@ -37,6 +37,7 @@ namespace FennoRo.Stubs
             State.Login(player);
             var bonus = DailyLoginBonus(player);
             var info = JLoginUserInfo(player);
+            player.KeyQuestCompleted = false;    // the login's key_quest is already the next one
             info["login_bonus"] = bonus;
             var world = State.World(player.WorldId);
             var campaign = world.CampaignUpdateDate == null ? null : new JObject { ["update_date"] = world.CampaignUpdateDate };

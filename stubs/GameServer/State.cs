@@ -142,6 +142,9 @@ namespace FennoRo.Stubs
         public int DirectionId;
         /// <summary>The flag that sends the client to Quest (tutorial) instead of City after login (LoginUserInfo.is_tutorial).</summary>
         public bool IsTutorial;
+        /// <summary>The key quest the player is on (master.json's key_quest; 0: none), and whether it moved on since the last answer said so.</summary>
+        public int KeyQuestId;
+        public bool KeyQuestCompleted;
         /// <summary>0: in no alliance.</summary>
         public int AllianceId;
         public int Sp;
@@ -313,6 +316,7 @@ namespace FennoRo.Stubs
                 Name = name,
                 DirectionId = directionId,
                 IsTutorial = TutorialForNewPlayers,
+                KeyQuestId = TutorialForNewPlayers ? (int)server.Master.Data["key_quest"][0]["quest_id"] : 0,
                 Sp = (int)start["sp"],
                 Cp = (int)start["cp"],
                 Kp = (int)start["kp"],
@@ -359,7 +363,8 @@ namespace FennoRo.Stubs
             {
                 AddCard(player, (int)n);
             }
-            player.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = home.Id, FrontCardId = first.CardId });
+            // the tutorial has the player set the unit's first card
+            player.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = home.Id, FrontCardId = TutorialForNewPlayers ? (int?)null : first.CardId });
 
             Players.Add(player);
             return player;
@@ -385,7 +390,7 @@ namespace FennoRo.Stubs
         }
 
         /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle, a village and a territory, and a rival 1002 with a territory near them;
-        /// world 3, an earlier world of the demo account (its player "DemoSage"), and world 4, open for take-over.</summary>
+        /// world 3, an earlier world of the demo account (its player "DemoSage"), and world 4, open for take-over; in world 1, the user 1004 "Novice" in the tutorial.</summary>
         public void Seed()
         {
             var now = server.Clock();
@@ -464,6 +469,13 @@ namespace FennoRo.Stubs
             var strong = AddCard(sage, 3);
             strong.UnionCount = 20;
             strong.Status = new List<double> { 6000, 6000, 2000, 2500, 1000, 2, 40 };
+
+            // a lord of world 1 still in the tutorial, on its first key quest, the unit still empty (token "novice-login-token")
+            var noviceAccount = new Account { LoginToken = "novice-login-token", FirstOwnerId = "novice-owner" };
+            Accounts[noviceAccount.LoginToken] = noviceAccount;
+            TutorialForNewPlayers = true;
+            CreatePlayer(World(1), noviceAccount.LoginToken, "Novice", 1, 3);
+            TutorialForNewPlayers = false;
         }
     }
 }

@@ -72,7 +72,7 @@ namespace FennoRo.Host
                     held.Add(go);
                 }
             }
-            var types = name == Scenes.First ? scene.Roots : Scenes.Common.Concat(scene.Roots);
+            var types = name == Scenes.First ? scene.Roots : scene.Before.Concat(Scenes.Common).Concat(scene.Roots);
             var objects = new List<GameObject>();
             foreach (var type in types)
             {

@@ -17,6 +17,7 @@ namespace FennoRo.Host
         public class Scene
         {
             public Type[] Roots;
+            public Type[] Before = { };        // roots that wake before the common objects and the others (a tutorial controller listening to them)
             public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
             public string[] Objects = { };     // other named objects of the scene that the code finds by name
             public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field (path of fields) -> length
@@ -80,6 +81,7 @@ namespace FennoRo.Host
             { "Campaign", new Scene { Roots = new[] { typeof(CampaignController) } } },
             { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
             { "City", new Scene { Roots = new[] { typeof(CityController), typeof(HeaderView), typeof(NewInfoController), typeof(AdviceController), typeof(RecommendedAllianceController), typeof(VillageToTerritoryView) }, Footer = true,
+                Before = new[] { typeof(CityController).Assembly.GetType("CityTutorialController") },    // an internal class; listens before CityController starts
                 Objects = new[] { "MainCamera", "PanelManager", "SidePanelButtons", "VillagePanelView" },
                 Holds =
                 {
@@ -97,6 +99,7 @@ namespace FennoRo.Host
                 {
                     { "panelManager", "/PanelManager" },
                     { "constructionPanel.ConstructionMenuView.ConstructionListItem", "@City/Prefabs/ConstructionListItem" },
+                    { "constructionPanel.ConstructionMenuView.scrollList", "constructionPanel/FacilityMasterList" },    // the list the tutorial finds by name
                     { "facilityQueuePanel.FacilityQueueView.facilityQueue", "@City/Prefabs/FacilityQueueItem" },
                     { "villageListPanel.VillageListView.villageListItemPrefab", "@City/Prefabs/VillageListItem" },
                     { "battleQueuePanel.BattleQueueView.battleQueueItem", "@City/Prefabs/BattleQueueItem" },
@@ -110,6 +113,9 @@ namespace FennoRo.Host
                     { "battleQueuePanel.BattleQueueView.sidePanelButtons", "/SidePanelButtons" },
                     { "/NewInfoController.NewInfoController.panelManager", "/PanelManager" },
                     { "/NewInfoController.NewInfoController.battleQueueView", "battleQueuePanel" },
+                    { "/CityTutorialController.CityTutorialController.cityController", "/CityController" },
+                    { "/CityTutorialController.CityTutorialController.panelManager", "/PanelManager" },
+                    { "/CityTutorialController.CityTutorialController.facilityOutlineView", "facilityOutlinePanel" },
                 },
                 Hidden = new[] { "facilityOutlinePanel", "facilityDetailPanel", "facilityQueuePanel", "villageListPanel", "battleQueuePanel" } } },
             // the map: the camera over the tile views, the side panels under their manager (a child of MapController), the
@@ -180,9 +186,11 @@ namespace FennoRo.Host
             { "Report", WebPage(typeof(ReportController)) },
             { "Ranking", WebPage(typeof(RankingController)) },
             { "Social", WebPage(typeof(SocialController)) },
-            { "Quest", WebPage(typeof(QuestController)) },
+            { "Quest", new Scene { Roots = new[] { typeof(QuestController) }, Footer = true, Holds = { { "questNavigation", new[] { typeof(QuestNavigationController) } } },
+                Links = { { "reloadPrefab", "@" + ReloadPrefab }, { "questNavigationController", "/QuestController/questNavigation" } }, Inactive = new[] { "questNavigation" },
+                Values = { { "/QuestController/questNavigation/questNavigationPanelPrefab.UIPanel.deactivateAllOnDismiss", false } } } },    // its pages stay, counted
             { "WorldPresentBox", WebPage(typeof(WorldPresentBoxController)) },
-            { "Dungeon", new Scene { Roots = new[] { typeof(DungeonController) }, Footer = true } },
+            { "Dungeon", new Scene { Roots = new[] { typeof(DungeonController), typeof(DungeonTutorialController) }, Footer = true } },
             { "DungeonRewards", WebPage(typeof(DungeonRewardsController)) },
             { "UnitManager", WebPage(typeof(UnitManagerController)) },
             { "ManageTerritory", WebPage(typeof(ManageTerritoryController)) },
@@ -194,7 +202,9 @@ namespace FennoRo.Host
                 Links = { { "/MapDebugDisplay.MapDebugDisplay.button.scriptWithMethodToInvoke", "/MapDebugDisplay" } },
                 Values = { { "/MapDebugDisplay.MapDebugDisplay.button.methodToInvoke", "OnDisplayButton" }, { "/MapDebugDisplay.MapDebugDisplay.button.stateNames", new[] { "Off", "On" } } } } },
             { "Deck", new Scene { Roots = new[] { typeof(InputProxy), typeof(CardDeckView), typeof(DeckInitializer) }, Footer = true,
-                Objects = new[] { "UIPanelManager" }, Links = { { "/DeckInitializer.DeckInitializer.deckView", "/CardDeckView" } }, Holds = DeckHolds("/CardDeckView"), Fields = DeckFields(),
+                Objects = new[] { "UIPanelManager", "TutorialControllerForDeck", "TutorialControllerForDuel" }, Links = { { "/DeckInitializer.DeckInitializer.deckView", "/CardDeckView" } },
+                Holds = new Dictionary<string, Type[]>(DeckHolds("/CardDeckView")) { { "/TutorialControllerForDeck", new[] { typeof(DeckTutorialController) } }, { "/TutorialControllerForDuel", new[] { typeof(DuelTutorialController) } } },
+                Fields = DeckFields(),
                 Inactive = new[] { "/CardDeckView/deckViewGameObject/sortDialogPanel", "/CardDeckView/costUpDailogGameObject", "/CardDeckView/unitSelectPanel" } } },
             { "Union", new Scene { Roots = new[] { typeof(InputProxy), typeof(UnionDeckView), typeof(DeckInitializer) }, Footer = true,
                 Objects = new[] { "UIPanelManager" }, Links = { { "/DeckInitializer.DeckInitializer.deckView", "/UnionDeckView" } },
@@ -212,7 +222,7 @@ namespace FennoRo.Host
                     "/UnionDeckView/unionAnimationPanel", "/UnionDeckView/unionResultWindowGameObject", "/UnionDeckView/skillSelectDailogGameObject",
                     "/UnionDeckView/paymentDailogGameObject", "/UnionDeckView/addSkillDeck" } } },
             { "UnionHistory", new Scene { Roots = new[] { typeof(UnionHistoryController) }, Footer = true } },
-            { "Duel", new Scene { Roots = new[] { typeof(DuelController), typeof(DuelView) }, Footer = true,
+            { "Duel", new Scene { Roots = new[] { typeof(DuelController), typeof(DuelView), typeof(DuelTutorialController) }, Footer = true,
                 Links = { { "view", "/DuelView" } }, Fields = { { "cardThumbnailPrefab", "@Card/Prefabs/CardThumbnail" } } } },
             { "LeagueDuel", new Scene { Roots = new[] { typeof(LeagueDuelController) }, Footer = true } },
             { "DuelHistory", WebPage(typeof(DuelHistoryController)) },
@@ -262,6 +272,10 @@ namespace FennoRo.Host
             { "Duel/Prefabs/DuelRankUpDownPanel", new[] { typeof(UIPanel), typeof(DuelRankUpDownPanelView) } },
             { "LeagueDuel/Prefabs/LeagueDuelResultPanel", new[] { typeof(UIPanel), typeof(LeagueDuelResultView) } },
             { "LeagueDuel/Prefabs/LeagueDuelFinalResultPanel", new[] { typeof(UIPanel), typeof(LeagueDuelFinalResultView) } },
+            { "Common/Prefabs/TutorialGuide", new[] { typeof(TutorialView) } },
+            { "Tutorial/Prefabs/GoddessBalloon", new[] { typeof(GoddessBalloonView) } },
+            { "Tutorial/Prefabs/KeyQuestPanel", new[] { typeof(UIBistateInteractivePanel), typeof(KeyQuestPanel) } },
+            { "Tutorial/Prefabs/KeyQuestFinishedPanel", new[] { typeof(UIBistateInteractivePanel), typeof(KeyQuestFinishedPanel) } },
         };
 
         // The animation clips of the prefabs whose end calls a function (an animation event): (object, clip; null for
@@ -272,6 +286,7 @@ namespace FennoRo.Host
             { ("Duel/Prefabs/DuelReportPanel:rankBattleCutInAnimation", null), "DuelRankBattleCutInEnd" },
             { ("Duel/Prefabs/WinLosePanel:winLoseSprite", "DuelWin"), "DuelWinOrLoseAnimationEnd" },
             { ("Duel/Prefabs/WinLosePanel:winLoseSprite", "DuelLose"), "DuelWinOrLoseAnimationEnd" },
+            { ("Tutorial/Prefabs/GoddessBalloon", "TutorialBalloonEnd"), "TutorialBalloonAnimationFinished" },
         };
 
         // Serialized prefab fields (by name) of the prefabs' components -> the prefab asset they name.

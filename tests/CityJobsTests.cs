@@ -74,7 +74,7 @@ namespace FennoRo.Tests
             using (var harness = City())
             {
                 harness.Do("tap Facility(Clone)#6/facilityButton");
-                var list = (UIScrollList)GameObject.Find("CityController").transform.Find("constructionPanel/scrollList").GetComponent<UIScrollList>();
+                var list = (UIScrollList)GameObject.Find("CityController").transform.Find("constructionPanel/FacilityMasterList").GetComponent<UIScrollList>();
                 var items = Enumerable.Range(0, list.Count).Select(i => (ConstructionMenuView.QueueItemListObject)list.GetItem(i).Data).ToList();
                 Assert.Equal(new[] { 206, 209, 210, 212, 214, 215, 217, 218 }, items.Select(x => x.FacilityId));
                 // the Storehouse stands already (one at most) and the Stable needs a Workshop of Lv2

@@ -516,18 +516,35 @@ namespace UnityEngine
         }
     }
 
-    // Bundles hold nothing of their own: Load answers what Resources.Load would for that name and type.
+    // Bundles hold nothing of their own: Load answers what Resources.Load would for that name and type. A bundle whose
+    // bytes are text lists its assets, a line each as "Type name" (blank art, or a text under Resources): the first
+    // is its main asset, and LoadAll gives them in that order.
     public sealed class AssetBundle : Object
     {
-        public Object mainAsset => null;
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) => new AssetBundleCreateRequest(new AssetBundle());
+        private readonly List<Object> assets = new List<Object>();
+
+        public Object mainAsset => assets.FirstOrDefault();
+        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) => new AssetBundleCreateRequest(Listed(binary));
         public static AssetBundle CreateFromFile(string path) => new AssetBundle();
         public bool Contains(string name) => Resources.Load(name) != null;
         public Object Load(string name) => Resources.Load(name);
         public Object Load(string name, Type type) => Resources.Load(name, type);
-        public Object[] LoadAll() => new Object[0];
-        public Object[] LoadAll(Type type) => new Object[0];
+        public Object[] LoadAll() => assets.ToArray();
+        public Object[] LoadAll(Type type) => assets.Where(type.IsInstanceOfType).ToArray();
         public void Unload(bool unloadAllLoadedObjects) { }
+
+        private static AssetBundle Listed(byte[] binary)
+        {
+            var bundle = new AssetBundle();
+            if (binary != null && binary.Length > 0 && !binary.Contains((byte)0))
+            {
+                foreach (var line in System.Text.Encoding.UTF8.GetString(binary).Split('\n').Select(l => l.Trim().Split(' ')).Where(l => l.Length == 2))
+                {
+                    bundle.assets.Add(Resources.Load(line[1], typeof(Object).Assembly.GetType("UnityEngine." + line[0])));
+                }
+            }
+            return bundle;
+        }
     }
 
     public sealed class AssetBundleCreateRequest : AsyncOperation

@@ -254,10 +254,10 @@ public class CardDeckView : GameEventDrivenBehavior
 
 			Quest q = GameModel.Current.User.KeyQuest;
 			if (q != null && !q.IsComplete) {
-				if (q.QuestId == (int)TutorialName.LocationIndicator) {
+				if (q.QuestId == (int)QuestID.TroopProduction) {
 					StartCoroutine(CheckTutorialTroopProduction());
 				}
-				if (q.QuestId == (int)TutorialName.SetupUnitSelectBalloon)
+				if (q.QuestId == (int)QuestID.SetupUnit)
 				{
 					StartCoroutine(CheckTutorialSetupUnit());
 				}
@@ -1174,11 +1174,11 @@ public class CardDeckView : GameEventDrivenBehavior
 		Quest q = GameModel.Current.User.KeyQuest;
 		if (q != null && !q.IsComplete)
 		{
-			if (q.QuestId == (int)TutorialName.LocationIndicator)
+			if (q.QuestId == (int)QuestID.TroopProduction)
 			{
 				UpdateTutorialTroopProduction();
 			}
-			if (q.QuestId == (int)TutorialName.SetupUnitSelectBalloon)
+			if (q.QuestId == (int)QuestID.SetupUnit)
 			{
 				UpdateTutorialSetupUnit();
 			}

@@ -40,10 +40,10 @@ namespace FennoRo.ViewModels
         // ダンジョン転送
         DungeonEntry = 26,
 
-        // リーダー選択
-        LeaderSelection = 1,
+        // リーダー選択（兵士説得のチュートリアル）
+        LeaderSelection = 16,
 
-        // 英雄召喚
-        HeroSummoning = 6,
+        // 英雄召喚（ユニット編成のチュートリアル）
+        HeroSummoning = 4,
     }
 }

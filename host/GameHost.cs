@@ -29,6 +29,7 @@ namespace FennoRo.Host
             {
                 Player.ArrayLengths[array.Key] = array.Value;
             }
+            Player.OwnPrefabComponents.UnionWith(Scenes.OwnPrefabComponents);
             foreach (var prefab in Scenes.Prefabs)
             {
                 foreach (var type in prefab.Value)

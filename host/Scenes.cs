@@ -313,6 +313,10 @@ namespace FennoRo.Host
             { (typeof(LeagueDuelFinalResultView), "leagueResults"), 3 },
         };
 
+        // Components that come only with their own prefab, instantiated under another object when needed (the card detail's
+        // troop production panel): no placeholder has them before.
+        public static readonly Type[] OwnPrefabComponents = { typeof(TroopProductView) };
+
         // The footer's menu in its prefab, in the order of the footer's scene indexes: item name -> the footer's method.
         public static readonly KeyValuePair<string, string>[] FooterMenu = new[]
         {

@@ -474,7 +474,7 @@ namespace FennoRo.Stubs
             var noviceAccount = new Account { LoginToken = "novice-login-token", FirstOwnerId = "novice-owner" };
             Accounts[noviceAccount.LoginToken] = noviceAccount;
             TutorialForNewPlayers = true;
-            CreatePlayer(World(1), noviceAccount.LoginToken, "Novice", 1, 3);
+            CreatePlayer(World(1), noviceAccount.LoginToken, "Novice", 1, 4);
             TutorialForNewPlayers = false;
         }
     }

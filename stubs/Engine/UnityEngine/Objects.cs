@@ -236,7 +236,7 @@ namespace UnityEngine
             {
                 return found[0];
             }
-            return isPlaceholder && Wiring.CanSupply(type) ? Wiring.AddComponent(this, type, 0, null) : null;
+            return isPlaceholder && Wiring.CanSupply(type) && !Player.OwnPrefabComponents.Contains(type) ? Wiring.AddComponent(this, type, 0, null) : null;
         }
 
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));

@@ -43,6 +43,10 @@ namespace UnityEngine
         // (component type, field) -> length; each item is a placeholder child named after the field, 1-based.
         public static Dictionary<(Type, string), int> ArrayLengths { get; } = new Dictionary<(Type, string), int>();
 
+        // Components that come only with their own prefab, made under another object later: a placeholder doesn't supply
+        // them to GetComponentInChildren (code that waits for them to appear would find one made up at once).
+        public static HashSet<Type> OwnPrefabComponents { get; } = new HashSet<Type>();
+
         public static string LoadedLevelName => levelName;
 
         // Folder that holds the Resources files (default: the first folder above the program with src/Assets/Resources).

@@ -4,16 +4,16 @@ using System.Linq;
 using FennoRo.Models;
 using FennoRo.RPC;
 using FennoRo.Stubs;
-using Player = FennoRo.Stubs.Player;
 using FennoRo.ViewModels;
 using UnityEngine;
 using Xunit;
 
 namespace FennoRo.Tests
 {
-    // The jobs of cards, decks, troops and unions, each run from the program's start in the host (login -> City ->
-    // the footer's Deck or Union), then the card rules they rest on. The demo player holds cards 1 Aldric, 2 Sylph,
-    // 3 Miria, 4 Garrick and 5 Morgath (unit 1: 1 and 3); the card lists show them by acquisition, newest first.
+    // The jobs of cards, decks, troops and unions, each run from the program's start in the host (login on a stopped
+    // server clock -> City, its dungeon guide left open -> the footer's Deck or Union), then the card rules they rest on.
+    // The demo player holds cards 1 Aldric, 2 Sylph, 3 Miria, 4 Garrick and 5 Morgath (unit 1: 1 and 3); the card lists
+    // show them by acquisition, newest first.
     public class CardJobsTests
     {
         // The card of the list's n-th place (1-based) on its page.
@@ -25,40 +25,18 @@ namespace FennoRo.Tests
         const string BaseSlot = "-110,-108";
         const string MaterialSlot = "2,-108";
 
-        // Logs the demo player in to City (no login news, today's bonus taken) on a stopped server clock.
-        static Harness ToCity(Action<Player> setup = null)
-        {
-            var harness = new Harness();
-            var now = DateTime.Now;
-            harness.Server.Clock = () => now;
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            var demo = Demo(harness);
-            demo.LastBonusDate = now.Date;
-            if (setup != null) setup(demo);
-            harness.Boot();
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            Assert.Contains("scene: City", harness.Screen());
-            return harness;
-        }
-
-        static Player Demo(Harness harness)
-        {
-            return harness.Server.State.PlayerById(1001);
-        }
-
         static CardState ServerCard(Harness harness, int cardId)
         {
-            return Demo(harness).Cards.FirstOrDefault(c => c.CardId == cardId);
+            return harness.Demo.Cards.FirstOrDefault(c => c.CardId == cardId);
         }
 
         [Fact]
         public void CardListPagesAndKeepsTheSortInThePreferences()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 // new cards (as the lot gives them): the lot page tells the game to load its card list again
-                for (var i = 0; i < 7; i++) harness.Server.State.AddCard(Demo(harness), 1);
+                for (var i = 0; i < 7; i++) harness.Server.State.AddCard(harness.Demo, 1);
                 harness.Do("hook CardListUpdate x");
                 harness.Do("tap Deck", 90);
                 var screen = harness.Screen();
@@ -85,7 +63,7 @@ namespace FennoRo.Tests
         [Fact]
         public void CardDetailShowsStatusSkillsAndUnit()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 harness.Do("tap Deck", 90);
                 harness.Do("tap " + Card(4));
@@ -105,7 +83,7 @@ namespace FennoRo.Tests
         [Fact]
         public void ProtectedCardKeepsItsSellButtonOffAndAnotherSellsForSp()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 harness.Do("tap Deck", 90);
                 harness.Do("tap " + Card(2));
@@ -121,7 +99,7 @@ namespace FennoRo.Tests
                 harness.Do("tap sellCardButton");
                 Assert.Contains("SP : 100 " + TermDefinition.Instance.RightArrow + " 400", harness.Screen());
                 harness.Do("tap rightButton");
-                Assert.Equal(400, Demo(harness).Sp);
+                Assert.Equal(400, harness.Demo.Sp);
                 Assert.Null(ServerCard(harness, 2));
                 Assert.Null(GameModel.Current.Card.Cards.GetById(2));
                 Assert.Contains("CardCountText: Number of cards  4/50", harness.Screen());
@@ -131,7 +109,7 @@ namespace FennoRo.Tests
         [Fact]
         public void DeckIsBuiltByDraggingAndSavedOnLeaving()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 harness.Do("tap Deck", 90);
                 harness.Do("drag " + Card(2) + " 40,-108");
@@ -140,7 +118,7 @@ namespace FennoRo.Tests
 
                 harness.Do("tap exitButton", 60);
                 Assert.Contains("scene: City", harness.Screen());
-                var unit = Demo(harness).Units[0];
+                var unit = harness.Demo.Units[0];
                 Assert.Equal(new int?[] { 1, 3, 4 }, new[] { unit.FrontCardId, unit.MiddleCardId, unit.BackCardId });
             }
         }
@@ -148,14 +126,14 @@ namespace FennoRo.Tests
         [Fact]
         public void DeckCostIsRaisedWithCp()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 harness.Do("tap Deck", 90);
                 harness.Do("tap costUpButton");
                 harness.Do("tap CostShortButton");
                 harness.Do("tap rightButton");
 
-                Assert.Equal(300, Demo(harness).Cp);
+                Assert.Equal(300, harness.Demo.Cp);
                 Assert.Equal(12, GameModel.Current.City.Villages.GetById(1).CardCostLimit);
                 var screen = harness.Screen();
                 Assert.Contains("leftMiddleField/Value: 2/10(+2)", screen);
@@ -166,7 +144,7 @@ namespace FennoRo.Tests
         [Fact]
         public void TroopsAreTrainedWithManaAndCancelled()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 harness.Do("tap Deck", 90);
                 harness.Do("tap " + Card(2));
@@ -175,16 +153,16 @@ namespace FennoRo.Tests
                 harness.Do("tap productionButton");
                 harness.Do("tap rightButton");
 
-                var queue = Demo(harness).QueueTroop.Single();
+                var queue = harness.Demo.QueueTroop.Single();
                 Assert.Equal(4, (int)queue["card_id"]);
                 Assert.Equal(5, (int)queue["troop_count"]);
-                Assert.Equal(2950, (int)Demo(harness).Mana);
+                Assert.Equal(2950, (int)harness.Demo.Mana);
                 Assert.Contains("troopButton: " + TermDefinition.Instance.CancelProduction, harness.Screen());
 
                 harness.Do("tap troopButton");
                 harness.Do("tap rightButton");
-                Assert.Empty(Demo(harness).QueueTroop);
-                Assert.Equal(3000, (int)Demo(harness).Mana);
+                Assert.Empty(harness.Demo.QueueTroop);
+                Assert.Equal(3000, (int)harness.Demo.Mana);
                 Assert.Contains("troopButton: " + TermDefinition.Instance.ProduceServant, harness.Screen());
 
                 // a production whose time is up adds its troops to the card
@@ -194,9 +172,8 @@ namespace FennoRo.Tests
                 harness.Do("tap rightButton");
                 var later = DateTime.Now.AddMinutes(10);
                 harness.Server.Clock = () => later;
-                GameModel.Current.StartTask(GameModel.Current.SynchronizeAsync());
-                UnityEngine.Player.Frames(90);
-                Assert.Empty(Demo(harness).QueueTroop);
+                harness.Synchronize();
+                Assert.Empty(harness.Demo.QueueTroop);
                 Assert.Equal(25, GameModel.Current.Card.Cards.GetById(4).TroopCount);
             }
         }
@@ -204,7 +181,7 @@ namespace FennoRo.Tests
         [Fact]
         public void UnionLevelUpUsesUpTheMaterial()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 harness.Do("tap Union", 90);
                 harness.Do("drag " + Card(1) + " " + BaseSlot);
@@ -218,7 +195,7 @@ namespace FennoRo.Tests
                 Assert.Contains("(+31)", harness.Screen());
                 Assert.Null(ServerCard(harness, 2));
                 Assert.Equal(1, ServerCard(harness, 5).UnionCount);
-                Assert.Equal(0, Demo(harness).Sp);
+                Assert.Equal(0, harness.Demo.Sp);
                 Assert.Equal(1, GameModel.Current.Card.Cards.GetById(5).UnionCount);
 
                 harness.Do("tap historyButton", 60);
@@ -229,7 +206,7 @@ namespace FennoRo.Tests
         [Fact]
         public void SkillIsAddedByUnionPaidWithCp()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 harness.Do("tap Union", 90);
                 harness.Do("tap addSkillDeckButton");
@@ -246,7 +223,7 @@ namespace FennoRo.Tests
 
                 Assert.Contains(TermDefinition.Instance.UnionAddSkillSuccessMessage, harness.Screen());
                 Assert.Equal(new[] { 1, 4 }, ServerCard(harness, 5).Skills.Select(s => s.SkillId));
-                Assert.Equal(400, Demo(harness).Cp);
+                Assert.Equal(400, harness.Demo.Cp);
                 Assert.Null(ServerCard(harness, 2));
             }
         }
@@ -254,12 +231,12 @@ namespace FennoRo.Tests
         [Fact]
         public void SkillIsDeletedStockedAndLearnedFromTheStock()
         {
-            using (var harness = ToCity(demo =>
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(demo =>
             {
                 var morgath = demo.Cards.First(c => c.CardId == 5);
                 morgath.Skills.Add(new SkillState { SkillId = 2 });
                 morgath.Skills.Add(new SkillState { SkillId = 4, Level = 2, Exp = 100 });
-            }))
+            }, closeGuide: false))
             {
                 harness.Do("tap Deck", 90);
                 harness.Do("tap " + Card(1));
@@ -268,7 +245,7 @@ namespace FennoRo.Tests
                 harness.Do("tap rightButton");
                 harness.Do("tap rightButton");
                 Assert.Equal(new[] { 1, 4 }, ServerCard(harness, 5).Skills.Select(s => s.SkillId));
-                Assert.Equal(90, Demo(harness).Sp);
+                Assert.Equal(90, harness.Demo.Sp);
 
                 harness.Do("tap skillOutlinePrefab(Clone)#2/Button");
                 Assert.Contains("stokNumText: " + string.Format(TermDefinition.Instance.StockNum, 0, 10), harness.Screen());
@@ -276,8 +253,8 @@ namespace FennoRo.Tests
                 harness.Do("tap rightButton");
                 harness.Do("tap rightButton");
                 Assert.Equal(new[] { 1 }, ServerCard(harness, 5).Skills.Select(s => s.SkillId));
-                Assert.Equal(4, (int)Demo(harness).SkillStock.Single()["skill"]["skill_id"]);
-                Assert.Equal(450, Demo(harness).Cp);
+                Assert.Equal(4, (int)harness.Demo.SkillStock.Single()["skill"]["skill_id"]);
+                Assert.Equal(450, harness.Demo.Cp);
 
                 harness.Do("tap backButton");
                 harness.Do("tap " + Card(5));
@@ -286,7 +263,7 @@ namespace FennoRo.Tests
                 harness.Do("tap confirmButton");
                 Assert.Equal(new[] { 1, 4 }, ServerCard(harness, 1).Skills.Select(s => s.SkillId));
                 Assert.Equal(2, ServerCard(harness, 1).Skills[1].Level);
-                Assert.Empty(Demo(harness).SkillStock);
+                Assert.Empty(harness.Demo.SkillStock);
             }
         }
 
@@ -294,12 +271,12 @@ namespace FennoRo.Tests
         [Fact]
         public void CardMistakesAreRefusedWithAMessage()
         {
-            using (var harness = ToCity(demo =>
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(demo =>
             {
                 demo.Cards.First(c => c.CardId == 3).RegistDuel = true;
                 demo.Home.CostLimit = 3;
                 demo.Sp = 50;
-            }))
+            }, closeGuide: false))
             {
                 harness.Do("tap Deck", 90);
                 harness.Do("tap " + Card(3));
@@ -313,7 +290,7 @@ namespace FennoRo.Tests
                 harness.Do("tap exitButton", 60);
                 Assert.Contains(TermDefinition.Instance.CardOverCostAndTroopMessage, harness.Screen());
                 Assert.Contains("scene: Deck", harness.Screen());
-                Assert.Null(Demo(harness).Units[0].BackCardId);
+                Assert.Null(harness.Demo.Units[0].BackCardId);
                 harness.Do("tap rightButton");
 
                 harness.Do("tap Union", 90);
@@ -333,7 +310,7 @@ namespace FennoRo.Tests
         [Fact]
         public void CardOrderSortsAndTheListPages()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 var cards = GameModel.Current.Card.Cards.ToList();
                 var vms = cards.Select(c => new CardViewModel { Card = c }).ToList();
@@ -376,7 +353,7 @@ namespace FennoRo.Tests
         [Fact]
         public void CostAndLimitBreakRules()
         {
-            using (var harness = ToCity())
+            using (var harness = new Harness().StopClock(DateTime.Now).LogIn(closeGuide: false))
             {
                 var cards = GameModel.Current.Card.Cards;
                 double cost;

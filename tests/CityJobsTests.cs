@@ -6,37 +6,12 @@ using FennoRo.RPC;
 using UnityEngine;
 using Xunit;
 using GameServer = FennoRo.Stubs.GameServer;
-using ServerState = FennoRo.Stubs.ServerState;
 
 namespace FennoRo.Tests
 {
     // The jobs of the City scene, each run from the program's start in the host, then the queue and cost rules they rest on.
     public class CityJobsTests
     {
-        // Force login (of the user with that id) straight to City, the dungeon guide closed.
-        static Harness City(Action<ServerState> setup = null, int userId = 1001)
-        {
-            var harness = new Harness();
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            foreach (var player in harness.Server.State.Players)
-            {
-                player.LastBonusDate = harness.Server.Clock().Date;
-            }
-            if (setup != null) setup(harness.Server.State);
-            harness.Boot();
-            harness.Do("type userIdInput " + userId);
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            Assert.Contains("scene: City", harness.Screen());
-            harness.Do("tap leftButton");
-            return harness;
-        }
-
-        static Stubs.Player Demo(Harness harness)
-        {
-            return harness.Server.State.PlayerById(1001);
-        }
-
         // Empty panel 6 of the castle: the construction menu, then an item's detail, confirmed.
         static void BuildInn(Harness harness)
         {
@@ -46,16 +21,10 @@ namespace FennoRo.Tests
             harness.Do("tap rightButton", 60);
         }
 
-        static void Synchronize(Harness harness)
-        {
-            GameModel.Current.StartTask(GameModel.Current.SynchronizeAsync());
-            Player.Frames(60);
-        }
-
         [Fact]
         public void SelectingAPanelOpensTheConstructionMenuOrTheOutline()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 harness.Do("tap Facility(Clone)#6/facilityButton");
                 Assert.Contains("constructionPanel/header: Construction menu", harness.Screen());
@@ -71,7 +40,7 @@ namespace FennoRo.Tests
         [Fact]
         public void ConstructionMenuPagesGreysAndShowsTheDetail()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 harness.Do("tap Facility(Clone)#6/facilityButton");
                 var list = (UIScrollList)GameObject.Find("CityController").transform.Find("constructionPanel/FacilityMasterList").GetComponent<UIScrollList>();
@@ -100,9 +69,9 @@ namespace FennoRo.Tests
         [Fact]
         public void BuildLevelUpRebuildDemolishAndReturnAVillage()
         {
-            using (var harness = City(state => state.PlayerById(1001).Home.Facilities.First(f => f.PanelId == 4).Level = 3))
+            using (var harness = new Harness().LogIn(demo => demo.Home.Facilities.First(f => f.PanelId == 4).Level = 3))
             {
-                var demo = Demo(harness);
+                var demo = harness.Demo;
                 var start = harness.Server.Clock();
                 BuildInn(harness);
                 var inn = demo.Home.Facilities.Single(f => f.PanelId == 6);
@@ -112,7 +81,7 @@ namespace FennoRo.Tests
 
                 // its time is up on the server clock
                 harness.Server.Clock = () => start.AddSeconds(61);
-                Synchronize(harness);
+                harness.Synchronize();
                 Assert.Equal(1, inn.Level);
                 Assert.False(inn.IsBuilding);
                 Assert.Contains("Facility(Clone)#6/facilityLevel: 1", harness.Screen());
@@ -153,9 +122,9 @@ namespace FennoRo.Tests
         [Fact]
         public void FacilityQueueListsItemsAndCancelsTheLast()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
-                var demo = Demo(harness);
+                var demo = harness.Demo;
                 BuildInn(harness);
                 harness.Do("tap Facility(Clone)#6/facilityButton");
                 harness.Do("tap extensionButton");
@@ -180,9 +149,9 @@ namespace FennoRo.Tests
         [Fact]
         public void FinishConstructionNowSpendsCp()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
-                var demo = Demo(harness);
+                var demo = harness.Demo;
                 BuildInn(harness);
                 harness.Do("tap actionButtonPrefab(Clone)");
                 Assert.Contains("finishConstructionNowButton: Finish all construction now for 50 CP?", harness.Screen());
@@ -200,7 +169,7 @@ namespace FennoRo.Tests
         [Fact]
         public void ResourcesHeaderFollowsBuildingAndSync()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 Assert.Contains("HeaderView/goldAmount: 3000 / 5000", harness.Screen());
                 Assert.Contains("HeaderView/populationAmount: 44", harness.Screen());
@@ -208,8 +177,8 @@ namespace FennoRo.Tests
                 Assert.Contains("HeaderView/goldAmount: 2700 / 5000", harness.Screen());
                 Assert.Contains("HeaderView/manaAmount: 2800 / 5000", harness.Screen());
 
-                Demo(harness).Crystal = 42;
-                Synchronize(harness);
+                harness.Demo.Crystal = 42;
+                harness.Synchronize();
                 Assert.Contains("HeaderView/crystalAmount: 42", harness.Screen());
             }
         }
@@ -217,11 +186,11 @@ namespace FennoRo.Tests
         [Fact]
         public void NewInfoShowsMailAndReportButtons()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 Assert.DoesNotContain("mailButtonPrefab(Clone)", harness.Screen());
-                Demo(harness).UnreadMail = 3;
-                Demo(harness).UnreadReport = 2;
+                harness.Demo.UnreadMail = 3;
+                harness.Demo.UnreadReport = 2;
                 GameModel.Current.User.CheckNewInfo();    // as UserModel.Update does when the reload time is up
                 Player.Frames(30);
                 var screen = harness.Screen();
@@ -236,7 +205,7 @@ namespace FennoRo.Tests
         [Fact]
         public void AdviceIsShownOnceAndSavedAsRead()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 Assert.Contains("adviceView/adviceText: You can now take a second village.", harness.Screen());
                 harness.Do("tap AdviceController/adviceView/button");
@@ -253,8 +222,10 @@ namespace FennoRo.Tests
         [Fact]
         public void RecommendedAllianceJoinOneThenAll()
         {
-            using (var harness = City(state => state.AddAlliance(1, "Dusk Riders", "Night raiders"), 1002))
+            using (var harness = new Harness())
             {
+                harness.Server.State.AddAlliance(1, "Dusk Riders", "Night raiders");
+                harness.LogIn(userId: 1002);
                 var screen = harness.Screen();
                 Assert.Contains("allianceName: Order of Dawn", screen);
                 Assert.Contains("allianceName: Dusk Riders", screen);
@@ -276,7 +247,7 @@ namespace FennoRo.Tests
         [Fact]
         public void AreaListSwitchesTheVillage()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 harness.Do("tap areaButtonPrefab(Clone)");
                 var screen = harness.Screen();
@@ -293,7 +264,7 @@ namespace FennoRo.Tests
         [Fact]
         public void PassersByWalkTheirPath()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 var passer = Player.Roots().First(go => go.name == "Character(Clone)");
                 var before = passer.transform.localPosition;
@@ -306,27 +277,27 @@ namespace FennoRo.Tests
         [Fact]
         public void TooFewResourcesAndAThirdBuildAreRefused()
         {
-            using (var harness = City(state => state.PlayerById(1001).Money = 100))
+            using (var harness = new Harness().LogIn(demo => demo.Money = 100))
             {
                 harness.Do("tap Facility(Clone)#6/facilityButton");
                 harness.Do("tap ConstructionListItem(Clone)/ConstructionButton");
                 Assert.Contains("constructionButton: Construction facility (disabled)", harness.Screen());
             }
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 BuildInn(harness);
                 harness.Do("tap Facility(Clone)#7/facilityButton");
                 harness.Do("tap ConstructionListItem(Clone)#4/ConstructionButton");    // the Market
                 harness.Do("tap constructionButton");
                 harness.Do("tap rightButton", 60);
-                Assert.Equal(2, Demo(harness).QueueFacility.Count);
+                Assert.Equal(2, harness.Demo.QueueFacility.Count);
 
                 harness.Do("tap Facility(Clone)#8/facilityButton");
                 harness.Do("tap ConstructionListItem(Clone)#5/ConstructionButton");    // the Temple
                 var screen = harness.Screen();
                 Assert.DoesNotContain("constructionButton: Construction facility", screen);
                 Assert.Contains("chargeConstructionButton: Prepare extension facility / 100CP", screen);
-                Assert.Equal(2, Demo(harness).QueueFacility.Count);
+                Assert.Equal(2, harness.Demo.QueueFacility.Count);
             }
         }
 
@@ -339,7 +310,7 @@ namespace FennoRo.Tests
         [Fact]
         public void FacilityQueueSlotsAndShifting()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 var queue = GameModel.Current.City.FacilityQueue;
                 var now = GameModel.Current.Now;
@@ -370,7 +341,7 @@ namespace FennoRo.Tests
         [Fact]
         public void CheckCanBuildFollowsQueueLevelAndResources()
         {
-            using (var harness = City())
+            using (var harness = new Harness().LogIn())
             {
                 var city = GameModel.Current.City;
                 var master = GameModel.Current.Master;

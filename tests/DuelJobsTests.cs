@@ -18,36 +18,13 @@ namespace FennoRo.Tests
         const string MorgathInTheList = "cardPanelPrefab(Clone)/CardThumbnail(Clone)/Button";
         const string ThirdSlot = "40,-108";
 
-        // Logs the demo player in to City at noon on a stopped server clock (no login news, today's bonus taken), the
-        // dungeon guide closed.
-        static Harness ToCity(Action<Player> setup = null)
-        {
-            var harness = new Harness();
-            var now = DateTime.Now.Date.AddHours(12);
-            harness.Server.Clock = () => now;
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            var demo = Demo(harness);
-            demo.LastBonusDate = now.Date;
-            if (setup != null) setup(demo);
-            harness.Boot();
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            Assert.Contains("scene: City", harness.Screen());
-            harness.Do("tap leftButton");
-            return harness;
-        }
-
+        // Logs the demo player in to City at noon on a stopped server clock (the dungeon guide closed), then the footer's Duel.
         static Harness ToDuel(Action<Player> setup = null)
         {
-            var harness = ToCity(setup);
+            var harness = new Harness().StopClock().LogIn(setup);
             harness.Do("tap Duel", 90);
             Assert.Contains("scene: Duel", harness.Screen());
             return harness;
-        }
-
-        static Player Demo(Harness harness)
-        {
-            return harness.Server.State.PlayerById(1001);
         }
 
         [Fact]
@@ -115,8 +92,8 @@ namespace FennoRo.Tests
 
                 harness.Do("tap nextButton", 60);
                 Assert.Contains("DuelView/gradePoint: 20", harness.Screen());
-                Assert.Empty(Demo(harness).Duel.Reports);
-                Assert.Equal(2, Demo(harness).Presents);    // the rank-up reward and the league's
+                Assert.Empty(harness.Demo.Duel.Reports);
+                Assert.Equal(2, harness.Demo.Presents);    // the rank-up reward and the league's
             }
         }
 
@@ -137,8 +114,8 @@ namespace FennoRo.Tests
                 Assert.Contains("Your deck is entered for the duel of", harness.Screen());
                 harness.Do("tap rightButton", 90);
                 Assert.Contains("scene: Duel", harness.Screen());
-                Assert.Equal(new int?[] { 1, 3, 5 }, Demo(harness).Duel.CardIds);
-                Assert.True(Demo(harness).Cards.First(c => c.CardId == 5).RegistDuel);
+                Assert.Equal(new int?[] { 1, 3, 5 }, harness.Demo.Duel.CardIds);
+                Assert.True(harness.Demo.Cards.First(c => c.CardId == 5).RegistDuel);
                 Assert.Contains("DuelView/unitPositions3/CardThumbnail(Clone)/combatPowerTextSprite: 275", harness.Screen());
 
                 harness.Do("tap deckButton", 90);
@@ -148,15 +125,15 @@ namespace FennoRo.Tests
                 Assert.Contains(TermDefinition.Instance.DuelCancelDialogCompleteMessage, harness.Screen());
                 harness.Do("tap rightButton", 90);
                 Assert.Contains("DuelView/entryText: " + TermDefinition.Instance.NonDuelEntry, harness.Screen());
-                Assert.Equal(new int?[3], Demo(harness).Duel.CardIds);
-                Assert.DoesNotContain(Demo(harness).Cards, c => c.RegistDuel);
+                Assert.Equal(new int?[3], harness.Demo.Duel.CardIds);
+                Assert.DoesNotContain(harness.Demo.Cards, c => c.RegistDuel);
             }
         }
 
         [Fact]
         public void LeagueDuelShowsTheLeagueTheTeamAndTheNextDuel()
         {
-            using (var printed = new WebJobsTests.Printed())
+            using (var printed = new Printed())
             using (var harness = ToDuel(demo => demo.Duel.Reports.Clear()))
             {
                 harness.Do("tap leagueDuelButton", 90);
@@ -185,7 +162,7 @@ namespace FennoRo.Tests
         [Fact]
         public void DuelPagesOpenWithTheSession()
         {
-            using (var printed = new WebJobsTests.Printed())
+            using (var printed = new Printed())
             using (var harness = ToDuel(demo => demo.Duel.Reports.Clear()))
             {
                 var query = ".php?TSSID=" + GameModel.Current.User.TssID;
@@ -237,14 +214,14 @@ namespace FennoRo.Tests
                 Assert.Contains("leftMiddleField/Value: 0/4", harness.Screen());
                 harness.Do("tap duelEntryButton");
                 Assert.Contains(TermDefinition.Instance.DuelCardUnsetErrorMessage, harness.Screen());
-                Assert.Equal(new int?[] { 1, 3, null }, Demo(harness).Duel.CardIds);
+                Assert.Equal(new int?[] { 1, 3, null }, harness.Demo.Duel.CardIds);
             }
         }
 
         [Fact]
         public void DuelModelQueuesPlainReportsFirstThenLeagueReportsEachByDuelId()
         {
-            using (var harness = ToCity(demo => demo.Duel.Reports.Reverse()))    // 104 and 103 of the league, then 102, 101
+            using (var harness = new Harness().StopClock().LogIn(demo => demo.Duel.Reports.Reverse()))    // 104 and 103 of the league, then 102, 101
             {
                 var duel = GameModel.Current.Duel;
                 var answer = duel.GetDuel();
@@ -265,14 +242,14 @@ namespace FennoRo.Tests
 
                 duel.SendReadReportId();
                 UnityEngine.Player.Frames(30);
-                Assert.Empty(Demo(harness).Duel.Reports);
+                Assert.Empty(harness.Demo.Duel.Reports);
             }
         }
 
         [Fact]
         public void DuelRankRules()
         {
-            using (var harness = ToCity(demo => demo.Duel.Grade = 19))
+            using (var harness = new Harness().StopClock().LogIn(demo => demo.Duel.Grade = 19))
             {
                 // rank icons: five to a row of the sheet, six rows
                 var icon = DuelViewModel.GetDuelRankIconUVs(7);
@@ -297,7 +274,7 @@ namespace FennoRo.Tests
                 var rewardRanks = new List<string>();
                 foreach (var grade in new[] { 19, 20 })
                 {
-                    Demo(harness).Duel.Grade = grade;
+                    harness.Demo.Duel.Grade = grade;
                     GameModel.Current.Duel.GetDuel();
                     UnityEngine.Player.Frames(30);
                     rewardRanks.Add(DuelViewModel.GetRewardDuelRankString());

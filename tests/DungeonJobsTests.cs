@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using FennoRo.Models;
 using FennoRo.RPC;
@@ -24,35 +23,19 @@ namespace FennoRo.Tests
             return harness;
         }
 
-        // Boots, force-logs in DemoLord (500 CP, unit 1 of cards 1 and 3) → City (no login news, today's bonus received) → Dungeon.
+        // Boots, force-logs in DemoLord (500 CP, unit 1 of cards 1 and 3) → City (its dungeon guide, if any, left open) → Dungeon.
         static Harness InDungeon(Harness harness)
         {
-            LoggedIn(harness);
+            harness.LogIn(closeGuide: false);
             harness.Do("tap Dungeon", 90);
             Assert.Contains("scene: Dungeon", harness.Screen());
             return harness;
         }
 
-        static Harness LoggedIn(Harness harness)
-        {
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            harness.Server.State.Players.ForEach(p => p.LastBonusDate = harness.Server.Clock().Date);
-            harness.Boot();
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            Assert.Contains("scene: City", harness.Screen());
-            return harness;
-        }
-
-        static FennoRo.Stubs.Player Demo(Harness harness)
-        {
-            return harness.Server.State.PlayerById(1001);
-        }
-
         // Sends DemoLord's unit to hunt on the server, as the client's hunt call does (in its session once logged in).
         static void Hunt(Harness harness, int dungeonId, int huntTimeId)
         {
-            var session = Demo(harness).SessionId ?? harness.Server.State.Login(Demo(harness));
+            var session = harness.Demo.SessionId ?? harness.Server.State.Login(harness.Demo);
             var answer = harness.Server.Call("/dungeon/hunt.php", new JObject { ["TSSID"] = session, ["dungeon_id"] = dungeonId, ["unit_id"] = 1, ["hunt_time_id"] = huntTimeId });
             Assert.Null(answer["rpcoderError"]);
         }
@@ -62,7 +45,7 @@ namespace FennoRo.Tests
         {
             Hunt(harness, dungeonId, 1);
             ahead += TimeSpan.FromMinutes(2);
-            harness.Server.SettleHunts(Demo(harness));
+            harness.Server.SettleHunts(harness.Demo);
         }
 
         [Fact]
@@ -82,10 +65,10 @@ namespace FennoRo.Tests
                 Assert.Contains(TermDefinition.Instance.DeckCharacterUnderThree, screen);
                 harness.Do("tap rightButton", 60);
 
-                var hunt = Demo(harness).Hunts.Single();
+                var hunt = harness.Demo.Hunts.Single();
                 Assert.Equal(1, hunt.DungeonId);
                 Assert.InRange((hunt.End - harness.Server.Clock()).TotalMinutes, 119, 120);
-                Assert.Equal(307, Demo(harness).Units[0].MoveType);
+                Assert.Equal(307, harness.Demo.Units[0].MoveType);
                 Assert.Equal(307, GameModel.Current.Card.Units.GetById(1).MoveType);
                 Assert.Contains("unitCountText: Hunting unit count1/2", harness.Screen());
 
@@ -118,21 +101,22 @@ namespace FennoRo.Tests
 
                 harness.Do("tap rightButton", 60);
                 Assert.Contains(TermDefinition.Instance.ReduceDungeonTimeSuccessMessage, harness.Screen());
-                Assert.Equal(400, Demo(harness).Cp);
-                Assert.InRange((Demo(harness).Hunts.Single().End - harness.Server.Clock()).TotalMinutes, 107.5, 108.5);
+                Assert.Equal(400, harness.Demo.Cp);
+                Assert.InRange((harness.Demo.Hunts.Single().End - harness.Server.Clock()).TotalMinutes, 107.5, 108.5);
                 Assert.Equal(400, GameModel.Current.User.UserPoint.Cp);
                 harness.Do("tap rightButton");
 
                 harness.Do("hook UpdateUserPoint {\"sp\":100,\"cp\":50,\"kp\":0}");
                 harness.Do("tap reduceTimeButton");
                 Assert.Contains(TermDefinition.Instance.NotEnoughCPWannaBuyCP, harness.Screen());
-                Assert.Equal(400, Demo(harness).Cp);
+                Assert.Equal(400, harness.Demo.Cp);
             }
         }
 
         [Fact]
         public void ReportsOfEndedHuntsShowGrowthAndTheRewardsPageOpens()
         {
+            using (var printed = new Printed())
             using (var harness = NewHarness())
             {
                 EndedHunt(harness, 3);
@@ -157,24 +141,15 @@ namespace FennoRo.Tests
                 screen = harness.Screen();
                 Assert.Contains("NormalReportPanel(Clone)/dungeonName: Goblin Cave", screen);
                 Assert.Contains("NormalReportPanel(Clone)/Rewards/rewardItemPrefab(Clone)/text: Money x100", screen);
-                Assert.Equal(2, Demo(harness).DungeonReports.Count);
+                Assert.Equal(2, harness.Demo.DungeonReports.Count);
                 harness.Do("tap NormalReportPanel(Clone)/nextButton");
-                Assert.Empty(Demo(harness).DungeonReports);
+                Assert.Empty(harness.Demo.DungeonReports);
                 Assert.Contains("dungeonItemPrefab(Clone)#3/dungeonName: Wyvern NestLv.2", harness.Screen());
 
-                var console = Console.Out;
-                var opened = new StringWriter();
-                Console.SetOut(opened);
-                try
-                {
-                    harness.Do("tap dungeonItemPrefab(Clone)#2/rewardButton", 90);
-                }
-                finally
-                {
-                    Console.SetOut(console);
-                }
+                printed.Take();
+                harness.Do("tap dungeonItemPrefab(Clone)#2/rewardButton", 90);
                 Assert.Contains("scene: DungeonRewards", harness.Screen());
-                Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/dungeon/limited_info.php?TSSID=" + Demo(harness).SessionId + "&id=2", opened.ToString());
+                Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/dungeon/limited_info.php?TSSID=" + harness.Demo.SessionId + "&id=2", printed.Take());
             }
         }
 
@@ -187,10 +162,10 @@ namespace FennoRo.Tests
                 EndedHunt(harness, 1);
                 EndedHunt(harness, 1);
                 EndedHunt(harness, 2);
-                LoggedIn(harness);
+                harness.LogIn(closeGuide: false);
                 var dungeon = GameModel.Current.Dungeon;
                 Func<int[]> queued = () => dungeon.ReportQueue.Select(r => r.DungeonReportId).ToArray();
-                Func<int[]> onServer = () => Demo(harness).DungeonReports.Select(r => (int)r["dungeon_report_id"]).ToArray();
+                Func<int[]> onServer = () => harness.Demo.DungeonReports.Select(r => (int)r["dungeon_report_id"]).ToArray();
                 Func<int[]> load = () => { dungeon.GetDungeonAsync(); Player.Frames(10); return queued(); };
                 Assert.Equal(new[] { 1, 2, 3 }, load());
                 Assert.Equal(new[] { 1, 2, 3 }, load());
@@ -228,9 +203,9 @@ namespace FennoRo.Tests
         {
             using (var harness = NewHarness())
             {
-                Demo(harness).Cards.First(c => c.CardId == 1).Morale = 50;
+                harness.Demo.Cards.First(c => c.CardId == 1).Morale = 50;
                 var now = harness.Server.Now();
-                Demo(harness).QueueTroop.Add(new JObject { ["queue_id"] = 9, ["create_date"] = now, ["reserve_date"] = FennoRo.Stubs.GameServer.Date(harness.Server.Clock().AddHours(1)),
+                harness.Demo.QueueTroop.Add(new JObject { ["queue_id"] = 9, ["create_date"] = now, ["reserve_date"] = FennoRo.Stubs.GameServer.Date(harness.Server.Clock().AddHours(1)),
                     ["operation_kind_id"] = 505, ["card_id"] = 3, ["troop_count"] = 10, ["reload_time"] = null });
                 InDungeon(harness);
                 harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using FennoRo.Models;
 using UnityEngine;
@@ -10,22 +9,6 @@ namespace FennoRo.Tests
     // The jobs of the start and the login, each run from the program's start in the host.
     public class LoginJobsTests
     {
-        // The token the device keeps (the editor's token reader reads it from the cache folder).
-        static void StoreLoginToken(string token)
-        {
-            File.WriteAllText(Application.temporaryCachePath + "LoginToken.dat", token);
-        }
-
-        // No login news and today's bonus already received: a login goes straight to City.
-        static void Quiet(Harness harness)
-        {
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            foreach (var player in harness.Server.State.Players)
-            {
-                player.LastBonusDate = harness.Server.Clock().Date;
-            }
-        }
-
         static void TitleToWorldSelection(Harness harness)
         {
             harness.Do("tap backButton", 60);
@@ -37,7 +20,7 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness())
             {
-                Quiet(harness);
+                harness.Quiet();
                 harness.Boot();
 
                 harness.Do("type userIdInput abc");
@@ -77,8 +60,8 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness())
             {
-                Quiet(harness);
-                StoreLoginToken("demo-login-token");
+                harness.Quiet();
+                harness.StoreLoginToken("demo-login-token");
                 harness.Boot();
                 TitleToWorldSelection(harness);
 
@@ -104,8 +87,8 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness())
             {
-                Quiet(harness);
-                StoreLoginToken("demo-login-token");
+                harness.Quiet();
+                harness.StoreLoginToken("demo-login-token");
                 harness.Boot();
                 TitleToWorldSelection(harness);
                 harness.Do("tap startButton", 120);
@@ -126,7 +109,7 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness())
             {
-                Quiet(harness);
+                harness.Quiet();
                 harness.Boot();
                 TitleToWorldSelection(harness);
                 harness.Do("tap registButton", 60);
@@ -181,7 +164,7 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness())
             {
-                Quiet(harness);
+                harness.Quiet();
                 harness.Host.Settings["mobage_mode"] = "true";
                 harness.Boot();
 
@@ -190,7 +173,7 @@ namespace FennoRo.Tests
                 harness.Do("tap lightServiceStartButton", 60);
                 Assert.Contains("scene: Title", harness.Screen());
 
-                StoreLoginToken("demo-login-token");    // the device holds the demo player's token
+                harness.StoreLoginToken("demo-login-token");    // the device holds the demo player's token
 
                 harness.Do("tap startButton", 60);
                 harness.Do("tap startButton", 120);
@@ -214,7 +197,7 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness().Boot())
             {
-                var demo = harness.Server.State.PlayerById(1001);
+                var demo = harness.Demo;
                 var money = demo.Money;
                 harness.Do("tap searchButton");
                 harness.Do("tap loginButton", 120);

@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 using Point = FennoRo.Models.Point;
-using ServerState = FennoRo.Stubs.ServerState;
 
 namespace FennoRo.Tests
 {
@@ -20,27 +19,12 @@ namespace FennoRo.Tests
     public class MapJobsTests
     {
         // Force login of DemoLord, the dungeon guide closed, then the footer's Map: the camera is over the castle (20, -20).
-        static Harness Map(Action<ServerState> setup = null)
+        static Harness Map(Action<Stubs.Player> setup = null)
         {
-            var harness = new Harness();
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            foreach (var player in harness.Server.State.Players)
-            {
-                player.LastBonusDate = harness.Server.Clock().Date;
-            }
-            if (setup != null) setup(harness.Server.State);
-            harness.Boot();
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            harness.Do("tap leftButton");
+            var harness = new Harness().LogIn(setup);
             harness.Do("tap Map", 90);
             Assert.Contains("scene: Map", harness.Screen());
             return harness;
-        }
-
-        static Stubs.Player Demo(Harness harness)
-        {
-            return harness.Server.State.PlayerById(1001);
         }
 
         // A finger on the tile (dx, dy) away from the one at the camera's centre: the map's camera sees 3 screen pixels a
@@ -55,12 +39,6 @@ namespace FennoRo.Tests
             return GameObject.Find("MapWholeView").GetComponent<MapWholeView>().Center;
         }
 
-        static void Synchronize()
-        {
-            GameModel.Current.StartTask(GameModel.Current.SynchronizeAsync());
-            Player.Frames(60);
-        }
-
         // The free land east of the castle (21, -20), attacked by the castle's unit (30 minutes away).
         static void Dispatch(Harness harness)
         {
@@ -70,9 +48,20 @@ namespace FennoRo.Tests
             harness.Do("tap rightButton", 60);
         }
 
+        // From a tile's detail to the demo's village (23, -18) by the village list: its detail's village to territory.
+        static void VillageToTerritory(Harness harness)
+        {
+            harness.Do("tap MapTileDetailPanel/closeButton");
+            harness.Do("tap areaButtonPrefab(Clone)");
+            harness.Do("tap VillageListItem(Clone)#2/moveButton", 60);
+            harness.Do(Touch(0, 0));
+            harness.Do("tap detailButton");
+            harness.Do("tap villageToTerritoryButton/_button");
+        }
+
         static string Refusal(Harness harness, string path, JObject args)
         {
-            args["TSSID"] = Demo(harness).SessionId;
+            args["TSSID"] = harness.Demo.SessionId;
             return (string)harness.Server.Call(path, args)["rpcoderError"]?["message"];
         }
 
@@ -179,7 +168,7 @@ namespace FennoRo.Tests
         {
             using (var harness = Map())
             {
-                var demo = Demo(harness);
+                var demo = harness.Demo;
                 var start = harness.Server.Clock();
                 harness.Do(Touch(1, 0));
                 harness.Do("tap MapTileOutlinePanel/dispatchButton", 60);
@@ -201,7 +190,7 @@ namespace FennoRo.Tests
 
                 // it takes the free land, then comes back in the time it went
                 harness.Server.Clock = () => start.AddMinutes(31);
-                Synchronize();
+                harness.Synchronize();
                 Assert.Equal(3, demo.Villages.Single(v => v.X == 21 && v.Y == -20).Type);
                 Assert.Equal(304, (int)demo.QueueBattle.Single()["operation_kind_id"]);
             }
@@ -211,7 +200,7 @@ namespace FennoRo.Tests
         [Fact]
         public void SortieKeepsBackEmptyUnitsAndUnitsAtHome()
         {
-            using (var harness = Map(state => state.PlayerById(1001).Units.Add(new Stubs.UnitState { UnitId = 9, VillageId = 1 })))
+            using (var harness = Map(demo => demo.Units.Add(new Stubs.UnitState { UnitId = 9, VillageId = 1 })))
             {
                 harness.Do(Touch(0, 0));
                 harness.Do("tap MapTileOutlinePanel/dispatchButton", 60);
@@ -233,7 +222,7 @@ namespace FennoRo.Tests
         {
             using (var harness = Map())
             {
-                var demo = Demo(harness);
+                var demo = harness.Demo;
                 var start = harness.Server.Clock();
                 harness.Server.Clock = () => start;
                 Dispatch(harness);
@@ -265,7 +254,7 @@ namespace FennoRo.Tests
         {
             using (var harness = Map())
             {
-                var demo = Demo(harness);
+                var demo = harness.Demo;
                 var start = harness.Server.Clock();
                 harness.Do(Touch(-2, 1));
                 harness.Do("tap detailButton");
@@ -296,18 +285,13 @@ namespace FennoRo.Tests
                 Assert.Contains("queueTerritoryView/territoryText: During destruction", harness.Screen());
 
                 // the demo's village goes back to a territory
-                harness.Do("tap MapTileDetailPanel/closeButton");
-                harness.Do("tap areaButtonPrefab(Clone)");
-                harness.Do("tap VillageListItem(Clone)#2/moveButton", 60);
-                harness.Do(Touch(0, 0));
-                harness.Do("tap detailButton");
-                harness.Do("tap villageToTerritoryButton/_button");
+                VillageToTerritory(harness);
                 harness.Do("tap rightButton", 60);
                 Assert.Equal(new[] { 204, 205 }, demo.QueueTerritory.Select(q => (int)q["operation_kind_id"]));
 
                 // their time is up on the server clock
                 harness.Server.Clock = () => start.AddMinutes(11);
-                Synchronize();
+                harness.Synchronize();
                 Assert.Empty(demo.QueueTerritory);
                 Assert.DoesNotContain(demo.Villages, v => v.X == 18 && v.Y == -19);
                 Assert.Equal(3, demo.Villages.Single(v => v.Id == 2).Type);
@@ -318,19 +302,18 @@ namespace FennoRo.Tests
         [Fact]
         public void TerritoryChangesAreRefusedByTheClientAndTheServer()
         {
-            using (var harness = Map(state =>
+            using (var harness = Map(demo =>
             {
-                var player = state.PlayerById(1001);
-                player.Fame = 50;
-                player.Money = 100;
-                player.QueueFacility.Add(new JObject
+                demo.Fame = 50;
+                demo.Money = 100;
+                demo.QueueFacility.Add(new JObject
                 {
                     ["queue_id"] = 800, ["create_date"] = Stubs.GameServer.Date(DateTime.Now), ["reserve_date"] = Stubs.GameServer.Date(DateTime.Now.AddHours(1)),
                     ["operation_kind_id"] = 202, ["village_id"] = 2, ["panel_id"] = 1, ["reload_time"] = null,
                 });
             }))
             {
-                var demo = Demo(harness);
+                var demo = harness.Demo;
                 var territory = new JObject { ["village_id"] = 3 };
                 harness.Do(Touch(-2, 1));
                 harness.Do("tap detailButton");
@@ -358,18 +341,13 @@ namespace FennoRo.Tests
                 demo.Villages.Add(new Stubs.VillageState { Id = 50, Name = "Second", X = 30, Y = -30, Type = 2 });
                 demo.Villages.Add(new Stubs.VillageState { Id = 51, Name = "Third", X = 31, Y = -30, Type = 2 });
                 Assert.Equal("no more villages can be made", Refusal(harness, "/village/territory_to_village.php", territory));
-                Synchronize();
+                harness.Synchronize();
                 harness.Do("tap territoryToVillageButton/_button", 60);
                 Assert.Contains(TermDefinition.Instance.VillageLimit, harness.Screen());
                 harness.Do("tap rightButton");
 
                 // a village with builds queued stays a village
-                harness.Do("tap MapTileDetailPanel/closeButton");
-                harness.Do("tap areaButtonPrefab(Clone)");
-                harness.Do("tap VillageListItem(Clone)#2/moveButton", 60);
-                harness.Do(Touch(0, 0));
-                harness.Do("tap detailButton");
-                harness.Do("tap villageToTerritoryButton/_button");
+                VillageToTerritory(harness);
                 Assert.Contains(TermDefinition.Instance.VillageHasFacilityQueue, harness.Screen());
                 Assert.Empty(demo.QueueTerritory);
             }
@@ -379,7 +357,7 @@ namespace FennoRo.Tests
         [Fact]
         public void SortieRefusalsAtTheServerAndTheLateCancelAtTheClient()
         {
-            using (var harness = Map(state => state.PlayerById(1001).Units.Add(new Stubs.UnitState { UnitId = 9, VillageId = 1 })))
+            using (var harness = Map(demo => demo.Units.Add(new Stubs.UnitState { UnitId = 9, VillageId = 1 })))
             {
                 var dispatch = new Func<int, int, int, JObject>((unit, x, y) => new JObject { ["unit_id"] = unit, ["move_type"] = 302, ["target_x"] = x, ["target_y"] = y });
                 Assert.Equal("the unit has no cards", Refusal(harness, "/battle/dispatch_unit.php", dispatch(9, 21, -20)));
@@ -388,9 +366,9 @@ namespace FennoRo.Tests
 
                 var start = harness.Server.Clock();
                 Dispatch(harness);
-                var item = Demo(harness).QueueBattle.Single();
+                var item = harness.Demo.QueueBattle.Single();
                 harness.Server.Clock = () => start.AddMinutes(29.5);
-                Synchronize();
+                harness.Synchronize();
                 Assert.Equal("too late to call the unit back", Refusal(harness, "/battle/cancel.php", new JObject { ["queue_id"] = item["queue_id"] }));
                 harness.Do("tap attackButtonPrefab(Clone)");
                 harness.Do("tap cancelButtonPrefab(Clone)");

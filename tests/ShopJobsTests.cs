@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using FennoRo.Models;
 using FennoRo.RPC;
@@ -8,35 +7,17 @@ using Xunit;
 
 namespace FennoRo.Tests
 {
-    // The jobs of the shop and the CP charge, each run from the program's start in the host.
+    // The jobs of the shop and the CP charge, each run from the program's start in the host (DemoLord, 500 CP).
     public class ShopJobsTests
     {
         const string Gold7Days = "shopItemPrefab(Clone)/purchaseButton(Clone)";
         const string Gold30Days = "shopItemPrefab(Clone)/purchaseButton(Clone)#2";
         const string FirstProduct = "cpItemPrefab(Clone)/purchaseButtonPrefab(Clone)";
 
-        // Boots, force-logs in DemoLord (500 CP) straight to City (no login news, today's bonus received).
-        static Harness LoggedIn(Harness harness)
-        {
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            harness.Server.State.Players.ForEach(p => p.LastBonusDate = harness.Server.Clock().Date);
-            harness.Boot();
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            Assert.Contains("scene: City", harness.Screen());
-            harness.Do("tap leftButton");    // the dungeon guide
-            return harness;
-        }
-
-        static int ServerCp(Harness harness)
-        {
-            return harness.Server.State.PlayerById(1001).Cp;
-        }
-
         [Fact]
         public void ShopBuysAnItemWithCpAndOffersTheChargeWhenShort()
         {
-            using (var harness = LoggedIn(new Harness()))
+            using (var harness = new Harness().LogIn())
             {
                 harness.Do("tap Shop", 90);
                 var screen = harness.Screen();
@@ -47,8 +28,8 @@ namespace FennoRo.Tests
                 Assert.Contains("You have 500 CP / needs 100 CP", harness.Screen());
                 harness.Do("tap rightButton", 60);
                 Assert.Contains("dialogText: Gold Bonus purchased.", harness.Screen());
-                Assert.Equal(400, ServerCp(harness));
-                Assert.Equal(3, (int)harness.Server.State.PlayerById(1001).ChargeStatus.Single()["charge_group_id"]);
+                Assert.Equal(400, harness.Demo.Cp);
+                Assert.Equal(3, (int)harness.Demo.ChargeStatus.Single()["charge_group_id"]);
 
                 harness.Do("tap rightButton", 90);
                 screen = harness.Screen();
@@ -59,14 +40,14 @@ namespace FennoRo.Tests
                 Assert.Contains("You have 400 CP / needs 600 CP", harness.Screen());
                 harness.Do("tap rightButton", 90);
                 Assert.Contains("scene: ChargeCP", harness.Screen());
-                Assert.Equal(400, ServerCp(harness));
+                Assert.Equal(400, harness.Demo.Cp);
             }
         }
 
         [Fact]
         public void ChargeCpListsTheProductsAndAPurchaseComesBackUnpaid()
         {
-            using (var harness = LoggedIn(new Harness()))
+            using (var harness = new Harness().LogIn())
             {
                 harness.Do("tap Shop", 90);
                 harness.Do("tap purchaseCPButton", 90);
@@ -85,7 +66,7 @@ namespace FennoRo.Tests
 
                 harness.Do("hook ConfirmReceipt receipt", 60);
                 Assert.Contains("not paid", harness.Screen());
-                Assert.Equal(500, ServerCp(harness));
+                Assert.Equal(500, harness.Demo.Cp);
                 Assert.Equal(500, GameModel.Current.User.UserPoint.Cp);
             }
         }
@@ -96,7 +77,7 @@ namespace FennoRo.Tests
             using (var harness = new Harness())
             {
                 harness.Host.Settings["is_mycard"] = "true";
-                LoggedIn(harness);
+                harness.LogIn();
                 harness.Do("tap Shop", 90);
                 harness.Do("tap purchaseCPButton");
                 harness.Do("tap mycardPurchaseButton", 90);
@@ -115,7 +96,7 @@ namespace FennoRo.Tests
 
                 harness.Do("hook MyCardResult 0|Not paid|500|0");
                 Assert.Contains("dialogText: Not paid", harness.Screen());
-                Assert.Equal(500, ServerCp(harness));
+                Assert.Equal(500, harness.Demo.Cp);
                 Assert.Equal(500, GameModel.Current.User.UserPoint.Cp);
             }
         }
@@ -126,9 +107,7 @@ namespace FennoRo.Tests
             using (var harness = new Harness())
             {
                 harness.Host.Settings["mobage_mode"] = "true";
-                harness.Server.State.World(1).CampaignUpdateDate = null;
-                harness.Server.State.Players.ForEach(p => p.LastBonusDate = harness.Server.Clock().Date);
-                harness.Boot();
+                harness.Quiet().Boot();
                 harness.Do("hook onLoginComplete 4242", 60);
                 harness.Do("tap searchButton");
                 harness.Do("tap loginButton", 120);
@@ -141,7 +120,7 @@ namespace FennoRo.Tests
                 var transaction = harness.Server.State.Transactions.Single();
                 Assert.Equal(1001, transaction.UserId);
                 Assert.Equal("fennoro.cp100", transaction.ProductId);
-                Assert.Equal(500, ServerCp(harness));
+                Assert.Equal(500, harness.Demo.Cp);
                 Assert.Contains("possessionCP: Current CP: 500", harness.Screen());
             }
         }
@@ -149,21 +128,13 @@ namespace FennoRo.Tests
         [Fact]
         public void LotOpensTheGachaPageAndTakesItsUpdates()
         {
-            using (var harness = LoggedIn(new Harness()))
+            using (var printed = new Printed())
+            using (var harness = new Harness().LogIn())
             {
-                var console = Console.Out;
-                var opened = new StringWriter();
-                Console.SetOut(opened);
-                try
-                {
-                    harness.Do("tap Lot", 60);
-                }
-                finally
-                {
-                    Console.SetOut(console);
-                }
-                var session = harness.Server.State.PlayerById(1001).SessionId;
-                Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/gacha/index.php?TSSID=" + session, opened.ToString());
+                printed.Take();
+                harness.Do("tap Lot", 60);
+                var session = harness.Demo.SessionId;
+                Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/gacha/index.php?TSSID=" + session, printed.Take());
 
                 harness.Do("hook UpdateUserPoint %7B%22sp%22%3A100%2C%22cp%22%3A200%2C%22kp%22%3A0%7D");
                 Assert.Contains("cpText: 200", harness.Screen());
@@ -175,7 +146,7 @@ namespace FennoRo.Tests
         [Fact]
         public void ActivationShowsThePlatformMenuAndTakesItsAnswer()
         {
-            using (var harness = LoggedIn(new Harness()))
+            using (var harness = new Harness().LogIn())
             {
                 harness.Do("tap Shop", 90);
                 harness.Do("tap ActivateButton", 60);
@@ -201,7 +172,7 @@ namespace FennoRo.Tests
         [Fact]
         public void PurchaseConfirmChecksThePriceAndTheEndDate()
         {
-            using (var harness = LoggedIn(new Harness()))
+            using (var harness = new Harness().LogIn())
             {
                 var game = GameModel.Current;
                 var terms = TermDefinition.Instance;

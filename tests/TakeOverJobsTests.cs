@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using FennoRo.Models;
 using FennoRo.RPC;
-using UnityEngine;
 using Xunit;
 
 namespace FennoRo.Tests
@@ -16,7 +14,7 @@ namespace FennoRo.Tests
         static Harness ToTakeOverWorld()
         {
             var harness = new Harness();
-            File.WriteAllText(Application.temporaryCachePath + "LoginToken.dat", "demo-login-token");
+            harness.StoreLoginToken("demo-login-token");
             harness.Boot();
             harness.Do("tap backButton", 60);
             harness.Do("tap startButton", 60);

@@ -11,30 +11,12 @@ using Player = FennoRo.Stubs.Player;
 namespace FennoRo.Tests
 {
     // The tutorial jobs, each from the program's start with the seed's Novice (1004), a lord of world 1 still in the
-    // tutorial, on the key quest the test gives him; then TutorialViewModel.GetTutorial's rules. The key quests of the
-    // server: 20 castle Lv2, 3 storehouse, 4 a card in the unit, 16 troops, 5 a sortie, 26 a hunt (the tutorial's), 27
-    // storehouse Lv2 (after it).
+    // tutorial, on the key quest the test gives him, logged in at noon on a stopped server clock (in the tutorial the game
+    // goes to Quest, the quest page); then TutorialViewModel.GetTutorial's rules. The key quests of the server: 20 castle
+    // Lv2, 3 storehouse, 4 a card in the unit, 16 troops, 5 a sortie, 26 a hunt (the tutorial's), 27 storehouse Lv2 (after it).
     public class TutorialJobsTests
     {
         const string Card = "cardPanelPrefab(Clone)/CardThumbnail(Clone)/Button";
-
-        // Force login of Novice at noon on a stopped server clock (no login news, today's bonus taken): in the tutorial
-        // the game goes to Quest, the quest page.
-        static Harness LoggedIn(Action<Player> setup = null)
-        {
-            var harness = new Harness();
-            var now = DateTime.Now.Date.AddHours(12);
-            harness.Server.Clock = () => now;
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            var novice = Novice(harness);
-            novice.LastBonusDate = now.Date;
-            if (setup != null) setup(novice);
-            harness.Boot();
-            harness.Do("type userIdInput 1004");
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            return harness;
-        }
 
         static Player Novice(Harness harness)
         {
@@ -61,8 +43,8 @@ namespace FennoRo.Tests
         [Fact]
         public void CityTutorialGuidesTheStorehouseFromItsPanelToTheWaitAndItsEnd()
         {
-            using (var printed = new WebJobsTests.Printed())
-            using (var harness = LoggedIn(p => { p.KeyQuestId = 3; p.Home.Facilities.First(f => f.FacilityId == 200).Level = 2; }))
+            using (var printed = new Printed())
+            using (var harness = new Harness().StopClock().LogIn(p => { p.KeyQuestId = 3; p.Home.Facilities.First(f => f.FacilityId == 200).Level = 2; }, 1004))
             {
                 Assert.Contains("scene: Quest", harness.Screen());
                 Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/quest/index.php?TSSID=" + Novice(harness).SessionId, printed.Take());
@@ -96,7 +78,7 @@ namespace FennoRo.Tests
         [Fact]
         public void DeckTutorialSetsTheUnitThenTrainsTroops()
         {
-            using (var harness = LoggedIn(p => p.KeyQuestId = 4))
+            using (var harness = new Harness().StopClock().LogIn(p => p.KeyQuestId = 4, 1004))
             {
                 // the key quest's panel in City leads to its scene
                 harness.Do("tap City", 90);
@@ -132,7 +114,7 @@ namespace FennoRo.Tests
         [Fact]
         public void DuelEntryTutorialPointsAtTheDeckThenAtTheEntry()
         {
-            using (var harness = LoggedIn(p => p.Units[0].FrontCardId = p.Cards[0].CardId))
+            using (var harness = new Harness().StopClock().LogIn(p => p.Units[0].FrontCardId = p.Cards[0].CardId, 1004))
             {
                 harness.Do("tap Duel", 90);
                 Assert.Equal(new[] { "Tutorial duel deck edit balloon", "arrow 0,34" }, Guides());
@@ -150,7 +132,7 @@ namespace FennoRo.Tests
         [Fact]
         public void TroopDispatchThenDungeonEntryTutorialsEndTheTutorial()
         {
-            using (var harness = LoggedIn(p => { p.KeyQuestId = 5; p.Units[0].FrontCardId = p.Cards[0].CardId; }))
+            using (var harness = new Harness().StopClock().LogIn(p => { p.KeyQuestId = 5; p.Units[0].FrontCardId = p.Cards[0].CardId; }, 1004))
             {
                 // the Map: the free land of power 1 next to the castle (-30,30), north of it
                 harness.Do("tap Map", 90);
@@ -191,8 +173,8 @@ namespace FennoRo.Tests
         [Fact]
         public void KeyQuestAfterTheTutorialHasItsBalloonPanelAndFinishedPanel()
         {
-            using (var printed = new WebJobsTests.Printed())
-            using (var harness = LoggedIn(p =>
+            using (var printed = new Printed())
+            using (var harness = new Harness().StopClock().LogIn(p =>
             {
                 p.IsTutorial = false;
                 p.KeyQuestId = 27;
@@ -201,7 +183,7 @@ namespace FennoRo.Tests
                 p.Money = p.Mana = 4000;
                 p.Crystal = 10;
                 p.Units[0].FrontCardId = p.Cards[0].CardId;
-            }))
+            }, 1004, closeGuide: false))
             {
                 var screen = harness.Screen();
                 Assert.Contains("scene: City", screen);
@@ -238,7 +220,7 @@ namespace FennoRo.Tests
         [Fact]
         public void QuestNavigationShowsItsPagesAndMovesToTheQuestsScene()
         {
-            using (var harness = LoggedIn())
+            using (var harness = new Harness().StopClock().LogIn(userId: 1004))
             {
                 Assert.Contains("scene: Quest", harness.Screen());
                 harness.Do("hook StartQuestNaviShow QuestNavi_City");
@@ -261,7 +243,7 @@ namespace FennoRo.Tests
         [Fact]
         public void TutorialOfTheCurrentKeyQuestByName()
         {
-            using (LoggedIn())
+            using (new Harness().StopClock().LogIn(userId: 1004))
             {
                 var user = GameModel.Current.User;
                 user.KeyQuest = null;

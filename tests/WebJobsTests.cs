@@ -10,53 +10,11 @@ namespace FennoRo.Tests
     // The web pages, the web hook and the debug tools, each run from the program's start in the host.
     public class WebJobsTests
     {
-        // What the program prints besides the screen: the editor's web view prints the URL it opens, Debug.Log its lines.
-        internal sealed class Printed : IDisposable
-        {
-            readonly TextWriter saved = Console.Out;
-            readonly StringWriter writer = new StringWriter();
-
-            public Printed()
-            {
-                Console.SetOut(writer);
-            }
-
-            public string Take()
-            {
-                var text = writer.ToString();
-                writer.GetStringBuilder().Clear();
-                return text;
-            }
-
-            public void Dispose()
-            {
-                Console.SetOut(saved);
-            }
-        }
-
-        static void StoreLoginToken(string token)
-        {
-            File.WriteAllText(Application.temporaryCachePath + "LoginToken.dat", token);
-        }
-
-        // Force login of DemoLord straight to City (no login news, today's bonus already received).
-        static Harness LoginToCity()
-        {
-            var harness = new Harness();
-            harness.Server.State.World(1).CampaignUpdateDate = null;
-            harness.Server.State.PlayerById(1001).LastBonusDate = harness.Server.Clock().Date;
-            harness.Boot();
-            harness.Do("tap searchButton");
-            harness.Do("tap loginButton", 120);
-            Assert.Contains("scene: City", harness.Screen());
-            return harness;
-        }
-
         [Fact]
         public void WebPagesOpenWithTheSession()
         {
             using (var printed = new Printed())
-            using (var harness = LoginToCity())
+            using (var harness = new Harness().LogIn(closeGuide: false))
             {
                 var session = GameModel.Current.User.TssID;
                 var html = GameModel.Current.HtmlBaseURL;
@@ -99,7 +57,7 @@ namespace FennoRo.Tests
         public void WebViewLoadErrorTakesThePageReloadPath()
         {
             using (var printed = new Printed())
-            using (var harness = LoginToCity())
+            using (var harness = new Harness().LogIn(closeGuide: false))
             {
                 var received = new List<string>();
                 harness.Do("tap Report", 60);
@@ -126,9 +84,9 @@ namespace FennoRo.Tests
         [Fact]
         public void WebHookChangesSceneUpdatesPointsAndResourcesSynchronizesAndReportsErrors()
         {
-            using (var harness = LoginToCity())
+            using (var harness = new Harness().LogIn(closeGuide: false))
             {
-                var demo = harness.Server.State.PlayerById(1001);
+                var demo = harness.Demo;
                 harness.Do("hook UpdateUserPoint {\"sp\":100,\"cp\":800,\"kp\":7}");
                 var screen = harness.Screen();
                 Assert.Contains("cpText: 800", screen);
@@ -262,7 +220,7 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness())
             {
-                StoreLoginToken("demo-login-token");
+                harness.StoreLoginToken("demo-login-token");
                 harness.Boot();
                 harness.Do("hook ChangeScene ClearUserLog", 60);
                 Assert.Contains("message: " + TermDefinition.Instance.ClearUserLogCaution, harness.Screen());

@@ -92,21 +92,6 @@ namespace FennoRo.Stubs
             return Master.Data["small_masters"]["card_rarity_master"].Cast<JObject>().First(r => (int)r["rarity"] == rarity);
         }
 
-        JObject ChargeItem(int chargeItemId)
-        {
-            var item = Master.Data["charge_item_mst"].Cast<JObject>().FirstOrDefault(i => (int)i["charge_item_id"] == chargeItemId);
-            if (item == null || !(bool)item["is_sold"]) throw new ServerError(RETENTION, "That item is not on sale.");
-            return item;
-        }
-
-        static void Pay(Player player, int sp, int cp)
-        {
-            if (player.Sp < sp) throw new ServerError(RETENTION, "Not enough SP (" + sp + " needed, " + player.Sp + " held).");
-            if (player.Cp < cp) throw new ServerError(RETENTION, "Not enough CP (" + cp + " needed, " + player.Cp + " held).");
-            player.Sp -= sp;
-            player.Cp -= cp;
-        }
-
         /// <summary>A card of a unit that is away (move_type other than 0) cannot do that.</summary>
         static void RefuseAway(Player player, CardState card, string what)
         {

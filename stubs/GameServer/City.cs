@@ -159,16 +159,16 @@ namespace FennoRo.Stubs
             }
 
             var builds = VillageQueue(player, village, true);
-            var paid = useCp ? Master.Data["charge_item_mst"].FirstOrDefault(c => (int)c["charge_item_id"] == ChargeAddQueue) : null;
-            if (useCp ? (builds.Count < 2 || builds.Count >= 5 || paid == null) : builds.Count >= 2) throw new ServerError(RETENTION, "the build queue is full");
-            if (paid != null && player.Cp < (int)paid["price"]) throw new ServerError(RETENTION, "not enough CP");
+            if (useCp ? (builds.Count < 2 || builds.Count >= 5) : builds.Count >= 2) throw new ServerError(RETENTION, "the build queue is full");
+            var price = useCp ? (int)ChargeItem(ChargeAddQueue)["price"] : 0;
+            Afford(player, 0, price);
             var cost = level["build_cost"];
             player.Accrue(Clock());
             if (player.Money < (int)cost["money"] || player.Mana < (int)cost["mana"] || player.Crystal < (int)cost["crystal"]) throw new ServerError(RETENTION, "not enough resources");
             player.Money -= (int)cost["money"];
             player.Mana -= (int)cost["mana"];
             player.Crystal -= (int)cost["crystal"];
-            if (paid != null) player.Cp -= (int)paid["price"];
+            Pay(player, 0, price);
 
             if (facility == null)
             {
@@ -275,11 +275,10 @@ namespace FennoRo.Stubs
         {
             var player = State.Session(args);
             var village = ArgVillage(player, args);
-            var charge = Master.Data["charge_item_mst"].FirstOrDefault(c => (int)c["charge_item_id"] == ChargeExecQueue);
-            if (charge == null || !(bool)charge["is_sold"]) throw new ServerError(RETENTION, "the item is not sold");
-            if (player.Cp < (int)charge["price"]) throw new ServerError(RETENTION, "not enough CP");
+            var price = (int)ChargeItem(ChargeExecQueue)["price"];
+            Afford(player, 0, price);
             if (!VillageQueue(player, village, false).Any()) throw new ServerError(RETENTION, "nothing is being built");
-            player.Cp -= (int)charge["price"];
+            Pay(player, 0, price);
             Settle(player, village);
             return new JObject { ["login_user_info"] = JLoginUserInfo(player) };
         }

@@ -249,14 +249,13 @@ namespace FennoRo.Stubs
         {
             var player = State.Session(args);
             SettleHunts(player);
-            var item = Master.Data["charge_item_mst"].First(i => (int)i["charge_item_id"] == ReduceTimeItem);
+            var price = (int)ChargeItem(ReduceTimeItem)["price"];
             var rule = Master.Data["small_masters"]["reduce_time_dungeon_hunt_master"];
-            if (!(bool)item["is_sold"]) throw new ServerError(RETENTION, "This item is not on sale.");
-            if (player.Cp < (int)item["price"]) throw new ServerError(RETENTION, "Not enough CP.");
+            Afford(player, 0, price);
             var now = Clock();
             var reducible = player.Hunts.Where(h => (h.End - now).TotalSeconds > (int)rule["reduce_limit_time"]).ToList();
             if (!reducible.Any()) throw new ServerError(RETENTION, "No hunt can be shortened.");
-            player.Cp -= (int)item["price"];
+            Pay(player, 0, price);
             foreach (var hunt in reducible)
             {
                 hunt.End -= TimeSpan.FromSeconds(Math.Floor((hunt.End - now).TotalSeconds * (int)rule["reduce_rate_for_oneself"] / 100));

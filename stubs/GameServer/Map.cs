@@ -267,10 +267,7 @@ namespace FennoRo.Stubs
             Settle(player);
             var item = player.QueueBattle.FirstOrDefault(q => (int)q["queue_id"] == (int?)args["queue_id"]);
             if (item == null || (int)item["operation_kind_id"] != OpUnitReturn) throw new ServerError(RETENTION, "no unit on its way home");
-            var charge = Master.Data["charge_item_mst"].FirstOrDefault(c => (int)c["charge_item_id"] == ChargeImmediateReturn);
-            if (charge == null || !(bool)charge["is_sold"]) throw new ServerError(RETENTION, "the item is not sold");
-            if (player.Cp < (int)charge["price"]) throw new ServerError(RETENTION, "not enough CP");
-            player.Cp -= (int)charge["price"];
+            Pay(player, 0, (int)ChargeItem(ChargeImmediateReturn)["price"]);
             player.QueueBattle.Remove(item);
             var unit = player.Units.First(u => u.UnitId == (int)item["unit_id"]);
             unit.MoveType = 0;

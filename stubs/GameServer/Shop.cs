@@ -24,15 +24,34 @@ namespace FennoRo.Stubs
             Route("/mobage_native/charge_cp_mobage.php", ChargeCpMobage);
         }
 
+        /// <summary>A charge item that is on sale.</summary>
+        JObject ChargeItem(int chargeItemId)
+        {
+            var item = Master.Data["charge_item_mst"].Cast<JObject>().FirstOrDefault(i => (int)i["charge_item_id"] == chargeItemId);
+            if (item == null || !(bool)item["is_sold"]) throw new ServerError(RETENTION, "That item is not on sale.");
+            return item;
+        }
+
+        /// <summary>Refuses unless the player holds that many SP and CP.</summary>
+        static void Afford(Player player, int sp, int cp)
+        {
+            if (player.Sp < sp) throw new ServerError(RETENTION, "Not enough SP (" + sp + " needed, " + player.Sp + " held).");
+            if (player.Cp < cp) throw new ServerError(RETENTION, "Not enough CP (" + cp + " needed, " + player.Cp + " held).");
+        }
+
+        static void Pay(Player player, int sp, int cp)
+        {
+            Afford(player, sp, cp);
+            player.Sp -= sp;
+            player.Cp -= cp;
+        }
+
         /// <summary>Spends the item's price in CP; an item with a period starts it, or extends the period still running.</summary>
         JObject BuyItem(JObject args)
         {
             var player = State.Session(args);
-            var id = (int)args["charge_item_id"];
-            var item = Master.Data["charge_item_mst"].FirstOrDefault(i => (int)i["charge_item_id"] == id);
-            if (item == null || !(bool)item["is_sold"]) throw new ServerError(RETENTION, "This item is not on sale.");
-            if (player.Cp < (int)item["price"]) throw new ServerError(RETENTION, "Not enough CP.");
-            player.Cp -= (int)item["price"];
+            var item = ChargeItem((int)args["charge_item_id"]);
+            Pay(player, 0, (int)item["price"]);
             var message = (string)item["charge_item_name"] + " purchased.";
             var days = (int?)item["valid_days"];
             if (days != null)

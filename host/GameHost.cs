@@ -25,7 +25,7 @@ namespace FennoRo.Host
                 var scene = pair.Value;
                 Player.RegisterScene(name, () => Build(name, scene));
             }
-            foreach (var array in Scenes.PrefabArrays)
+            foreach (var array in Scenes.Arrays)
             {
                 Player.ArrayLengths[array.Key] = array.Value;
             }
@@ -170,7 +170,7 @@ namespace FennoRo.Host
         }
 
         // The scene's own settings, once every root object exists (paths from the first root's component):
-        // held components, links, values, objects placed under others, saved-inactive objects, filled arrays.
+        // held components, links, values, objects placed under others, saved-inactive and hidden objects.
         static void ConfigureRoot(Component component, Scenes.Scene scene)
         {
             foreach (var held in scene.Holds)
@@ -224,25 +224,6 @@ namespace FennoRo.Host
             foreach (var hidden in scene.Hidden)
             {
                 SceneObject(component, hidden).AddComponent<InitiallyHidden>();
-            }
-            foreach (var array in scene.Arrays)
-            {
-                var path = array.Key.Split('.');
-                var owner = (Component)Walk(component, path.Take(path.Length - 1));
-                var items = (System.Collections.IList)FieldValue(owner, path.Last());
-                if (items.Count == array.Value && items.Cast<object>().All(item => item != null))
-                {
-                    continue;    // a prefab's, filled at an earlier load of the scene
-                }
-                var type = items.GetType().IsArray ? items.GetType().GetElementType() : items.GetType().GetGenericArguments()[0];
-                var filled = Array.CreateInstance(type, array.Value);
-                for (var i = 0; i < array.Value; i++)
-                {
-                    var child = Player.NewSceneObject(path.Last() + (i + 1));
-                    child.transform.parent = owner.transform;
-                    filled.SetValue(child.AddComponent(type), i);
-                }
-                SetField(owner, path.Last(), items.GetType().IsArray ? filled : Activator.CreateInstance(items.GetType(), filled));
             }
         }
 

@@ -20,7 +20,6 @@ namespace FennoRo.Host
             public Type[] Before = { };        // roots that wake before the common objects and the others (a tutorial controller listening to them)
             public bool Footer;                // in-game scenes have the footer, whose Start fades the scene in
             public string[] Objects = { };     // other named objects of the scene that the code finds by name
-            public Dictionary<string, int> Arrays = new Dictionary<string, int>();    // serialized arrays the scene fills: field (path of fields) -> length
             public Dictionary<string, Type[]> Holds = new Dictionary<string, Type[]>();  // objects (paths) and the components they hold that the code doesn't add
             public Dictionary<string, string> Links = new Dictionary<string, string>();  // a field (path of fields) set to another object of the scene (a path of fields or objects; null: left empty)
             public Dictionary<string, object> Values = new Dictionary<string, object>();  // other values the scene file sets: field (path of fields) -> value
@@ -71,7 +70,7 @@ namespace FennoRo.Host
                     { "/TakeOverCardsController/deckView/cardPanelPrefab.TakeOverCardsSelectionPanel.itemSpacingX", 80f },    // the slots below it
                 },
                 Inactive = new[] { "/TakeOverCardsController/deckView/deckViewGameObject/sortDialogPanel" } } },
-            { "TakeOverConfirmation", new Scene { Roots = new[] { typeof(TakeOverConfirmationController) }, Arrays = { { "view.tickets", 3 } } } },
+            { "TakeOverConfirmation", new Scene { Roots = new[] { typeof(TakeOverConfirmationController) } } },
             { "TakeOverUserRegistration", new Scene { Roots = new[] { typeof(TakeOverUserRegistrationController) }, Objects = new[] { "UIPanelManager" },
                 Links = { { "userNameEntryView.goddessSpeechView", "goddessSpeech" } },
                 Inactive = new[] { "userNameEntryView", "locationSelectView", "userNameEntryView/userRegistrationConfirmDialog" },
@@ -79,7 +78,7 @@ namespace FennoRo.Host
             { "CheckMobageLogin", new Scene { Roots = new[] { typeof(CheckMobageLogin) } } },
             { "MobageConfirmLogin", new Scene { Roots = new[] { typeof(MobageConfirmLoginController) } } },
             { "Campaign", new Scene { Roots = new[] { typeof(CampaignController) } } },
-            { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) }, Arrays = { { "itemDay", 5 } } } },
+            { "LoginBonus", new Scene { Roots = new[] { typeof(LoginBonusPopup) } } },
             { "City", new Scene { Roots = new[] { typeof(CityController), typeof(HeaderView), typeof(NewInfoController), typeof(AdviceController), typeof(RecommendedAllianceController), typeof(VillageToTerritoryView) }, Footer = true,
                 Before = new[] { typeof(CityController).Assembly.GetType("CityTutorialController") },    // an internal class; listens before CityController starts
                 Objects = new[] { "MainCamera", "PanelManager", "SidePanelButtons", "VillagePanelView" },
@@ -167,7 +166,6 @@ namespace FennoRo.Host
                     { "/MapWholeView/miniMapObject.MiniMapView.frameObject.SimpleSprite.width", 200f },
                     { "/MapWholeView/miniMapObject.MiniMapView.frameObject.SimpleSprite.height", 200f },
                 },
-                Arrays = { { "@Map/Prefabs/SortiePanel.SortieView.tabController.tabList", 3 }, { "@Map/Prefabs/SortiePanel.SortieView.unitView.unitBases", 3 } },
                 Hidden = new[] { "/MapController/SidePanelManager/villageListPanel", "/MapController/SidePanelManager/inputAxisPanel", "/MapController/SidePanelManager/battleQueuePanel" } } },
             { "ChargeCP", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_Google", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
@@ -297,9 +295,13 @@ namespace FennoRo.Host
             { "duelCardColumnPrefab", "@Duel/Prefabs/DuelCardColumn" },
         };
 
-        // Serialized arrays and lists that the prefab files fill: (component, field) -> length.
-        public static readonly Dictionary<(Type, string), int> PrefabArrays = new Dictionary<(Type, string), int>
+        // Serialized arrays and lists that the scene and prefab files fill: (component, field) -> length.
+        public static readonly Dictionary<(Type, string), int> Arrays = new Dictionary<(Type, string), int>
         {
+            { (typeof(LoginBonusPopup), "itemDay"), 5 },
+            { (typeof(TakeOverConfirmationView), "tickets"), 3 },
+            { (typeof(SortieTabController), "tabList"), 3 },
+            { (typeof(SortieSimpleUnitView), "unitBases"), 3 },
             { (typeof(CardStatusView), "statusList"), 11 },
             { (typeof(HuntTimeSelectionView), "selectButtons"), 3 },
             { (typeof(DungeonTabController), "tabList"), 3 },

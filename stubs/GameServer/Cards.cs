@@ -4,7 +4,6 @@
 // or CP) and the skill stock. Chance (union results) is drawn from a seeded generator, so a run repeats.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -109,7 +108,7 @@ namespace FennoRo.Stubs
         public void FinishTroopQueue(Player player)
         {
             var now = Clock();
-            foreach (var queue in player.QueueTroop.Where(q => DateTime.Parse((string)q["reserve_date"], CultureInfo.InvariantCulture) <= now).ToList())
+            foreach (var queue in player.QueueTroop.Where(q => Reserve(q) <= now).ToList())
             {
                 var card = player.Cards.FirstOrDefault(c => c.CardId == (int)queue["card_id"]);
                 if (card != null) card.TroopCount += (int)queue["troop_count"];
@@ -124,7 +123,7 @@ namespace FennoRo.Stubs
             return new JArray(Enumerable.Range(0, DeckCostSlots).Select(i =>
             {
                 var slot = i < player.AddcostStatus.Count ? player.AddcostStatus[i] : null;
-                return slot != null && DateTime.Parse((string)slot["valid_date"], CultureInfo.InvariantCulture) > now ? slot.DeepClone() : null;
+                return slot != null && ParseDate((string)slot["valid_date"]) > now ? slot.DeepClone() : null;
             }));
         }
 
@@ -294,7 +293,7 @@ namespace FennoRo.Stubs
             var index = (int?)args["up_deck_cost_index"] ?? 0;
             if (index < 1 || index > DeckCostSlots || item["valid_days"].Type == JTokenType.Null) throw new ServerError(RETENTION, "No such deck-cost slot.");
             var slots = JAddcostStatus(player);
-            var from = slots[index - 1].Type == JTokenType.Null ? Clock() : DateTime.Parse((string)slots[index - 1]["valid_date"], CultureInfo.InvariantCulture);
+            var from = slots[index - 1].Type == JTokenType.Null ? Clock() : ParseDate((string)slots[index - 1]["valid_date"]);
             var until = from.AddDays((int)item["valid_days"]);
             if (until > State.World(player.WorldId).End) throw new ServerError(RETENTION, "The slot would outlast the world.");
             Pay(player, 0, (int)item["price"]);

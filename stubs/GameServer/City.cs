@@ -31,7 +31,7 @@ namespace FennoRo.Stubs
 
         static DateTime Reserve(JObject item)
         {
-            return DateTime.Parse((string)item["reserve_date"], System.Globalization.CultureInfo.InvariantCulture);
+            return ParseDate((string)item["reserve_date"]);
         }
 
         static bool IsBuildItem(JObject item)
@@ -239,7 +239,7 @@ namespace FennoRo.Stubs
             var held = end - new[] { now, end.AddSeconds(-(int)level["time_required"]) }.Max();
             foreach (var later in VillageQueue(player, village, true).Where(q => Reserve(q) > end))
             {
-                later["create_date"] = Date(DateTime.Parse((string)later["create_date"], System.Globalization.CultureInfo.InvariantCulture) - held);
+                later["create_date"] = Date(ParseDate((string)later["create_date"]) - held);
                 later["reserve_date"] = Date(Reserve(later) - held);
             }
             return new JObject { ["action_type"] = kind, ["resource_status"] = JResourceStatus(player) };

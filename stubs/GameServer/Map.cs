@@ -165,7 +165,7 @@ namespace FennoRo.Stubs
             });
             // SortieView: 4 the target's owner is a beginner under protection, 5 a member of the same alliance (no attack)
             var dispatch = target == null || target.Item1 == player ? 0
-                : target.Item1.BeginnerProtectedDate != null && DateTime.Parse(target.Item1.BeginnerProtectedDate, System.Globalization.CultureInfo.InvariantCulture) > Clock() ? 4
+                : target.Item1.BeginnerProtectedDate != null && ParseDate(target.Item1.BeginnerProtectedDate) > Clock() ? 4
                 : Relation(player, target.Item1) == 2 ? 5 : 0;
             var reinforce = target != null && Relation(player, target.Item1) <= 2 ? 0 : 2;
             return new JObject
@@ -243,7 +243,7 @@ namespace FennoRo.Stubs
             if ((Reserve(item) - now).TotalSeconds <= CancellationLimitSeconds) throw new ServerError(RETENTION, "too late to call the unit back");
             player.QueueBattle.Remove(item);
             var unit = player.Units.First(u => u.UnitId == (int)item["unit_id"]);
-            var back = Return(player, unit, item, now, now - DateTime.Parse((string)item["create_date"], System.Globalization.CultureInfo.InvariantCulture));
+            var back = Return(player, unit, item, now, now - ParseDate((string)item["create_date"]));
             return new JObject { ["action_type"] = OpUnitReturn, ["queue"] = back.DeepClone() };
         }
 
@@ -293,7 +293,7 @@ namespace FennoRo.Stubs
                 {
                     player.Villages.Add(Territory(player, x, y));
                 }
-                Return(player, unit, item, Reserve(item), Reserve(item) - DateTime.Parse((string)item["create_date"], System.Globalization.CultureInfo.InvariantCulture));
+                Return(player, unit, item, Reserve(item), Reserve(item) - ParseDate((string)item["create_date"]));
             }
             foreach (var item in player.QueueTerritory.Where(q => Reserve(q) <= now).OrderBy(Reserve).ToList())
             {

@@ -58,7 +58,7 @@ namespace FennoRo.Stubs
             {
                 var group = (int)item["group_id"];
                 var status = player.ChargeStatus.FirstOrDefault(s => (int)s["charge_group_id"] == group);
-                var from = status != null ? DateTime.Parse((string)status["valid_date"]) : Clock();
+                var from = status != null ? ParseDate((string)status["valid_date"]) : Clock();
                 if (from < Clock()) from = Clock();
                 if (status == null)
                 {

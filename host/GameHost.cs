@@ -156,9 +156,7 @@ namespace FennoRo.Host
                 foreach (var field in fields.Where(field => HasField(component, field.Key)))
                 {
                     var old = FieldValue(component, field.Key);
-                    var type = Field(component, field.Key).FieldType;
-                    var go = SceneObject(root, field.Value);
-                    var value = typeof(Component).IsAssignableFrom(type) ? (object)go.GetComponent(type) : go;
+                    var value = ValueFor(Field(component, field.Key).FieldType, SceneObject(root, field.Value));
                     var placeholder = old as GameObject ?? (old is Component ? ((Component)old).gameObject : null);
                     if (placeholder != null && !ReferenceEquals(old, value) && placeholder.name == field.Key && placeholder.transform.parent == component.transform)
                     {
@@ -167,6 +165,13 @@ namespace FennoRo.Host
                     SetField(component, field.Key, value);
                 }
             }
+        }
+
+        // What a field of that type holds of an object or component of the scene: itself, its object or a component of it.
+        static object ValueFor(Type type, object target)
+        {
+            var go = target as GameObject ?? ((Component)target).gameObject;
+            return type.IsInstanceOfType(target) ? target : type == typeof(GameObject) ? go : (object)go.GetComponent(type);
         }
 
         // The scene's own settings, once every root object exists (paths from the first root's component):
@@ -190,9 +195,7 @@ namespace FennoRo.Host
                 object value = null;
                 if (link.Value != null)
                 {
-                    var target = link.Value.Contains('/') || link.Value.StartsWith("@") ? SceneObject(component, link.Value) : Walk(component, link.Value.Split('.'));
-                    var go = target as GameObject ?? ((Component)target).gameObject;
-                    value = field.FieldType.IsInstanceOfType(target) ? target : field.FieldType == typeof(GameObject) ? go : (object)go.GetComponent(field.FieldType);
+                    value = ValueFor(field.FieldType, link.Value.Contains('/') || link.Value.StartsWith("@") ? SceneObject(component, link.Value) : Walk(component, link.Value.Split('.')));
                 }
                 field.SetValue(owner, value);
                 // the scene wires the field, so the placeholder child made for it is not in the scene

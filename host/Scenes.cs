@@ -184,6 +184,8 @@ namespace FennoRo.Host
             { "Report", WebPage(typeof(ReportController)) },
             { "Ranking", WebPage(typeof(RankingController)) },
             { "Social", WebPage(typeof(SocialController)) },
+            { "Profile", WebPage(typeof(ProfileController)) },
+            { "ProfileForMap", WebPage(typeof(ProfileController)) },
             { "Quest", new Scene { Roots = new[] { typeof(QuestController) }, Footer = true, Holds = { { "questNavigation", new[] { typeof(QuestNavigationController) } } },
                 Links = { { "reloadPrefab", "@" + ReloadPrefab }, { "questNavigationController", "/QuestController/questNavigation" } }, Inactive = new[] { "questNavigation" },
                 Values = { { "/QuestController/questNavigation/questNavigationPanelPrefab.UIPanel.deactivateAllOnDismiss", false } } } },    // its pages stay, counted
@@ -326,6 +328,6 @@ namespace FennoRo.Host
         }.Select(name => new KeyValuePair<string, string>(name, "On" + name + "Button")).ToArray();
 
         // Scenes the code names whose code is not in the first commit.
-        public static readonly string[] NotInBuild = { "Profile", "ProfileForMap", "Offer", "Option", "Opening", "MobageLogin" };
+        public static readonly string[] NotInBuild = { "Offer", "Option", "Opening", "MobageLogin" };
     }
 }

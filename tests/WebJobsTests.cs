@@ -19,7 +19,7 @@ namespace FennoRo.Tests
                 var session = GameModel.Current.User.TssID;
                 var html = GameModel.Current.HtmlBaseURL;
                 var pages = new[] { "Mail", "/mail/inbox.php", "Help", "/help/", "InGameNews", "/tips/index.php", "Alliance", "/alliance/index.php",
-                    "Report", "/report/list.php", "Ranking", "/ranking/index.php", "Quest", "/quest/index.php" };
+                    "Profile", "/profile/index.php", "Report", "/report/list.php", "Ranking", "/ranking/index.php", "Quest", "/quest/index.php" };
                 for (var i = 0; i < pages.Length; i += 2)
                 {
                     printed.Take();
@@ -48,6 +48,25 @@ namespace FennoRo.Tests
                 Assert.Contains("OpenURL: " + harness.Server.BaseUrl + "/form/explanation_form.php?t=demo-login-token&s=1", printed.Take());
                 harness.Do("hook WebViewClose true", 60);    // the page's back-to-game button
                 Assert.Contains("scene: Title", harness.Screen());
+            }
+        }
+
+        // The map tile detail's owner button (the rival's territory at (22, -22)) opens that owner's profile; the footer works after it.
+        [Fact]
+        public void MapOwnerButtonOpensTheOwnersProfile()
+        {
+            using (var printed = new Printed())
+            using (var harness = new Harness().LogIn())
+            {
+                harness.Do("tap Map", 90);
+                harness.Do("touch MapController/button 320 24");
+                harness.Do("tap detailButton");
+                printed.Take();
+                harness.Do("tap ownerButton", 60);
+                Assert.Contains("scene: ProfileForMap", harness.Screen());
+                Assert.Contains("/profile/index.php?TSSID=" + GameModel.Current.User.TssID + "&id=1002", printed.Take());
+                harness.Do("tap City", 90);
+                Assert.Contains("scene: City", harness.Screen());
             }
         }
 

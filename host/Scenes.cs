@@ -171,7 +171,7 @@ namespace FennoRo.Host
             { "ChargeCP_Google", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_MyCard", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Values = { { "isMyCard", true } },
                 Links = { { "mycardController.billingDialog", "mycardSelectCPController" }, { "mycardController.billingPurchaseDialog", "mycardSelectPurchaseController" },
-                    { "mycardSelectCPController.nextController", "mycardSelectPurchaseController" } } } },
+                    { "mycardController.eWalletDialog", "mycardSelectPurchaseController" }, { "mycardSelectCPController.nextController", "mycardSelectPurchaseController" } } } },
             { "Shop", new Scene { Roots = new[] { typeof(ShopController) }, Footer = true,
                 Parents = { { "purchaseTypeSelectDialog/dialogText", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/googlePurchaseButton", "purchaseTypeSelectDialog/view" },
                     { "purchaseTypeSelectDialog/mycardPurchaseButton", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/closeButton", "purchaseTypeSelectDialog/view" } } } },

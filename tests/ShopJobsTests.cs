@@ -91,11 +91,15 @@ namespace FennoRo.Tests
                 harness.Do("tap rightButton");
 
                 harness.Do("tap eWalletButton");
-                harness.Do("tap eWalletDialog/view/scrollList/mover/cpItemPrefab(Clone)/selectButton", 60);
+                Assert.Contains("view/message: " + TermDefinition.Instance.MyCard_EWallet_CPItemListMessage, harness.Screen());
+                harness.Do("tap mycardSelectPurchaseController/view/scrollList/mover/cpItemPrefab(Clone)/selectButton", 60);
                 Assert.DoesNotContain("dialog ", harness.Screen());
 
+                // one purchase dialog listens to the payment page's answer: one result dialog
                 harness.Do("hook MyCardResult 0|Not paid|500|0");
                 Assert.Contains("dialogText: Not paid", harness.Screen());
+                harness.Do("tap rightButton");
+                Assert.DoesNotContain("dialog ", harness.Screen());
                 Assert.Equal(500, harness.Demo.Cp);
                 Assert.Equal(500, GameModel.Current.User.UserPoint.Cp);
             }

@@ -56,6 +56,7 @@ public class MyCardPurchaseDialogController : MonoBehaviour
 	private void OnEWalletButton(ref POINTER_INFO ptr)
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
+			this.eWalletDialog.WindowType = false;
 			this.eWalletDialog.Show();
 		}
 	}

@@ -187,7 +187,7 @@ namespace FennoRo.Host
             { "Quest", new Scene { Roots = new[] { typeof(QuestController) }, Footer = true, Holds = { { "questNavigation", new[] { typeof(QuestNavigationController) } } },
                 Links = { { "reloadPrefab", "@" + ReloadPrefab }, { "questNavigationController", "/QuestController/questNavigation" } }, Inactive = new[] { "questNavigation" },
                 Values = { { "/QuestController/questNavigation/questNavigationPanelPrefab.UIPanel.deactivateAllOnDismiss", false } } } },    // its pages stay, counted
-            { "WorldPresentBox", WebPage(typeof(WorldPresentBoxController)) },
+            { "WorldPresentBox", new Scene { Roots = new[] { typeof(WorldPresentBoxController) }, Links = { { "reloadPrefab", "@" + ReloadPrefab } } } },    // outside the world: no footer
             { "Dungeon", new Scene { Roots = new[] { typeof(DungeonController), typeof(DungeonTutorialController) }, Footer = true } },
             { "DungeonRewards", WebPage(typeof(DungeonRewardsController)) },
             { "UnitManager", WebPage(typeof(UnitManagerController)) },

@@ -51,6 +51,21 @@ namespace FennoRo.Tests
             }
         }
 
+        // The world present box before a world login (as the Mobage sign-in page sends it): a page outside the world, no footer.
+        [Fact]
+        public void WorldPresentBoxOpensBeforeAWorldLogin()
+        {
+            using (var printed = new Printed())
+            using (var harness = new Harness().Boot())
+            {
+                harness.Do("hook ChangeScene WorldPresentBox", 60);
+                Assert.Contains("scene: WorldPresentBox", harness.Screen());
+                var log = printed.Take();
+                Assert.Contains("OpenURL: " + harness.Server.BaseUrl + "/present/world_index.php?mobage_user_id=", log);
+                Assert.DoesNotContain("Exception", log);
+            }
+        }
+
         // The device web view's own messages: a load error shows the error and the page's reload object, whose
         // button opens the page again.
         [Fact]

@@ -159,6 +159,22 @@ namespace FennoRo.Tests
             }
         }
 
+        // A league page sends the game to LeagueDuel from City: the scene gets the duel info itself.
+        [Fact]
+        public void LeagueDuelFromCityByTheHookShowsTheLeague()
+        {
+            using (var harness = new Harness().StopClock().LogIn())
+            {
+                harness.Do("hook ChangeScene LeagueDuel", 90);
+                var screen = harness.Screen();
+                Assert.Contains("scene: LeagueDuel", screen);
+                Assert.Contains("view/leagueTitle: Fenno League", screen);
+                Assert.Contains("view/teamName: Dawn Blades", screen);
+                harness.Do("tap duelButton", 90);
+                Assert.Contains("scene: Duel", harness.Screen());
+            }
+        }
+
         [Fact]
         public void DuelPagesOpenWithTheSession()
         {

@@ -10,7 +10,22 @@ public class LeagueDuelController : EventDrivenBehavior
 
     void Start()
     {
-        view.SetData();
+        if (GameModel.Current.Duel.LeagueDuel == null)
+        {
+            // 他画面から直接来た時はDuelControllerと同じくデュエル情報を取得する
+            GameModel.Current.Duel.GetDuel()
+                .OnComplete(r =>
+                {
+                    if (r.Error == null)
+                    {
+                        view.SetData();
+                    }
+                });
+        }
+        else
+        {
+            view.SetData();
+        }
 
         view.DuelButton.SetInputDelegate(OnDuelButton);
         view.PlayTableButton.SetInputDelegate(OnPlayTableButton);

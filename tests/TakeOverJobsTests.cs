@@ -174,6 +174,26 @@ namespace FennoRo.Tests
             }
         }
 
+        // A name other than the main world's, then the location choice: the confirmation and the server keep the typed name.
+        [Fact]
+        public void RegistersTheTypedNameAfterALocationChoice()
+        {
+            using (var harness = ToTakeOverWorld())
+            {
+                ToConfirmation(harness);
+                harness.Do("tap decisionButton", 120);
+                Assert.Contains("nameInputField: DemoLord", harness.Screen());
+                harness.Do("type nameInputField Ilmatar", 10);
+                harness.Do("tap nextButton");
+                harness.Do("tap SelectPositionButton");
+                harness.Do("tap directionNEButton");
+                harness.Do("tap rightButton");
+                Assert.Contains("Name : Ilmatar", harness.Screen());
+                harness.Do("tap AcceptButton", 120);
+                Assert.Equal("Ilmatar", harness.Server.State.FindPlayer("demo-login-token", 4).Name);
+            }
+        }
+
         // The sub worlds: the registered worlds other than the main one, stepped forward and back; the cards set per
         // world.
         [Fact]

@@ -51,6 +51,8 @@ public class TakeOverUserRegistrationController : MonoBehaviour
 
     private void MoveForward()
     {
+        // 名前入力画面に戻った時、入力した名前が本ワールドの名前に戻らないように
+        userNameEntryView.DefaultUserName = ViewModel.userName;
         panelManager.MoveForward();
         GameModel.Current.Fader.FadeIn();
     }

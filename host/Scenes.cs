@@ -171,7 +171,7 @@ namespace FennoRo.Host
             { "ChargeCP_Google", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Inactive = new[] { "mycardController" } } },
             { "ChargeCP_MyCard", new Scene { Roots = new[] { typeof(ChargeCPController) }, Footer = true, Values = { { "isMyCard", true } },
                 Links = { { "mycardController.billingDialog", "mycardSelectCPController" }, { "mycardController.billingPurchaseDialog", "mycardSelectPurchaseController" },
-                    { "mycardSelectCPController.nextController", "mycardSelectPurchaseController" } } } },
+                    { "mycardController.eWalletDialog", "mycardSelectPurchaseController" }, { "mycardSelectCPController.nextController", "mycardSelectPurchaseController" } } } },
             { "Shop", new Scene { Roots = new[] { typeof(ShopController) }, Footer = true,
                 Parents = { { "purchaseTypeSelectDialog/dialogText", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/googlePurchaseButton", "purchaseTypeSelectDialog/view" },
                     { "purchaseTypeSelectDialog/mycardPurchaseButton", "purchaseTypeSelectDialog/view" }, { "purchaseTypeSelectDialog/closeButton", "purchaseTypeSelectDialog/view" } } } },
@@ -189,7 +189,7 @@ namespace FennoRo.Host
             { "Quest", new Scene { Roots = new[] { typeof(QuestController) }, Footer = true, Holds = { { "questNavigation", new[] { typeof(QuestNavigationController) } } },
                 Links = { { "reloadPrefab", "@" + ReloadPrefab }, { "questNavigationController", "/QuestController/questNavigation" } }, Inactive = new[] { "questNavigation" },
                 Values = { { "/QuestController/questNavigation/questNavigationPanelPrefab.UIPanel.deactivateAllOnDismiss", false } } } },    // its pages stay, counted
-            { "WorldPresentBox", WebPage(typeof(WorldPresentBoxController)) },
+            { "WorldPresentBox", new Scene { Roots = new[] { typeof(WorldPresentBoxController) }, Links = { { "reloadPrefab", "@" + ReloadPrefab } } } },    // outside the world: no footer
             { "Dungeon", new Scene { Roots = new[] { typeof(DungeonController), typeof(DungeonTutorialController) }, Footer = true } },
             { "DungeonRewards", WebPage(typeof(DungeonRewardsController)) },
             { "UnitManager", WebPage(typeof(UnitManagerController)) },

@@ -122,6 +122,26 @@ namespace FennoRo.Tests
             }
         }
 
+        // The second opening of a tile's detail shows the buttons of that tile only (empty land: no territory buttons).
+        [Fact]
+        public void TheDetailOpenedAgainShowsOnlyItsTilesButtons()
+        {
+            using (var harness = Map())
+            {
+                harness.Do(Touch(1, 0));
+                harness.Do("tap detailButton");
+                harness.Do("tap MapTileDetailPanel/closeButton");
+                harness.Do(Touch(1, 0));
+                harness.Do("tap detailButton");
+                var screen = harness.Screen();
+                Assert.Contains("MapTileDetailPanel/background/title: Empty tile name:Empty land", screen);
+                Assert.Contains("MapTileDetailPanel/dispatchButton/_button: Dispatch", screen);
+                Assert.DoesNotContain("levelUpButton", screen);
+                Assert.DoesNotContain("destructionButton", screen);
+                Assert.DoesNotContain("territoryToVillageButton", screen);
+            }
+        }
+
         [Fact]
         public void SearchByCoordinatesClampsTheInputAndMovesTheCamera()
         {

@@ -228,7 +228,8 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
 
-        // Unity 4: only components on active objects are found; a placeholder adds one on itself when none is.
+        // Unity 4: only components on active objects are found; a placeholder adds one on itself when its subtree holds none,
+        // inactive ones included.
         public Component GetComponentInChildren(Type type)
         {
             var found = Wiring.ComponentsInChildren(this, type, false);
@@ -236,7 +237,8 @@ namespace UnityEngine
             {
                 return found[0];
             }
-            return isPlaceholder && Wiring.CanSupply(type) && !Player.OwnPrefabComponents.Contains(type) ? Wiring.AddComponent(this, type, 0, null) : null;
+            return isPlaceholder && Wiring.CanSupply(type) && !Player.OwnPrefabComponents.Contains(type) && Wiring.ComponentsInChildren(this, type, true).Count == 0
+                ? Wiring.AddComponent(this, type, 0, null) : null;
         }
 
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));

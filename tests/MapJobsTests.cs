@@ -269,6 +269,32 @@ namespace FennoRo.Tests
             }
         }
 
+        // Sent 10 minutes ago and called back after 4, the unit was home 2 minutes ago: once the client's queue ends its
+        // return, it can be sent again.
+        [Fact]
+        public void ACalledBackUnitCanBeDispatchedAgainOnceHome()
+        {
+            using (var harness = Map())
+            {
+                var start = harness.Server.Clock();
+                harness.Server.Clock = () => start.AddMinutes(-10);
+                Dispatch(harness);
+                harness.Server.Clock = () => start.AddMinutes(-6);
+                harness.Do("tap attackButtonPrefab(Clone)");
+                harness.Do("tap cancelButtonPrefab(Clone)");
+                harness.Do("tap rightButton", 60);
+                Assert.Equal(304, (int)harness.Demo.QueueBattle.Single()["operation_kind_id"]);
+                harness.Server.Clock = () => start;
+
+                harness.Do(Touch(1, 0));
+                harness.Do("tap MapTileOutlinePanel/dispatchButton", 60);
+                Assert.Contains("sortieButton: Dispatch\n", harness.Screen());
+                harness.Do("tap sortieButton");
+                harness.Do("tap rightButton", 60);
+                Assert.Equal(302, (int)harness.Demo.QueueBattle.Single()["operation_kind_id"]);
+            }
+        }
+
         [Fact]
         public void TerritoryLevelsUpBecomesAVillageIsRemovedAndItsChangesCancel()
         {

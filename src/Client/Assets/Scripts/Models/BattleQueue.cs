@@ -27,6 +27,9 @@ namespace FennoRo.Models
 				case QueueOperationKind.Dungeon:
 					BattleQueueFinished(finishedItem);
 					break;
+				case QueueOperationKind.UnitReturn:
+					UnitReturnFinished(finishedItem);
+					break;
 			default:
 				break;
 			}

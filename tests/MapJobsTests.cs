@@ -237,6 +237,21 @@ namespace FennoRo.Tests
             }
         }
 
+        // Your own territory can be reinforced, not attacked.
+        [Fact]
+        public void YourOwnTerritorysAttackIsDisabled()
+        {
+            using (var harness = Map())
+            {
+                harness.Do(Touch(-2, 1));
+                harness.Do("tap MapTileOutlinePanel/dispatchButton", 60);
+                var screen = harness.Screen();
+                Assert.Contains("SortiePanel(Clone)/background/title: Dispatch target:DemoLord Territory(18,-19)", screen);
+                Assert.Contains("sortieButton: Dispatch (disabled)", screen);
+                Assert.Contains("reinforcementButton: Reinforce\n", screen);
+            }
+        }
+
         [Fact]
         public void BattleQueueCancelsAUnitOnItsWayAndReturnsItNowWithCP()
         {

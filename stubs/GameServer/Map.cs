@@ -163,8 +163,8 @@ namespace FennoRo.Stubs
                 ["total_destroy"] = (int)CardIds(u).Sum(id => Status(player, id, 6)),
                 ["total_troop_count"] = CardIds(u).Sum(id => player.Cards.First(c => c.CardId == id).TroopCount),
             });
-            // SortieView: 4 the target's owner is a beginner under protection, 5 a member of the same alliance (no attack)
-            var dispatch = target == null || target.Item1 == player ? 0
+            // SortieView: 1 your own land, 4 the target's owner is a beginner under protection, 5 a member of the same alliance (no attack)
+            var dispatch = target == null ? 0 : target.Item1 == player ? 1
                 : target.Item1.BeginnerProtectedDate != null && ParseDate(target.Item1.BeginnerProtectedDate) > Clock() ? 4
                 : Relation(player, target.Item1) == 2 ? 5 : 0;
             var reinforce = target != null && Relation(player, target.Item1) <= 2 ? 0 : 2;

@@ -58,7 +58,9 @@ namespace FennoRo.Host
         void Build(string name, Scenes.Scene scene)
         {
             Player.NewSceneObject("UIManager").AddComponent<UIManager>();
-            Player.NewSceneObject("GUICamera").AddComponent<Camera>();
+            var gui = Player.NewSceneObject("GUICamera").AddComponent<Camera>();
+            gui.orthographic = true;    // EZ GUI's camera: centred on the origin, one unit a pixel
+            gui.orthographicSize = Screen.height / 2f;
             var held = new List<GameObject>();
             foreach (var other in scene.Objects)
             {
@@ -405,9 +407,10 @@ namespace FennoRo.Host
         // PRESS, DRAG and RELEASE_OFF, and the mouse that the game's touch layer reads moves the same way.
         void Drag(AutoSpriteControlBase control, Vector3 target)
         {
-            // the pointer in screen points, as the main camera sees the control and the target
-            var from = Camera.main.WorldToScreenPoint(control.transform.position);
-            var to = Camera.main.WorldToScreenPoint(target);
+            // the pointer in screen points, as the GUI camera sees the control and the target (the main camera may be the map's)
+            var gui = GameObject.Find("GUICamera").GetComponent<Camera>();
+            var from = gui.WorldToScreenPoint(control.transform.position);
+            var to = gui.WorldToScreenPoint(target);
             if (!control.controlIsEnabled || control.IsHidden())
             {
                 Out.WriteLine("not draggable: " + Path(control.transform));
@@ -420,7 +423,7 @@ namespace FennoRo.Host
                 Player.Frames(2);
                 UnityEngine.Input.SetMouse(to, true);
                 Pointer(control, POINTER_INFO.INPUT_EVENT.DRAG, from, to);
-                Player.Frames(2);
+                Player.Frames(3);    // the finger rests there before it is lifted: a drag, not a flick
             }
             finally
             {

@@ -142,6 +142,29 @@ namespace FennoRo.Tests
             }
         }
 
+        // A finger drags the map: the camera moves by the finger's way (300 pixels, 100 units of the map's camera) and, more
+        // than 5 tiles from the last load, the tiles around the new centre load.
+        [Fact]
+        public void DraggingTheMapMovesTheCameraAndLoadsTheTilesAtTheNewCentre()
+        {
+            using (var harness = Map())
+            {
+                var world = GameModel.Current.Map.WorldMap;
+                Assert.False(world[22, -33].IsLoaded);
+                harness.Do("drag MapController/button 300,300", 60);
+                Assert.Equal(new Vector3(-100f, -1620f, 0f), GameObject.Find("MainCamera").transform.position);
+                Assert.Equal(new Point(21, -22), Center());
+                harness.Do(Touch(0, 0));
+                Assert.Contains("MapTileOutlinePanel/territoryName: Empty land / (21,-22)", harness.Screen());
+
+                harness.Do("drag MapController/button 300,300", 60);
+                harness.Do("drag MapController/button 300,300", 60);
+                Assert.Equal(new Point(22, -26), Center());
+                Assert.Equal(new Point(22, -26), GameModel.Current.Map.CurrentTilePoint);
+                Assert.True(world[22, -33].IsLoaded);
+            }
+        }
+
         [Fact]
         public void SearchByCoordinatesClampsTheInputAndMovesTheCamera()
         {

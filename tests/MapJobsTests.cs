@@ -122,6 +122,49 @@ namespace FennoRo.Tests
             }
         }
 
+        // The second opening of a tile's detail shows the buttons of that tile only (empty land: no territory buttons).
+        [Fact]
+        public void TheDetailOpenedAgainShowsOnlyItsTilesButtons()
+        {
+            using (var harness = Map())
+            {
+                harness.Do(Touch(1, 0));
+                harness.Do("tap detailButton");
+                harness.Do("tap MapTileDetailPanel/closeButton");
+                harness.Do(Touch(1, 0));
+                harness.Do("tap detailButton");
+                var screen = harness.Screen();
+                Assert.Contains("MapTileDetailPanel/background/title: Empty tile name:Empty land", screen);
+                Assert.Contains("MapTileDetailPanel/dispatchButton/_button: Dispatch", screen);
+                Assert.DoesNotContain("levelUpButton", screen);
+                Assert.DoesNotContain("destructionButton", screen);
+                Assert.DoesNotContain("territoryToVillageButton", screen);
+            }
+        }
+
+        // A finger drags the map: the camera moves by the finger's way (300 pixels, 100 units of the map's camera) and, more
+        // than 5 tiles from the last load, the tiles around the new centre load.
+        [Fact]
+        public void DraggingTheMapMovesTheCameraAndLoadsTheTilesAtTheNewCentre()
+        {
+            using (var harness = Map())
+            {
+                var world = GameModel.Current.Map.WorldMap;
+                Assert.False(world[22, -33].IsLoaded);
+                harness.Do("drag MapController/button 300,300", 60);
+                Assert.Equal(new Vector3(-100f, -1620f, 0f), GameObject.Find("MainCamera").transform.position);
+                Assert.Equal(new Point(21, -22), Center());
+                harness.Do(Touch(0, 0));
+                Assert.Contains("MapTileOutlinePanel/territoryName: Empty land / (21,-22)", harness.Screen());
+
+                harness.Do("drag MapController/button 300,300", 60);
+                harness.Do("drag MapController/button 300,300", 60);
+                Assert.Equal(new Point(22, -26), Center());
+                Assert.Equal(new Point(22, -26), GameModel.Current.Map.CurrentTilePoint);
+                Assert.True(world[22, -33].IsLoaded);
+            }
+        }
+
         [Fact]
         public void SearchByCoordinatesClampsTheInputAndMovesTheCamera()
         {
@@ -217,6 +260,21 @@ namespace FennoRo.Tests
             }
         }
 
+        // Your own territory can be reinforced, not attacked.
+        [Fact]
+        public void YourOwnTerritorysAttackIsDisabled()
+        {
+            using (var harness = Map())
+            {
+                harness.Do(Touch(-2, 1));
+                harness.Do("tap MapTileOutlinePanel/dispatchButton", 60);
+                var screen = harness.Screen();
+                Assert.Contains("SortiePanel(Clone)/background/title: Dispatch target:DemoLord Territory(18,-19)", screen);
+                Assert.Contains("sortieButton: Dispatch (disabled)", screen);
+                Assert.Contains("reinforcementButton: Reinforce\n", screen);
+            }
+        }
+
         [Fact]
         public void BattleQueueCancelsAUnitOnItsWayAndReturnsItNowWithCP()
         {
@@ -246,6 +304,32 @@ namespace FennoRo.Tests
                 var screen = harness.Screen();
                 Assert.Contains("Return troops now success", screen);
                 Assert.Contains("cpText: 470", screen);
+            }
+        }
+
+        // Sent 10 minutes ago and called back after 4, the unit was home 2 minutes ago: once the client's queue ends its
+        // return, it can be sent again.
+        [Fact]
+        public void ACalledBackUnitCanBeDispatchedAgainOnceHome()
+        {
+            using (var harness = Map())
+            {
+                var start = harness.Server.Clock();
+                harness.Server.Clock = () => start.AddMinutes(-10);
+                Dispatch(harness);
+                harness.Server.Clock = () => start.AddMinutes(-6);
+                harness.Do("tap attackButtonPrefab(Clone)");
+                harness.Do("tap cancelButtonPrefab(Clone)");
+                harness.Do("tap rightButton", 60);
+                Assert.Equal(304, (int)harness.Demo.QueueBattle.Single()["operation_kind_id"]);
+                harness.Server.Clock = () => start;
+
+                harness.Do(Touch(1, 0));
+                harness.Do("tap MapTileOutlinePanel/dispatchButton", 60);
+                Assert.Contains("sortieButton: Dispatch\n", harness.Screen());
+                harness.Do("tap sortieButton");
+                harness.Do("tap rightButton", 60);
+                Assert.Equal(302, (int)harness.Demo.QueueBattle.Single()["operation_kind_id"]);
             }
         }
 

@@ -261,6 +261,26 @@ namespace FennoRo.Tests
             }
         }
 
+        // The village's free panel 4: its Village Hall stands for the Castle that the menu's facilities ask for.
+        [Fact]
+        public void VillageBuildsAsTheCastleDoes()
+        {
+            using (var harness = new Harness().LogIn())
+            {
+                harness.Do("tap areaButtonPrefab(Clone)");
+                harness.Do("tap VillageListItem(Clone)#2/moveButton", 90);
+                harness.Do("tap Facility(Clone)#4/facilityButton");
+                harness.Do("tap ConstructionListItem(Clone)/ConstructionButton");
+                Assert.DoesNotContain("Requires", harness.Screen());
+                harness.Do("tap constructionButton");
+                harness.Do("tap rightButton", 60);
+                var inn = harness.Demo.Villages.Single(v => v.Id == 2).Facilities.Single(f => f.PanelId == 4);
+                Assert.Equal(new { Id = 206, Building = true }, new { Id = inn.FacilityId, Building = inn.IsBuilding });
+                harness.Do("tap actionButtonPrefab(Clone)");
+                Assert.Contains("MessageText: Construction facility Inn(Lv1)", harness.Screen());
+            }
+        }
+
         [Fact]
         public void PassersByWalkTheirPath()
         {

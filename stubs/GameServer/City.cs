@@ -117,11 +117,11 @@ namespace FennoRo.Stubs
             facility.IsRebuilding = true;
         }
 
-        /// <summary>Whether the village holds what the facility's master depends on.</summary>
+        /// <summary>Whether the village holds what the facility's master depends on: in each group, any one of its facilities (FacilityMaster.CheckNecessity).</summary>
         bool Dependences(VillageState village, JObject master)
         {
-            return master["dependence_facility_group_mst"].All(g => g["dependence_facility_mst"].All(d =>
-                village.Facilities.Count(f => f.FacilityId == (int)d["facility_id"] && f.Level >= (int)d["level_required"]) >= (int)d["count_required"]));
+            return master["dependence_facility_group_mst"].All(g => g["dependence_facility_mst"].Any(d =>
+                village.Facilities.Any(f => f.FacilityId == (int)d["facility_id"] && f.Level >= (int)d["level_required"]) && village.Facilities.Count(f => f.FacilityId == (int)d["facility_id"]) >= (int)d["count_required"]));
         }
 
         /// <summary>Builds (facility_id on an empty panel), rebuilds (the facility's rebuild_facility_id) or levels up (no facility_id) a facility.</summary>

@@ -153,6 +153,21 @@ namespace FennoRo.Tests
             }
         }
 
+        // A hunt that has ended brings a report: City's report notice counts it.
+        [Fact]
+        public void EndedHuntCountsInTheReportNotice()
+        {
+            using (var harness = NewHarness())
+            {
+                harness.LogIn();
+                Hunt(harness, 1, 1);
+                ahead += TimeSpan.FromMinutes(2);
+                GameModel.Current.User.CheckNewInfo();    // as UserModel.Update does when the reload time is up
+                Player.Frames(30);
+                Assert.Contains("NewInfoController/reportButtonPrefab(Clone): 1", harness.Screen());
+            }
+        }
+
         // The report queue: each report once, in order; the server hears of them only when the queue is empty or closed.
         [Fact]
         public void ReportQueueTakesEachReportOnceAndMarksThemReadWhenEmptied()

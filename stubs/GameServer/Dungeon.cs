@@ -1,7 +1,7 @@
 // Stand-in for the game server (not the real server): dungeons. A unit sent to hunt in a dungeon is a
 // battle queue (operation 307) that ends at its time on the server clock; when it has ended, the hunt
 // raises the dungeon's hunt rate, grows the unit's cards and gives the spoils, and leaves a report
-// for the client. At a hunt rate of 100 the dungeon is cleared: the goal reward, and its next level.
+// for the client (counted among the City's unread reports). At a hunt rate of 100 the dungeon is cleared: the goal reward, and its next level.
 // CP shorten the hunts still running.
 using System;
 using System.Collections.Generic;
@@ -69,6 +69,7 @@ namespace FennoRo.Stubs
                 var unit = player.Units.First(u => u.UnitId == hunt.UnitId);
                 unit.MoveType = 0;
                 player.DungeonReports.Add(HuntReport(player, hunt, unit));
+                player.UnreadReport++;
             }
         }
 

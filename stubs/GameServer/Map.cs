@@ -293,6 +293,10 @@ namespace FennoRo.Stubs
                 {
                     player.Villages.Add(Territory(player, x, y));
                 }
+                if (kind == OpAttack)
+                {
+                    player.UnreadReport++;    // the battle's report
+                }
                 Return(player, unit, item, Reserve(item), Reserve(item) - ParseDate((string)item["create_date"]));
             }
             foreach (var item in player.QueueTerritory.Where(q => Reserve(q) <= now).OrderBy(Reserve).ToList())

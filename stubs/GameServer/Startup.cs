@@ -200,6 +200,8 @@ namespace FennoRo.Stubs
         JObject CheckNew(JObject args)
         {
             var player = State.Session(args);
+            Settle(player);
+            SettleHunts(player);
             return new JObject
             {
                 ["notification"] = JNotification(player),

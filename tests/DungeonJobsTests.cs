@@ -86,6 +86,33 @@ namespace FennoRo.Tests
             }
         }
 
+        // DemoLord's castle at Lv2 opens his second unit (given a card here): it hunts beside the first, and the dungeon
+        // where a unit hunts takes no other (its hunt button is off).
+        [Fact]
+        public void SecondUnitHuntsBesideTheFirst()
+        {
+            using (var harness = NewHarness())
+            {
+                harness.Demo.Units[1].FrontCardId = 4;
+                InDungeon(harness);
+                harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");
+                harness.Do("tap selectButtons1");
+                harness.Do("tap " + UnitPanel + "huntButton");
+                harness.Do("tap rightButton", 60);
+                harness.Do("tap City", 90);
+                harness.Do("tap Dungeon", 90);
+                Assert.Contains("dungeonItemPrefab(Clone)#3/huntButton: Hunt (disabled)", harness.Screen());
+
+                harness.Do("tap dungeonItemPrefab(Clone)/huntButton");
+                harness.Do("tap selectButtons2");
+                harness.Do("tap tabList2");
+                harness.Do("tap " + UnitPanel + "huntButton");
+                harness.Do("tap rightButton", 60);
+                Assert.Contains("unitCountText: Hunting unit count2/2", harness.Screen());
+                Assert.Equal(new[] { Tuple.Create(3, 1), Tuple.Create(1, 2) }, harness.Demo.Hunts.Select(h => Tuple.Create(h.DungeonId, h.UnitId)));
+            }
+        }
+
         [Fact]
         public void ReduceTimeSpendsCpOnTheHuntsAndAsksToBuyWhenShort()
         {

@@ -100,6 +100,7 @@ namespace FennoRo.Stubs
                 return;
             }
             facility.Level++;
+            if (facility.FacilityId == 200) State.OpenUnits(player);
             var next = VillageQueue(player, village, true).FirstOrDefault(q => (int)q["panel_id"] == panelId);
             facility.IsBuilding = next != null;
             facility.IsRebuilding = false;

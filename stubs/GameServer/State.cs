@@ -365,9 +365,20 @@ namespace FennoRo.Stubs
             }
             // the tutorial has the player set the unit's first card
             player.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = home.Id, FrontCardId = TutorialForNewPlayers ? (int?)null : first.CardId });
+            OpenUnits(player);
 
             Players.Add(player);
             return player;
+        }
+
+        /// <summary>Opens the castle's units that its level allows (unit_unlock_master: a second unit at level 2, a third at level 3), empty.</summary>
+        public void OpenUnits(Player player)
+        {
+            var castle = player.Home.Facilities.First(f => f.FacilityId == 200);
+            while (player.Units.Count(u => u.VillageId == player.Home.Id) < Math.Min(castle.Level, 1 + server.Master.Data["unit_unlock_master"].Count()))
+            {
+                player.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = player.Home.Id });
+            }
         }
 
         /// <summary>Gives the player a new card of the master's card number, at full HP and morale.</summary>
@@ -424,6 +435,7 @@ namespace FennoRo.Stubs
             demo.BeginnerProtectedDate = null;
             var home = demo.Home;
             home.Facilities.First(f => f.FacilityId == 200).Level = 2;
+            OpenUnits(demo);
             home.Facilities.Add(new FacilityState { PanelId = 4, FacilityId = 206, Level = 1 });
             home.Facilities.Add(new FacilityState { PanelId = 5, FacilityId = 209, Level = 1 });
             var second = AddCard(demo, 2);

@@ -30,6 +30,21 @@ namespace FennoRo.Tests
             return harness.Demo.Cards.FirstOrDefault(c => c.CardId == cardId);
         }
 
+        // The seed's Rival (1002) holds eleven cards: his Deck has a second page.
+        [Fact]
+        public void RivalsDeckHasASecondPage()
+        {
+            using (var harness = new Harness().LogIn(userId: 1002))
+            {
+                harness.Do("tap Deck", 90);
+                Assert.Contains("PageCountText: Number of page  1/2", harness.Screen());
+                harness.Do("tap panelNextButton");
+                var screen = harness.Screen();
+                Assert.Contains("PageCountText: Number of page  2/2", screen);
+                Assert.Contains("CardCountText: Number of cards  11/50", screen);
+            }
+        }
+
         [Fact]
         public void CardListPagesAndKeepsTheSortInThePreferences()
         {

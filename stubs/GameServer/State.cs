@@ -400,7 +400,7 @@ namespace FennoRo.Stubs
             return card;
         }
 
-        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle, a village and a territory, and a rival 1002 with a territory near them;
+        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle, a village and a territory, and a rival 1002 with a territory near them and eleven cards;
         /// world 3, an earlier world of the demo account (its player "DemoSage"), and world 4, open for take-over; in world 1, the user 1004 "Novice" in the tutorial.</summary>
         public void Seed()
         {
@@ -459,6 +459,10 @@ namespace FennoRo.Stubs
             var rival = CreatePlayer(World(1), rivalAccount.LoginToken, "Rival", 2, 4);
             rival.IsTutorial = false;
             rival.Villages.Add(server.Territory(rival, home.X + 2, home.Y - 2));
+            foreach (var n in new[] { 1, 2, 3, 4, 5, 1, 2, 3, 4 })
+            {
+                AddCard(rival, n);    // eleven cards: the card list's second page
+            }
             server.SeedDuel(demo, rival);
 
             // the take-over: the demo account's players of worlds 1 and 3 are its sources in world 4

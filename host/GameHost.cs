@@ -148,7 +148,8 @@ namespace FennoRo.Host
         }
 
         // Serialized fields (by name) of the objects' components that name other objects of the scene ("/Name/child") or
-        // prefab assets ("@path:child"); the placeholder made for such a field goes.
+        // prefab assets ("@path:child"); the placeholder made for such a field goes. A field that the scene links (another
+        // value than its placeholder) keeps its link.
         static void SetFields(Component root, IEnumerable<GameObject> objects, Dictionary<string, string> fields)
         {
             foreach (var component in objects.SelectMany(go => go.GetComponentsInChildren<MonoBehaviour>(true)).ToList())
@@ -158,7 +159,12 @@ namespace FennoRo.Host
                     var old = FieldValue(component, field.Key);
                     var value = ValueFor(Field(component, field.Key).FieldType, SceneObject(root, field.Value));
                     var placeholder = old as GameObject ?? (old is Component ? ((Component)old).gameObject : null);
-                    if (placeholder != null && !ReferenceEquals(old, value) && placeholder.name == field.Key && placeholder.transform.parent == component.transform)
+                    var made = placeholder != null && placeholder.name == field.Key && placeholder.transform.parent == component.transform;
+                    if (placeholder != null && !made)
+                    {
+                        continue;
+                    }
+                    if (made && !ReferenceEquals(old, value))
                     {
                         UnityEngine.Object.Destroy(placeholder);
                     }

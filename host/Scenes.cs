@@ -200,8 +200,11 @@ namespace FennoRo.Host
                 Links = { { "/MapDebugDisplay.MapDebugDisplay.button.scriptWithMethodToInvoke", "/MapDebugDisplay" } },
                 Values = { { "/MapDebugDisplay.MapDebugDisplay.button.methodToInvoke", "OnDisplayButton" }, { "/MapDebugDisplay.MapDebugDisplay.button.stateNames", new[] { "Off", "On" } } } } },
             { "Deck", new Scene { Roots = new[] { typeof(InputProxy), typeof(CardDeckView), typeof(DeckInitializer) }, Footer = true,
-                Objects = new[] { "UIPanelManager", "TutorialControllerForDeck", "TutorialControllerForDuel" }, Links = { { "/DeckInitializer.DeckInitializer.deckView", "/CardDeckView" } },
-                Holds = new Dictionary<string, Type[]>(DeckHolds("/CardDeckView")) { { "/TutorialControllerForDeck", new[] { typeof(DeckTutorialController) } }, { "/TutorialControllerForDuel", new[] { typeof(DuelTutorialController) } } },
+                Objects = new[] { "UIPanelManager", "TutorialControllerForDeck", "TutorialControllerForDuel" },
+                Links = { { "/DeckInitializer.DeckInitializer.deckView", "/CardDeckView" }, { "/CardDeckView/unitSelectPanel.DeckVillageListView.cardDeckView", "/CardDeckView" },
+                    { "/CardDeckView/unitSelectPanel.DeckVillageListView.listItemPrefab", "@Common/Prefabs/CommonListItemButton" } },    // the village list's prefab
+                Holds = new Dictionary<string, Type[]>(DeckHolds("/CardDeckView")) { { "/TutorialControllerForDeck", new[] { typeof(DeckTutorialController) } }, { "/TutorialControllerForDuel", new[] { typeof(DuelTutorialController) } },
+                    { "/CardDeckView/unitSelectPanel", new[] { typeof(DeckVillageListView) } } },
                 Fields = DeckFields(),
                 Inactive = new[] { "/CardDeckView/deckViewGameObject/sortDialogPanel", "/CardDeckView/costUpDailogGameObject", "/CardDeckView/unitSelectPanel" } } },
             { "Union", new Scene { Roots = new[] { typeof(InputProxy), typeof(UnionDeckView), typeof(DeckInitializer) }, Footer = true,

@@ -30,6 +30,29 @@ namespace FennoRo.Tests
             return harness.Demo.Cards.FirstOrDefault(c => c.CardId == cardId);
         }
 
+        // The Deck's village choice: DemoLord's castle or village, each with its units; the village's own unit holds Garrick.
+        [Fact]
+        public void VillageChoiceSwitchesTheDecksUnits()
+        {
+            using (var harness = new Harness().LogIn())
+            {
+                harness.Do("tap Deck", 90);
+                Assert.Contains("rightMiddleField/Value: 370", harness.Screen());
+                harness.Do("tap selectVillageButton");
+                var screen = harness.Screen();
+                Assert.Contains("villageList/mover/CommonListItemButton(Clone)#2/radioButtonPrefab(Clone): DemoLord Village", screen);
+                Assert.Contains("unitList/mover/CommonListItemButton(Clone)#2/radioButtonPrefab(Clone): Troops unit2 : Unorganized troops", screen);
+
+                harness.Do("tap villageList/mover/CommonListItemButton(Clone)#2/radioButtonPrefab(Clone)");
+                Assert.Contains("unitList/mover/CommonListItemButton(Clone)#2/radioButtonPrefab(Clone): Troops unit2 : A second unit opens when the castle reaches level 2. (disabled)", harness.Screen());
+                harness.Do("tap acceptButton");
+                screen = harness.Screen();
+                Assert.Contains("selectVillageButton: DemoLord Village", screen);
+                Assert.Contains("rightMiddleField/Value: 205", screen);
+                Assert.Equal(harness.Demo.Units.Single(u => u.VillageId == 2).UnitId, GameModel.Current.Card.EditingUnitId);
+            }
+        }
+
         // The seed's Rival (1002) holds eleven cards: his Deck has a second page.
         [Fact]
         public void RivalsDeckHasASecondPage()

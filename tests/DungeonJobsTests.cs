@@ -93,7 +93,7 @@ namespace FennoRo.Tests
         {
             using (var harness = NewHarness())
             {
-                harness.Demo.Units[1].FrontCardId = 4;
+                harness.Demo.Units[1].FrontCardId = 2;
                 InDungeon(harness);
                 harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");
                 harness.Do("tap selectButtons1");

@@ -452,6 +452,7 @@ namespace FennoRo.Stubs
             village.Facilities.Add(new FacilityState { PanelId = 2, FacilityId = 100, Level = 1 });
             village.Facilities.Add(new FacilityState { PanelId = 3, FacilityId = 100, Level = 1 });
             demo.Villages.Add(village);
+            demo.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = village.Id, FrontCardId = 4 });    // the village's own unit: Garrick
             demo.Villages.Add(server.Territory(demo, home.X - 2, home.Y + 1));
 
             var rivalAccount = new Account { LoginToken = "rival-login-token", FirstOwnerId = "rival-owner" };

@@ -86,6 +86,33 @@ namespace FennoRo.Tests
             }
         }
 
+        // DemoLord's castle at Lv2 opens his second unit (given a card here): it hunts beside the first, and the dungeon
+        // where a unit hunts takes no other (its hunt button is off).
+        [Fact]
+        public void SecondUnitHuntsBesideTheFirst()
+        {
+            using (var harness = NewHarness())
+            {
+                harness.Demo.Units[1].FrontCardId = 2;
+                InDungeon(harness);
+                harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");
+                harness.Do("tap selectButtons1");
+                harness.Do("tap " + UnitPanel + "huntButton");
+                harness.Do("tap rightButton", 60);
+                harness.Do("tap City", 90);
+                harness.Do("tap Dungeon", 90);
+                Assert.Contains("dungeonItemPrefab(Clone)#3/huntButton: Hunt (disabled)", harness.Screen());
+
+                harness.Do("tap dungeonItemPrefab(Clone)/huntButton");
+                harness.Do("tap selectButtons2");
+                harness.Do("tap tabList2");
+                harness.Do("tap " + UnitPanel + "huntButton");
+                harness.Do("tap rightButton", 60);
+                Assert.Contains("unitCountText: Hunting unit count2/2", harness.Screen());
+                Assert.Equal(new[] { Tuple.Create(3, 1), Tuple.Create(1, 2) }, harness.Demo.Hunts.Select(h => Tuple.Create(h.DungeonId, h.UnitId)));
+            }
+        }
+
         [Fact]
         public void ReduceTimeSpendsCpOnTheHuntsAndAsksToBuyWhenShort()
         {
@@ -150,6 +177,21 @@ namespace FennoRo.Tests
                 harness.Do("tap dungeonItemPrefab(Clone)#2/rewardButton", 90);
                 Assert.Contains("scene: DungeonRewards", harness.Screen());
                 Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/dungeon/limited_info.php?TSSID=" + harness.Demo.SessionId + "&id=2", printed.Take());
+            }
+        }
+
+        // A hunt that has ended brings a report: City's report notice counts it.
+        [Fact]
+        public void EndedHuntCountsInTheReportNotice()
+        {
+            using (var harness = NewHarness())
+            {
+                harness.LogIn();
+                Hunt(harness, 1, 1);
+                ahead += TimeSpan.FromMinutes(2);
+                GameModel.Current.User.CheckNewInfo();    // as UserModel.Update does when the reload time is up
+                Player.Frames(30);
+                Assert.Contains("NewInfoController/reportButtonPrefab(Clone): 1", harness.Screen());
             }
         }
 

@@ -365,9 +365,20 @@ namespace FennoRo.Stubs
             }
             // the tutorial has the player set the unit's first card
             player.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = home.Id, FrontCardId = TutorialForNewPlayers ? (int?)null : first.CardId });
+            OpenUnits(player);
 
             Players.Add(player);
             return player;
+        }
+
+        /// <summary>Opens the castle's units that its level allows (unit_unlock_master: a second unit at level 2, a third at level 3), empty.</summary>
+        public void OpenUnits(Player player)
+        {
+            var castle = player.Home.Facilities.First(f => f.FacilityId == 200);
+            while (player.Units.Count(u => u.VillageId == player.Home.Id) < Math.Min(castle.Level, 1 + server.Master.Data["unit_unlock_master"].Count()))
+            {
+                player.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = player.Home.Id });
+            }
         }
 
         /// <summary>Gives the player a new card of the master's card number, at full HP and morale.</summary>
@@ -389,7 +400,7 @@ namespace FennoRo.Stubs
             return card;
         }
 
-        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle, a village and a territory, and a rival 1002 with a territory near them;
+        /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle, a village and a territory, and a rival 1002 with a territory near them and eleven cards;
         /// world 3, an earlier world of the demo account (its player "DemoSage"), and world 4, open for take-over; in world 1, the user 1004 "Novice" in the tutorial.</summary>
         public void Seed()
         {
@@ -424,6 +435,7 @@ namespace FennoRo.Stubs
             demo.BeginnerProtectedDate = null;
             var home = demo.Home;
             home.Facilities.First(f => f.FacilityId == 200).Level = 2;
+            OpenUnits(demo);
             home.Facilities.Add(new FacilityState { PanelId = 4, FacilityId = 206, Level = 1 });
             home.Facilities.Add(new FacilityState { PanelId = 5, FacilityId = 209, Level = 1 });
             var second = AddCard(demo, 2);
@@ -440,6 +452,7 @@ namespace FennoRo.Stubs
             village.Facilities.Add(new FacilityState { PanelId = 2, FacilityId = 100, Level = 1 });
             village.Facilities.Add(new FacilityState { PanelId = 3, FacilityId = 100, Level = 1 });
             demo.Villages.Add(village);
+            demo.Units.Add(new UnitState { UnitId = nextUnitId++, VillageId = village.Id, FrontCardId = 4 });    // the village's own unit: Garrick
             demo.Villages.Add(server.Territory(demo, home.X - 2, home.Y + 1));
 
             var rivalAccount = new Account { LoginToken = "rival-login-token", FirstOwnerId = "rival-owner" };
@@ -447,6 +460,10 @@ namespace FennoRo.Stubs
             var rival = CreatePlayer(World(1), rivalAccount.LoginToken, "Rival", 2, 4);
             rival.IsTutorial = false;
             rival.Villages.Add(server.Territory(rival, home.X + 2, home.Y - 2));
+            foreach (var n in new[] { 1, 2, 3, 4, 5, 1, 2, 3, 4 })
+            {
+                AddCard(rival, n);    // eleven cards: the card list's second page
+            }
             server.SeedDuel(demo, rival);
 
             // the take-over: the demo account's players of worlds 1 and 3 are its sources in world 4

@@ -159,13 +159,13 @@ namespace FennoRo.Host
                 foreach (var field in fields.Where(field => HasField(component, field.Key)))
                 {
                     var old = FieldValue(component, field.Key);
-                    var value = ValueFor(Field(component, field.Key).FieldType, SceneObject(root, field.Value));
                     var placeholder = old as GameObject ?? (old is Component ? ((Component)old).gameObject : null);
                     var made = placeholder != null && placeholder.name == field.Key && placeholder.transform.parent == component.transform;
                     if (placeholder != null && !made)
                     {
                         continue;
                     }
+                    var value = ValueFor(Field(component, field.Key).FieldType, SceneObject(root, field.Value));
                     if (made && !ReferenceEquals(old, value))
                     {
                         UnityEngine.Object.Destroy(placeholder);

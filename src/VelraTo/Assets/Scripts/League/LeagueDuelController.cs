@@ -2,7 +2,7 @@ using FennoRo.Infrastructure;
 using FennoRo.Models;
 using UnityEngine;
 
-// リーグ戦画面：DuelControllerが取得したリーグ情報を表示する
+// リーグ戦画面：DuelControllerが取得したリーグ情報を表示する（無ければ自ら取得する）
 public class LeagueDuelController : EventDrivenBehavior
 {
     [SerializeField]

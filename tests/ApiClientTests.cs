@@ -21,7 +21,7 @@ namespace FennoRo.Tests
 
                 var worlds = Harness.Run(api.GetForceLoginWorldAsync());
                 Assert.Null(worlds.Error);
-                Assert.Equal(new[] { "Fenno", "Ro", "Kalevala", "Pohjola" }, worlds.Result.GameWorld.Select(w => w.WorldName));
+                Assert.Equal(new[] { "Fenno", "Ro", "Kalevala", "Pohjola", "Tuonela" }, worlds.Result.GameWorld.Select(w => w.WorldName));
 
                 // the world in maintenance refuses a login with an rpcoderError envelope
                 api.BaseUrl = worlds.Result.GameWorld[1].BaseUrl + "/api";

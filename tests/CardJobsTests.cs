@@ -53,6 +53,21 @@ namespace FennoRo.Tests
             }
         }
 
+        // Each base has a unit of its own: the territory's too.
+        [Fact]
+        public void DeckChoosesTheTerritoryAndItsUnit()
+        {
+            using (var harness = new Harness().LogIn())
+            {
+                harness.Do("tap Deck", 90);
+                harness.Do("tap selectVillageButton");
+                harness.Do("tap villageList/mover/CommonListItemButton(Clone)#3/radioButtonPrefab(Clone)");
+                Assert.Contains("unitList/mover/CommonListItemButton(Clone)/radioButtonPrefab(Clone): Troops unit1 : Unorganized troops", harness.Screen());
+                harness.Do("tap acceptButton");
+                Assert.Contains("selectVillageButton: DemoLord Territory", harness.Screen());
+            }
+        }
+
         // The seed's Rival (1002) holds eleven cards: his Deck has a second page.
         [Fact]
         public void RivalsDeckHasASecondPage()

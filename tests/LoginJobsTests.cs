@@ -82,6 +82,34 @@ namespace FennoRo.Tests
             }
         }
 
+        // A world that has ended (is_history_mode) opens the player's profile page; the footer goes on, and the same
+        // account's world that has not ended is played as before.
+        [Fact]
+        public void HistoryLoginOpensTheProfile()
+        {
+            using (var printed = new Printed())
+            using (var harness = new Harness())
+            {
+                harness.Quiet();
+                harness.StoreLoginToken("rival-login-token");
+                harness.Boot();
+                TitleToWorldSelection(harness);
+                harness.Do("tap worldListItemPrefab(Clone)#5");
+                printed.Take();
+                harness.Do("tap startButton", 120);
+                Assert.Contains("scene: Profile", harness.Screen());
+                Assert.Contains("/world/5/profile/index.php?TSSID=" + GameModel.Current.User.TssID, printed.Take());
+                harness.Do("tap City", 90);
+                Assert.Contains("scene: City", harness.Screen());
+
+                harness.Do("tap Title", 90);
+                harness.Do("tap wordItem(Clone)/radioButtonPrefab(Clone)");
+                harness.Do("tap startButton", 120);
+                Assert.Contains("worldInfoText: Fenno", harness.Screen());
+                Assert.False(GameModel.Current.LoginInfo.IsHistoryMode);
+            }
+        }
+
         [Fact]
         public void WorldSwitchingListsTheRegisteredWorldsAndSwitches()
         {

@@ -321,20 +321,23 @@ namespace FennoRo.Stubs
                         break;
                     case OpRemoveTerritory:
                         player.Villages.Remove(village);
+                        player.Units.RemoveAll(u => u.VillageId == village.Id);
                         player.Fame += (int)item["return_fame"];
                         break;
                 }
             }
         }
 
-        /// <summary>A new territory of the player (level 1) on a tile, with the panels of its terrain.</summary>
+        /// <summary>A new territory of the player (level 1) on a tile, with the panels of its terrain and a unit of its own, empty.</summary>
         public VillageState Territory(Player player, int x, int y)
         {
-            return new VillageState
+            var territory = new VillageState
             {
                 Id = State.NextVillageId(), Name = player.Name + " Territory", X = x, Y = y, Type = TypeTerritory, Level = 1,
                 PanelPatternId = (int)TileMaster(Terrain(x, y))["panel_pattern_id"],
             };
+            player.Units.Add(new UnitState { UnitId = State.NextUnitId(), VillageId = territory.Id });
+            return territory;
         }
 
         VillageState ArgTerritory(Player player, JObject args)

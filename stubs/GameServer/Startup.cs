@@ -144,7 +144,7 @@ namespace FennoRo.Stubs
             var player = State.FindPlayer((string)args["login_token"], world.Id);
             if (player == null) throw new ServerError(RESTART, "not registered in world " + world.Name);
             var answer = LoginAnswer(player);
-            answer.AddFirst(new JProperty("is_history_mode", false));
+            answer.AddFirst(new JProperty("is_history_mode", world.End < Clock()));    // a world that has ended: its record only
             return answer;
         }
 

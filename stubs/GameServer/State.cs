@@ -296,6 +296,11 @@ namespace FennoRo.Stubs
             return nextVillageId++;
         }
 
+        public int NextUnitId()
+        {
+            return nextUnitId++;
+        }
+
         public AllianceState AddAlliance(int worldId, string name, string description)
         {
             var alliance = new AllianceState { Id = nextAllianceId++, WorldId = worldId, Name = name, Description = description };
@@ -401,7 +406,8 @@ namespace FennoRo.Stubs
         }
 
         /// <summary>Two worlds (1 open, 2 in maintenance) and, in world 1, the demo user 1001 "DemoLord" (login token "demo-login-token") with a castle, a village and a territory, and a rival 1002 with a territory near them and eleven cards;
-        /// world 3, an earlier world of the demo account (its player "DemoSage"), and world 4, open for take-over; in world 1, the user 1004 "Novice" in the tutorial.</summary>
+        /// world 3, an earlier world of the demo account (its player "DemoSage"), and world 4, open for take-over; in world 1, the user 1004 "Novice" in the tutorial;
+        /// world 5, ended, with the rival account's player 1005.</summary>
         public void Seed()
         {
             var now = server.Clock();
@@ -493,6 +499,14 @@ namespace FennoRo.Stubs
             TutorialForNewPlayers = true;
             CreatePlayer(World(1), noviceAccount.LoginToken, "Novice", 1, 4);
             TutorialForNewPlayers = false;
+
+            // world 5 has ended (its login is the record only, is_history_mode): the rival's player "Rival" (user 1005) is there
+            Worlds.Add(new World
+            {
+                Id = 5, Name = "Tuonela", Comment = "A world that has ended",
+                Start = now.Date.AddDays(-400), End = now.Date.AddDays(-3),
+            });
+            CreatePlayer(World(5), rivalAccount.LoginToken, "Rival", 2, 4);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace FennoRo.Models
 		{
 			var ret = new List<Point>();
 			foreach (var p in Points) {
-				if (a.Contains(p)) {
+				if (!a.Contains(p)) {
 					ret.Add(p);
 				}
 			}

@@ -154,7 +154,7 @@ public class BattleQueueView : GameEventDrivenBehavior
 
 		#endregion
 		StopCoroutine("Countdown");
-		StartCoroutine(Countdown());
+		StartCoroutine("Countdown");
 	}
 
 	void AddReadMoreButton()

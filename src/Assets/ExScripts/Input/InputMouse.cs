@@ -26,6 +26,7 @@ namespace FennoRo.Input
 			oldOff = touchArray[no].Off;
 	
 			//viewport外をタッチしていたらbreak
+			if(UnityEngine.Input.GetMouseButtonDown(no)) touchArray[no].PosFirst = UnityEngine.Input.mousePosition;
 			if(!Camera.main.pixelRect.Contains(touchArray[no].PosFirst)){
                 return;
             }

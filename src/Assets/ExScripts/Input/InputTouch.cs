@@ -201,14 +201,14 @@ namespace FennoRo.Input
                     foreach(Camera cam in cameras){
                         // viewport内にポイントがあるか
                         if(!cam.pixelRect.Contains(touchArray[i].Pos)){
-                            return;
+                            continue;
                         }
 
                         Ray ray = cam.ScreenPointToRay(touchArray[i].Pos);
                         RaycastHit hit;
                         if(Physics.Raycast(ray, out hit)){
                             touchArray[i].HitTarget = hit.transform.gameObject;
-                            return;
+                            break;
                         }
                     }    
                 }

@@ -88,7 +88,7 @@ public class AdviceController : EventDrivenBehavior
 		{
 			PopUpAdvice();
 		}
-		else if(!string.IsNullOrEmpty(nowAdvice) && !gameObject.active)
+		else if(!string.IsNullOrEmpty(nowAdvice) && !adviceView.gameObject.active)
 		{			
 			adviceView.gameObject.SetActiveRecursively(true);
 		}

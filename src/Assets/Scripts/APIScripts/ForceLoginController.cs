@@ -307,6 +307,8 @@ public class ForceLoginController : MonoBehaviour
 
             if (hasError)
             {
+                GameModel.Current.IndicatorController.EndIndicator();
+                if (!game.LoginInfo.IsLogin) SetUser(_loginUserId);
                 yield break;
             }
 

@@ -111,6 +111,8 @@ namespace FennoRo.RPC
 		public static string ToJson<T>(this IEnumerable<T> list)
 		{
 			return list.ToJson(x => {
+				var s = x as string;
+				if (s != null) return ((JsonData)s).ToJson();
 				var str = x.ToString();
 				if (str == "True") return "true";
 				if (str == "False") return "false";

@@ -43,8 +43,19 @@ public class DungeonVillageListView : MonoBehaviour
 			IUIObject targetObj = ptr.targetObj;
 			int villageId = (int)(ptr.targetObj as IEZDragDrop).Data;
 			view.ChangeVillage (villageId);
-			ListItemUpDateSelected (targetObj as CommonListItemButton);
+			ListItemUpDateSelected (FindListItemButton (targetObj));
 		}
+	}
+
+	private CommonListItemButton FindListItemButton(IUIObject obj) {
+		var component = obj as Component;
+		var t = component != null ? component.transform : null;
+		while (t != null) {
+			var b = t.GetComponent<CommonListItemButton> ();
+			if (b != null) return b;
+			t = t.parent;
+		}
+		return null;
 	}
 
 	private void ListItemUpDateSelected(CommonListItemButton button) {

@@ -1265,6 +1265,10 @@ public class CardDeckView : GameEventDrivenBehavior
 
 	private void UpdateTutorialTroopProduction()
 	{
+		if (this.DeckTutorialChanged == null)
+		{
+			return;
+		}
 		var pos = this.deckView.CardList.GetTutorialTrainableCardPosition();
 		if (pos != null)
 		{

@@ -108,7 +108,8 @@ namespace FennoRo.RPC
 
         public bool IsMaxBuildByVillageId(int villageId)
         {
-            return _isMaxBuild[villageId];
+            bool isMax;
+            return _isMaxBuild.TryGetValue(villageId, out isMax) && isMax;
         }
 
         /// <summary>
@@ -307,11 +308,13 @@ namespace FennoRo.RPC
             var num = 0;
             bool isMax = false;
             var villageId = 0;
+            var villageStartNum = 0;
             foreach (var facility in facilities)
             {
                 if (villageId != facility.VillageId)
                 {
                     villageId = facility.VillageId;
+                    villageStartNum = num;
                 }
 
                 if (!GroupId.HasValue)
@@ -330,8 +333,8 @@ namespace FennoRo.RPC
                 {
                     isMax = true;
                 }
+                _isMaxBuild[villageId] = num - villageStartNum >= MaxCount;
             }
-            _isMaxBuild[villageId] = isMax;
             return isMax;
         }
 

@@ -221,6 +221,7 @@ public class QuestNavigationController : MonoBehaviour {
                 {
                     MoveNavigationScene();
                 }
+                GameModel.Current.ResumeTasks();
 			}
 			else
 			{
@@ -292,6 +293,7 @@ public class QuestNavigationController : MonoBehaviour {
 		{
 			Close();
 			MoveNavigationScene();
+			GameModel.Current.ResumeTasks();
 		}
 	}
 

@@ -19,7 +19,7 @@ public class CardThumbnailVerticalBox : MonoBehaviour
 	public void AddItem(GameObject card)
 	{
 		card.transform.parent = transform;
-		card.transform.position = new Vector3(0.0f, this.childCount * this.itemSpacing, 0.0f);
+		card.transform.localPosition = new Vector3(0.0f, this.childCount * this.itemSpacing, 0.0f);
 		++this.childCount;
 	}
 }

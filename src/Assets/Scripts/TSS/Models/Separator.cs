@@ -46,7 +46,7 @@ namespace FennoRo.Models
 				_hasNext = true;
 				while (_hasNext)
 				{
-					yield return GetBlock();
+					yield return new List<T>(GetBlock());
 				}
 			}
 		}

@@ -125,7 +125,10 @@ public class CommonObject : EventDrivenBehavior, IUpdater, ICommonObject, IDialo
         {
             const String path = "Assets/Prefabs/Common/SharedObject.prefab";
             var loaded = Resources.LoadAssetAtPath(path, typeof(GameObject));
-            Instantiate(loaded);
+            if (loaded != null)
+            {
+                Instantiate(loaded);
+            }
         }
         
         if (!model.IsInitialized)
@@ -363,7 +366,8 @@ public class CommonObject : EventDrivenBehavior, IUpdater, ICommonObject, IDialo
             else if (GameModel.Current.WebViewController.IsOpenWebPage)
             {
                 //webView表示中はチャットを先に閉じる
-                var footer=GameObject.Find("Footer(Clone)").GetComponent<Footer>();
+                var footerObject = GameObject.Find("Footer(Clone)");
+                var footer = footerObject != null ? footerObject.GetComponent<Footer>() : null;
                 if (footer != null)
                 {
                     if (footer.IsChatOpen)

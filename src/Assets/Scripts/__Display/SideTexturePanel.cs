@@ -7,7 +7,8 @@ public class SideTexturePanel : MonoBehaviour
 	{
 		if (!GameModel.Current.isWideDisplay())
 		{
-			Destroy(this);
+			Destroy(gameObject);
+			return;
 		}
 
 		GameObject parent = null;

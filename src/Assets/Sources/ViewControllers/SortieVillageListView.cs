@@ -53,8 +53,21 @@ public class SortieVillageListView : MonoBehaviour {
 			
 			view.ChangeVillage(villageId);
 			
-			ListItemUpDateSelected(button as CommonListItemButton);
+			ListItemUpDateSelected(FindListButton(button));
 		}
+	}
+	
+	private CommonListItemButton FindListButton(IUIObject target)
+	{
+		for(int i = 0; i < scrollList.Count; i++)
+		{
+			CommonListItemButton listButton = scrollList.GetItem(i).transform.GetComponent<CommonListItemButton>();
+			if(listButton != null && (object)listButton.RadioButton == (object)target)
+			{
+				return listButton;
+			}
+		}
+		return null;
 	}
 	
 	void ListItemUpDateSelected(CommonListItemButton button)

@@ -96,7 +96,6 @@ public class LocationSelectView : MonoBehaviour
         {
             if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && !_isSelectLocation) {
                 _isSelectLocation = true;
-                viewModel.directionId = dir;
                 ConfirmPopup(dir);
             }
         };
@@ -130,6 +129,7 @@ public class LocationSelectView : MonoBehaviour
             GameModel.Current.ShowDialog(string.Format(TermDefinition.Instance.ConfirmStartingLocation, info.DirectionName), new CommonDialogWindow.ButtonStruct(TermDefinition.Instance.Accept, (f) =>
             {
                 _isSelectLocation = false;
+                viewModel.directionId = id;
                 viewModel.directionName = info.DirectionName;
                 GameModel.Current.CloseDialog();
                 if (MoveForward != null)

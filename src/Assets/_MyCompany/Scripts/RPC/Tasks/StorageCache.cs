@@ -42,6 +42,7 @@ namespace FennoRo.Models.Tasks
 		public override void Clear()
 		{
 
+			if (File.Exists(GetDataPath()))
 				File.Delete(GetDataPath());
 			base.Clear ();
 		}

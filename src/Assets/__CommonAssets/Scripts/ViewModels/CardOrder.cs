@@ -287,9 +287,11 @@ namespace FennoRo.ViewModels
 					DownName = TermDefinition.Instance.SortOrderSkillIdDown,
 					Comparer = (x, mx, y, my, b, mb) =>
 					{
-						if (b != null && mx.SkillId == Master(b).SkillId)
+						bool xs = b != null && mx.SkillId == Master(b).SkillId;
+						bool ys = b != null && my.SkillId == Master(b).SkillId;
+						if (xs != ys)
 						{
-							return -1;
+							return xs ? -1 : 1;
 						}
 						return mx.SkillId.CompareTo(my.SkillId);
 					},

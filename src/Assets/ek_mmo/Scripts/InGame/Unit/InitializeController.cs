@@ -55,6 +55,10 @@ public class InitializeController : MonoBehaviour
             {
                 GameModel.Current.SceneChanger.Change("WorldSelection");
             }
+            else
+            {
+                ChangeScene();
+            }
         }
         else
         {

@@ -140,7 +140,9 @@ namespace FennoRo.Tests
                 ToFennoCards(harness);
                 Drag(harness, 1, 0);
                 Drag(harness, 2, 1);
-                Drag(harness, 3, 4);
+                Drag(harness, 3, 2);
+                Drag(harness, 4, 3);    // no fourth slot for a limit of 3
+                Assert.Contains("takeOverCardCount: 3/3", harness.Screen());
                 harness.Do("tap exitButton");
                 harness.Do("tap confirmPanelObject/nextButton", 150);
                 harness.Do("tap decisionButton", 120);

@@ -68,7 +68,7 @@ public class TakeOverCardsDeckView: EventDrivenBehavior
             var cardPanel = CreateCardPanels();
             cardPanel.Create(i);
             _cardPanelComponent.Add(cardPanel);
-            int CurrentMaxItem = MaxItem;
+            int CurrentMaxItem = Mathf.Min(MaxItem, cardSize);
             deckStruct[i] = new DeckView.DeckStruct[CurrentMaxItem];
             for (int j = 0; j < CurrentMaxItem; j++)
             {

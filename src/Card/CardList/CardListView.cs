@@ -232,7 +232,7 @@ public class CardListView : GameEventDrivenBehavior
 		{
 			CardViewModel viewModel = pageItems[dataIndex];
 			CardThumbnailView cardThumbnail = null;
-			if( thumbnailList.Count < pageItem && thumbnailList.Count < pageItems.Count)
+			if( thumbnailList.Count <= dataIndex )
 			{
 				cardThumbnail = CreateCardThumbnail(viewModel);
 				thumbnailList.Add(cardThumbnail);

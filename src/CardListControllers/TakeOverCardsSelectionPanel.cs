@@ -89,6 +89,7 @@ public class TakeOverCardsSelectionPanel: MonoBehaviour
         panel.transform.DetachChildren();
 
         childCount = 0;
+        _items.Clear();
 
         foreach (Transform child in childList)
         {

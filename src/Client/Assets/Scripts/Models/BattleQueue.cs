@@ -88,7 +88,7 @@ namespace FennoRo.Models
 			// 同一時刻に終了した戦闘キューがあったら何もしない
 			var timeOverlap = this.Any(x => 
 				(item.GetReserveDate() - x.GetReserveDate()).TotalSeconds != 0 && 
-				(x.GetReserveDate() - item.GetReserveDate()).TotalSeconds < 5);
+				Math.Abs((x.GetReserveDate() - item.GetReserveDate()).TotalSeconds) < 5);
 
 			if (timeOverlap)
 				return;

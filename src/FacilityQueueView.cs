@@ -169,7 +169,7 @@ public class FacilityQueueView : GameEventDrivenBehavior
 
         // Countdownを再起動
         this.StopCoroutine("Countdown");
-        this.StartCoroutine(this.Countdown());
+        this.StartCoroutine("Countdown");
     }
 
     /// <summary>

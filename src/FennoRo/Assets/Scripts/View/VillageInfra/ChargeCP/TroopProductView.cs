@@ -349,7 +349,9 @@ public class TroopProductView : GameEventDrivenBehavior
     private void OnProductionCommit(string fieldString)
     {
 	    var maxProduction = _maxProduction;
-        var inputAmount = string.IsNullOrEmpty(fieldString) ? 0 : int.Parse(fieldString);
+        int inputAmount;
+        if (!int.TryParse(fieldString, out inputAmount))
+            inputAmount = 0;
         var newProductAmount = Math.Min(Math.Max(ProductAmountMin, inputAmount), maxProduction);
         slider.Value = maxProduction > ProductAmountMin
             ? (float) (newProductAmount - ProductAmountMin) / (maxProduction - ProductAmountMin)

@@ -470,9 +470,10 @@ public class FacilityDetailView : GameEventDrivenBehavior
                             dependence = TermDefinition.Instance.SameVillage;
                         }
 
+                        dependenceDescription = string.Empty;
                         if (dependenceFacility.CountRequired > 1)
                         {
-                            dependenceDescription = string.Format(TermDefinition.Instance.RequiredFacilityCount, dependenceDescription);
+                            dependenceDescription = string.Format(TermDefinition.Instance.RequiredFacilityCount, dependenceFacility.CountRequired);
                         }
                         if (!isFirstCounter)
                         {

@@ -141,7 +141,7 @@ namespace FennoRo.Models
 
 		public void RemoveByIds(IEnumerable<int> ids)
 		{
-			var items = Find(ids);
+			var items = Find(ids).ToList();
 			if (items.Count() > 0)
 			{
 				RemoveRange(items);
@@ -173,7 +173,7 @@ namespace FennoRo.Models
 
 		public T First()
 		{
-			if (_cache == null)
+			if (_cache == null || _cache.Count == 0)
 			{
 				return default(T);
 			}

@@ -5,7 +5,19 @@ namespace FennoRo.Models
 {
     public class Terms
     {
-        private Dictionary<string, string> _terms = new Dictionary<string, string>();
+        private class TermDictionary : Dictionary<string, string>
+        {
+            public new string this[string key]
+            {
+                get
+                {
+                    string term;
+                    return TryGetValue(key, out term) ? term : string.Empty;
+                }
+                set { base[key] = value; }
+            }
+        }
+        private TermDictionary _terms = new TermDictionary();
         public Terms()
         {
         }

@@ -456,14 +456,17 @@ namespace FennoRo.Models
 		{
 			if (canceledItem.IsBuildItem) {
 				var l = new List<QueueFacility>();
+				var start = Game.Now;
 				foreach (var item in this.GetBuildItem (canceledItem.VillageId)) {
 					if ( item.QueueId != canceledItem.QueueId 
 					  && item.GetCreateDate () > canceledItem.GetCreateDate () ) {
 						// 同じ拠点の建築アイテムを抽出.
 						l.Add (item);
+					} else if (item.GetReserveDate () < canceledItem.GetReserveDate () && item.GetReserveDate () > start) {
+						start = item.GetReserveDate ();	// 前の建築の完了から開始
 					}
 				}
-				var span = DateTime.Parse(canceledItem.ReserveDate) - Game.Now;
+				var span = DateTime.Parse(canceledItem.ReserveDate) - start;
 				foreach (var item in l) {
 					// 建設中の項目をキャンセルした場合はitem.GetCreateDate() - spanになる
 					item.CreateDate = string.Empty + (item.GetCreateDate () - span);

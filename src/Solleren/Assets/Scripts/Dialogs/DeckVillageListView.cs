@@ -90,6 +90,8 @@ public class DeckVillageListView : MonoBehaviour
 
   void OnEnable()
   {
+    unitId = GameModel.Current.Card.EditingUnitId;
+    villageId = GameModel.Current.Card.EditingVillageId;
     villageList.ClearList(true);
     unitList.ClearList(true);
     CreateVillageList();

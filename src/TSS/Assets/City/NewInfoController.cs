@@ -139,7 +139,7 @@ public class NewInfoController : GameEventDrivenBehavior {
                 if (prevLocation == Vector3.zero)
                     prevLocation = button.PreferredLocation;
 
-                if (button.Button.active)
+                if (button.Visible)
                 {
                     button.Button.transform.localPosition = new Vector3(button.PreferredLocation.x, prevLocation.y, button.PreferredLocation.z);
                     currentUIOffset -= button.Height;

@@ -228,7 +228,13 @@ public class UnionAnimationView : MonoBehaviour
         {
             this.delta = 1.0f;
 			var value = (float)(this.exp + ((this.maxExp - this.exp) * Math.Sin(3.14159265359 * this.delta * 90 / 180)));
-			this.Update(value);			
+			int prevLevel;
+			do
+			{
+				prevLevel = this.level;
+				this.Update(value);
+			} while (this.level != prevLevel && this.level <= this.LevelTbl.Count);
+			this.Finish();
         }
     }
     

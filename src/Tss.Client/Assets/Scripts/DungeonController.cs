@@ -150,7 +150,7 @@ public class DungeonController : GameEventDrivenBehavior
 	/// <param name="ptr"></param>
 	private void OnReduceTimeButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && _reduceTimeMaster != null) {
 			if (GameModel.Current.User.UserPoint.Cp < _reduceTimeChargeItemMaster.Price) {
 				GameModel.Current.ShopNotEnoughCPPopup(_reduceTimeChargeItemMaster.Price);
 			} else {
@@ -406,7 +406,9 @@ public class DungeonController : GameEventDrivenBehavior
 	
 	void SetReportViewButtonDelegate(DungeonReportView reportView)
 	{
+		reportView.onNext -= OnDialogNext;
 		reportView.onNext += OnDialogNext;
+		reportView.onClose -= OnDialogClose;
 		reportView.onClose += OnDialogClose;
 	}
 

@@ -95,6 +95,7 @@ public class CardDragView : MonoBehaviour
 	{
 		if(cardMoveStruct.gameObject && isDrag)
 		{
+			GameObject moveObject = cardMoveStruct.gameObject;
 			switch(state)
 			{
 			case 0:
@@ -132,7 +133,7 @@ public class CardDragView : MonoBehaviour
 			}
 			else
 			{
-				cardMoveStruct.gameObject.transform.localScale= new Vector3(1.0f,1.0f,1.0f);
+				moveObject.transform.localScale= new Vector3(1.0f,1.0f,1.0f);
 			}
 		}
 	}

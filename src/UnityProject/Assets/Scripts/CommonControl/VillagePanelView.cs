@@ -272,7 +272,7 @@ public class VillagePanelView : FennoRo.Infrastructure.GameEventDrivenBehavior
         for (; facilityPanelCount > 0; facilityPanelCount--)
         {
             var removeObj = facilityViews[facilityViews.Length - facilityPanelCount];
-            Destroy(removeObj);
+            Destroy(removeObj.gameObject);
         }
 
         facilityViews = facilityPanels.GetComponentsInChildren<FacilityView>();

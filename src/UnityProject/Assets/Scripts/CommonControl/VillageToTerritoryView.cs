@@ -108,6 +108,12 @@ public class VillageToTerritoryView : FennoRo.Infrastructure.GameEventDrivenBeha
                 CityController.isVillageToTerritory = false;
             }
         }
+        else if (gameObject.active)
+        {
+            queue = null;
+            panel.Dismiss();
+            CityController.isVillageToTerritory = false;
+        }
     }
 
 

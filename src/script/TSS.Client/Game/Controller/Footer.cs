@@ -284,7 +284,8 @@ public class Footer : GameEventDrivenBehavior
 		int sceneFooterIndex = -1;
 		if (null != scenes)
 		{
-			sceneFooterIndex = scenes.Find(delegate(SceneObject item) { return item.ApplicationLevelName == sceneName; }).SceneFooterIndex;
+			SceneObject? sceneObj = GetSceneObject(sceneName);
+			sceneFooterIndex = sceneObj != null ? ((SceneObject)sceneObj).SceneFooterIndex : -1;
 		}
 
 		if (sceneFooterIndex == -1)

@@ -142,8 +142,11 @@ public class ConversationView : MonoBehaviour
     {
         if (!isStop && fps >= fpsRate && words != null)
         {
-            dialogText.Text = dialogText.Text + words[index].ToCharArray()[count];
-            if (count == words[index].ToCharArray().Length - 1)
+            if (count < words[index].Length)
+            {
+                dialogText.Text = dialogText.Text + words[index].ToCharArray()[count];
+            }
+            if (count >= words[index].ToCharArray().Length - 1)
             {
                 isStop = true;
                 count = 0;

@@ -17,6 +17,7 @@ public class GoddessSpeechView : MonoBehaviour
 
     void OnEnable()
     {
+        conversationView.Completed -= Completed;
         conversationView.Completed += Completed;
         var size = new Vector2(452, 96);
         conversationView.WindowSize = size;
@@ -44,6 +45,7 @@ public class GoddessSpeechView : MonoBehaviour
         panelManager.BringIn(GetComponent<UIPanel>());
 
         _completeFunction = completeFunc;
+        conversationView.Completed -= Completed;
         conversationView.Completed += Completed;
         conversationView.SetMessage(msg);
     }

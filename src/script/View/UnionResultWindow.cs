@@ -141,6 +141,7 @@ public class UnionResultWindow : MonoBehaviour
         CardColumnDetail detail = baseCardObject.GetComponent<CardColumnDetail>();
         detail.SetData(card.Master.CharacterName, card.Master.RarityDisplay, card.Master.IsHighRarity);
 
+        this.DestroyCardLimitBreakPrefab();
         if (card.Master.LimitBreakEnabled)
         {
             this.CreateCardLimitBreakPrefab();

@@ -121,7 +121,7 @@ public class FacilityView : MonoBehaviour {
 				queueLabelObject.transform.localPosition = isHomeFacility ? 
 					new Vector3(20f, -40f, -50f) : new Vector3(0f, -36f, -50f);			
 				queueLabelObject.SetActiveRecursively(false);
-				StartCoroutine(CountDown());
+				StartCoroutine("CountDown");
 			}
 		} else {
 			StopCoroutine("CountDown");

@@ -109,7 +109,7 @@ public class VillageListView : MonoBehaviour {
         ScrollToCurrentVillage();
 
         StopCoroutine("Countdown");
-        StartCoroutine(Countdown());
+        StartCoroutine("Countdown");
     }
 
     void SetListItemData(Village village, GameObject obj) {

@@ -351,7 +351,7 @@ namespace FennoRo.Stubs
                 var bonus = (double)RarityMaster(material)["union_bonus"] * 0.1 * (great ? 2 : 1);
                 for (var i = 0; i < 6; i++)
                 {
-                    var limit = (double)master["limit_status"][i] + card.LimitBreakLevel * ((double?)master["limit_break"]?[i] ?? 0);
+                    var limit = (double)master["limit_status"][i] + card.LimitBreakLevel * ((double?)(master["limit_break"] as JArray)?[i] ?? 0);
                     card.Status[i + 1] = Math.Max(card.Status[i + 1], Math.Min(limit, card.Status[i + 1] + Math.Floor((double)materialMaster["base_status"][i] * bonus)));
                 }
                 foreach (var skill in card.Skills)

@@ -50,6 +50,14 @@ namespace FennoRo.Tests
                 Assert.Contains("selectVillageButton: DemoLord Village", screen);
                 Assert.Contains("rightMiddleField/Value: 205", screen);
                 Assert.Equal(harness.Demo.Units.Single(u => u.VillageId == 2).UnitId, GameModel.Current.Card.EditingUnitId);
+
+                // the castle tapped, the list closed, then opened again and accepted: the deck stays the village's
+                harness.Do("tap selectVillageButton");
+                harness.Do("tap villageList/mover/CommonListItemButton(Clone)/radioButtonPrefab(Clone)");
+                harness.Do("tap unitSelectPanel/background/closeButton");
+                harness.Do("tap selectVillageButton");
+                harness.Do("tap acceptButton");
+                Assert.Contains("rightMiddleField/Value: 205", harness.Screen());
             }
         }
 

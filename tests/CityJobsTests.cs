@@ -116,6 +116,12 @@ namespace FennoRo.Tests
                 harness.Do("tap rightButton", 60);
                 Assert.Equal(205, (int)demo.QueueTerritory.Single()["operation_kind_id"]);
                 Assert.Contains("VillageToTerritoryView/labelText: During village to territory", harness.Screen());
+
+                // the switch is done: the panel closes and the City is free again
+                harness.Server.Clock = () => start.AddMinutes(20);
+                harness.Synchronize();
+                Assert.DoesNotContain("VillageToTerritoryView/labelText", harness.Screen());
+                Assert.False(CityController.isVillageToTerritory);
             }
         }
 
@@ -207,6 +213,12 @@ namespace FennoRo.Tests
         {
             using (var harness = new Harness().LogIn())
             {
+                Assert.Contains("adviceView/adviceText: You can now take a second village.", harness.Screen());
+                GameModel.Current.WebViewController.Open("/help/");
+                Player.Frames(5);
+                Assert.DoesNotContain("adviceText", harness.Screen());
+                GameModel.Current.WebViewController.Close();
+                Player.Frames(5);
                 Assert.Contains("adviceView/adviceText: You can now take a second village.", harness.Screen());
                 harness.Do("tap AdviceController/adviceView/button");
                 Assert.DoesNotContain("adviceText", harness.Screen());
@@ -354,6 +366,13 @@ namespace FennoRo.Tests
                 Assert.Equal(new[] { 2, 3 }, later.Select(q => q.QueueId));
                 Assert.InRange((later[0].GetReserveDate() - now).TotalSeconds, 600, 603);
                 Assert.InRange((later[1].GetReserveDate() - now).TotalSeconds, 1201, 1204);
+
+                // a waiting item canceled moves the later one up by its own 10 minutes, not by its wait
+                queue.Init(new[] { Item(1, 10, now, 600), Item(2, 11, now.AddSeconds(1), 1200), Item(3, 12, now.AddSeconds(2), 1800) });
+                queue.Cancel(2);
+                later = queue.GetOrderedItems(1);
+                Assert.Equal(new[] { 1, 3 }, later.Select(q => q.QueueId));
+                Assert.InRange((later[1].GetReserveDate() - now).TotalSeconds, 1200, 1203);
             }
         }
 

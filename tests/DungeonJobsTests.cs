@@ -180,6 +180,25 @@ namespace FennoRo.Tests
             }
         }
 
+        // A report closed, then two more: one tap of the next button takes one report, not two.
+        [Fact]
+        public void ReportClosedThenNextTakesOneReport()
+        {
+            using (var harness = NewHarness())
+            {
+                EndedHunt(harness, 1);
+                InDungeon(harness);
+                harness.Do("tap NormalReportPanel(Clone)/closeButton");
+                EndedHunt(harness, 1);
+                EndedHunt(harness, 1);
+                GameModel.Current.Dungeon.GetDungeonAsync();
+                Player.Frames(30);
+                Assert.Equal(2, GameModel.Current.Dungeon.ReportQueue.Count());
+                harness.Do("tap NormalReportPanel(Clone)/nextButton");
+                Assert.Single(GameModel.Current.Dungeon.ReportQueue);
+            }
+        }
+
         // A hunt that has ended brings a report: City's report notice counts it.
         [Fact]
         public void EndedHuntCountsInTheReportNotice()

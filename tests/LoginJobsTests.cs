@@ -184,6 +184,12 @@ namespace FennoRo.Tests
                 harness.Do("tap rightButton");
                 harness.Do("tap directionNWButton");
                 Assert.Contains(string.Format(TermDefinition.Instance.ConfirmStartingLocation, TermDefinition.Instance.NorthWest), harness.Screen());
+
+                // neither the full direction nor the declined one is sent: the player starts in a random one
+                harness.Do("tap leftButton");
+                harness.Do("tap backButton");
+                harness.Do("tap AcceptButton", 120);
+                Assert.Equal(0, harness.Server.State.Players.Single(p => p.Name == "ThirteenChar").DirectionId);
             }
         }
 

@@ -101,6 +101,7 @@ namespace FennoRo.Tests
         {
             using (var harness = Map())
             {
+                harness.Do("touch MapController/button 700 480");    // a press beside the screen first
                 harness.Do(Touch(-2, 1));
                 var screen = harness.Screen();
                 Assert.Contains("MapTileOutlinePanel/territoryName: DemoLord Territory / (18,-19)", screen);

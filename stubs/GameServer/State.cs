@@ -174,7 +174,7 @@ namespace FennoRo.Stubs
         public List<CardState> Cards = new List<CardState>();
         public List<UnitState> Units = new List<UnitState>();
         // queues and charge statuses in the JSON form of the client's classes (QueueFacility, QueueTroop,
-        // QueueBattle, QueueTerritory, ChargeStatus); the feature issues fill them
+        // QueueBattle, QueueTerritory, ChargeStatus); the endpoints of each area fill them
         public List<JObject> QueueFacility = new List<JObject>();
         public List<JObject> QueueTroop = new List<JObject>();
         public List<JObject> QueueBattle = new List<JObject>();

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using FennoRo.Constant;
 
 namespace FennoRo.Host
 {
@@ -119,7 +120,7 @@ namespace FennoRo.Host
             if (sound != null)
             {
                 // the clips built into the scene: those the code plays without an asset bundle (blank art)
-                var clips = new[] { "LoN_opening_64", "TSS_title_loop", "SoundBgm_Battle" };
+                var clips = new[] { Constants.BgmTitle, Constants.BgmTitleLoop, Constants.BgmCity };
                 SetField(sound, "implantAudioClip", clips.Select(clip => new AudioClip { name = clip }).ToList());
             }
             if (component is CommonObject)

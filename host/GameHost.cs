@@ -160,7 +160,7 @@ namespace FennoRo.Host
                 foreach (var field in fields.Where(field => HasField(component, field.Key)))
                 {
                     var old = FieldValue(component, field.Key);
-                    var placeholder = old as GameObject ?? (old is Component ? ((Component)old).gameObject : null);
+                    var placeholder = old as GameObject ?? (old as Component)?.gameObject;
                     var made = placeholder != null && placeholder.name == field.Key && placeholder.transform.parent == component.transform;
                     if (placeholder != null && !made)
                     {
@@ -208,7 +208,7 @@ namespace FennoRo.Host
                 }
                 field.SetValue(owner, value);
                 // the scene wires the field, so the placeholder child made for it is not in the scene
-                var made = placeholder is Component ? ((Component)placeholder).gameObject : placeholder as GameObject;
+                var made = (placeholder as Component)?.gameObject ?? placeholder as GameObject;
                 if (made != null && made.name == field.Name && !ReferenceEquals(value, placeholder))
                 {
                     UnityEngine.Object.DestroyImmediate(made);
@@ -261,7 +261,7 @@ namespace FennoRo.Host
 
         static string Text(string path)
         {
-            return ((TextAsset)Resources.Load(path, typeof(TextAsset))).text;
+            return Resources.Load<TextAsset>(path).text;
         }
 
         // An object of the scene: a path under the root component's object, "/Name/child..." from a root object,
@@ -271,7 +271,7 @@ namespace FennoRo.Host
             if (path.StartsWith("@"))
             {
                 var prefab = path.Substring(1).Split(':');
-                var go = (GameObject)Resources.Load(prefab[0], typeof(GameObject));
+                var go = Resources.Load<GameObject>(prefab[0]);
                 return prefab.Length == 1 ? go : go.transform.Find(prefab[1]).gameObject;
             }
             if (!path.StartsWith("/"))
@@ -482,7 +482,7 @@ namespace FennoRo.Host
         static IEnumerable<Component> Controls()
         {
             return Visible().SelectMany(go => go.GetComponents<MonoBehaviour>())
-                .Where(c => (c is AutoSpriteControlBase && !((AutoSpriteControlBase)c).IsHidden()) || c is UIListItemContainer);
+                .Where(c => (c is AutoSpriteControlBase control && !control.IsHidden()) || c is UIListItemContainer);
         }
 
         static IEnumerable<GameObject> Visible()

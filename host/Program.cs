@@ -12,7 +12,7 @@ namespace FennoRo.Host
     {
         public static int Main(string[] args)
         {
-            var config = ((TextAsset)Resources.Load("Config/config.orange", typeof(TextAsset))).text;
+            var config = Resources.Load<TextAsset>("Config/config.orange").text;
             var port = int.Parse(Regex.Match(config, @"(?m)^base_url;http://127\.0\.0\.1:(\d+)").Groups[1].Value);
             using (var server = FennoRo.Stubs.GameServer.Start(port))
             {

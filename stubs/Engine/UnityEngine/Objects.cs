@@ -74,7 +74,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            var go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
+            var go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null)
             {
                 go.keepOnLoad = true;

@@ -566,10 +566,10 @@ namespace UnityEngine
                 c.kind = Coroutine.Wait.EndOfFrame;
                 c.frame = inFrame && !inEndOfFrame ? Time.frameCount : Time.frameCount + 1;
             }
-            else if (current is Coroutine && !((Coroutine)current).finished)
+            else if (current is Coroutine coroutine && !coroutine.finished)
             {
                 c.kind = Coroutine.Wait.Nested;
-                ((Coroutine)current).waiters.Add(c);
+                coroutine.waiters.Add(c);
             }
             else if (current is WWW || current is AsyncOperation)
             {

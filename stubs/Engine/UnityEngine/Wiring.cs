@@ -228,7 +228,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            var source = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
+            var source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
             {
                 return original.CloneAsset();

@@ -3,6 +3,7 @@ using UnityEngine;
 using Solleren.IteratorTasks;
 using FennoRo.RPC;
 using FennoRo.Models;
+using FennoRo.Constant;
 
 public class RegisterNewWorldController : MonoBehaviour
 {
@@ -85,7 +86,7 @@ public class RegisterNewWorldController : MonoBehaviour
         bool hasError = false;
         yield return game.StartTask(game.RegisterUser(
             ViewModel.userName, ViewModel.cardNumber, ViewModel.worldId, ViewModel.directionId, deviceName, ViewModel.InvitationCode)
-		 .OnComplete(t => hasError = t.Error != null), 120)
+		 .OnComplete(t => hasError = t.Error != null), Constants.UserRegistTimeOutTime)
             ;
         GameModel.Current.IndicatorController.EndIndicator();
         if (hasError)

@@ -3,6 +3,7 @@ using UnityEngine;
 using Solleren.IteratorTasks;
 using FennoRo.RPC;
 using FennoRo.Models;
+using FennoRo.Constant;
 
 // 引き継ぎ先ワールドへの登録(選んだカードを持って)
 public class TakeOverUserRegistrationController : MonoBehaviour
@@ -70,7 +71,7 @@ public class TakeOverUserRegistrationController : MonoBehaviour
         bool hasError = false;
         yield return game.StartTask(game.TakeOverRegisterUser(
             ViewModel.userName, ViewModel.worldId, game.TakeOver.SelectWorldId, ViewModel.directionId, deviceName, game.TakeOver.SubWorldCards)
-            .OnComplete(t => hasError = t.Error != null), 120);
+            .OnComplete(t => hasError = t.Error != null), Constants.UserRegistTimeOutTime);
         GameModel.Current.IndicatorController.EndIndicator();
         if (hasError)
         {

@@ -2,6 +2,7 @@ using System;
 using Solleren.IteratorTasks;
 using FennoRo.Models;
 using UnityEngine;
+using FennoRo.Constant;
 
 public class UserNameEntryView : MonoBehaviour
 {
@@ -247,7 +248,7 @@ public class UserNameEntryView : MonoBehaviour
 
     private void GameStart()
     {
-		GameModel.Current.StartTask(RegisterTaskGenerator(), 120);
+		GameModel.Current.StartTask(RegisterTaskGenerator(), Constants.UserRegistTimeOutTime);
     }
 
 	string ConfirmDetail(){

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace FennoRo.Infrastructure.Exetensions
+namespace FennoRo.Infrastructure.Extensions
 {
     public static class EventExtensions
     {

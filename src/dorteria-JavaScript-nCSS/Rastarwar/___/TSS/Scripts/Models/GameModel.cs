@@ -253,7 +253,7 @@ namespace FennoRo.Models
             }
         }
 
-        string RpcoerCustomValidator(string source)
+        string RpcoderCustomValidator(string source)
         {
             // in production, response is encoded.
             // original {"status":"OK"}
@@ -343,7 +343,7 @@ namespace FennoRo.Models
             Api = new RPC.API(HtmlBaseURL + "/api");
 
             (Api as RPC.API).Responded += OnRPCResponded;
-            (Api as RPC.API).CustomValidator = RpcoerCustomValidator;
+            (Api as RPC.API).CustomValidator = RpcoderCustomValidator;
 
             this.Master = new MasterData(this);
             this.AssetLoader = new AssetManager(this);

@@ -62,7 +62,7 @@ public class SortieVillageListView : MonoBehaviour {
 		for(int i = 0; i < scrollList.Count; i++)
 		{
 			CommonListItemButton listButton = scrollList.GetItem(i).transform.GetComponent<CommonListItemButton>();
-			if(listButton != null && (object)listButton.RadioButton == (object)target)
+			if(listButton != null && ReferenceEquals(listButton.RadioButton, target))
 			{
 				return listButton;
 			}

@@ -267,7 +267,7 @@ namespace FennoRo.Tests
                 harness.Demo.Cards.First(c => c.CardId == 1).Morale = 50;
                 var now = harness.Server.Now();
                 harness.Demo.QueueTroop.Add(new JObject { ["queue_id"] = 9, ["create_date"] = now, ["reserve_date"] = FennoRo.Stubs.GameServer.Date(harness.Server.Clock().AddHours(1)),
-                    ["operation_kind_id"] = 505, ["card_id"] = 3, ["troop_count"] = 10, ["reload_time"] = null });
+                    ["operation_kind_id"] = (int)QueueOperationKind.TrainTroops, ["card_id"] = 3, ["troop_count"] = 10, ["reload_time"] = null });
                 InDungeon(harness);
                 harness.Do("tap dungeonItemPrefab(Clone)#3/huntButton");
                 harness.Do("tap selectButtons1");
@@ -301,9 +301,9 @@ namespace FennoRo.Tests
                 Assert.Equal(terms.TroopProducing, warning());
                 GameModel.Current.Card.TroopQueue.Remove(9);
                 Assert.Equal("", warning());
-                unit.MoveType = 307;
+                unit.MoveType = (int)UnitSet.MoveType.Dungeon;
                 Assert.Equal(terms.AlreadyInHunting, warning());
-                unit.MoveType = 302;
+                unit.MoveType = (int)UnitSet.MoveType.Attack;
                 Assert.Equal(terms.InDispatchingCannotHunt, warning());
 
                 harness.Do("tap tabList2");

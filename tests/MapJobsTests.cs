@@ -550,7 +550,7 @@ namespace FennoRo.Tests
                 harness.Do("tap levelUpButton/_button");
                 harness.Do("tap rightButton", 60);
                 var queue = GameModel.Current.Map.TerritoryQueue;
-                var delayed = new QueueTerritory { QueueId = 99, OperationKindId = 202, VillageId = 50, ReserveDate = Stubs.GameServer.Date(GameModel.Current.Now.AddMinutes(-5)), ReloadTime = 10 };
+                var delayed = new QueueTerritory { QueueId = 99, OperationKindId = (int)QueueOperationKind.LevelUp, VillageId = 50, ReserveDate = Stubs.GameServer.Date(GameModel.Current.Now.AddMinutes(-5)), ReloadTime = 10 };
                 queue.Add(delayed);
                 var ended = new List<QueueTerritory>();
                 queue.Updated += (type, items) => { if (type == QueueUpdateType.Remove) ended.AddRange(items); };
@@ -566,8 +566,8 @@ namespace FennoRo.Tests
                 harness.Server.Log = line => { if (line.Contains("/startup/synchronize.php")) System.Threading.Interlocked.Increment(ref synchronized); };
                 var battles = GameModel.Current.Card.BattleQueue;
                 var now = GameModel.Current.Now;
-                battles.Add(new QueueBattle { QueueId = 70, OperationKindId = 302, UnitId = 1, ReserveDate = Stubs.GameServer.Date(now.AddSeconds(-1)) });
-                battles.Add(new QueueBattle { QueueId = 71, OperationKindId = 302, UnitId = 1, ReserveDate = Stubs.GameServer.Date(now.AddMinutes(10).AddSeconds(2)) });
+                battles.Add(new QueueBattle { QueueId = 70, OperationKindId = (int)QueueOperationKind.Attack, UnitId = 1, ReserveDate = Stubs.GameServer.Date(now.AddSeconds(-1)) });
+                battles.Add(new QueueBattle { QueueId = 71, OperationKindId = (int)QueueOperationKind.Attack, UnitId = 1, ReserveDate = Stubs.GameServer.Date(now.AddMinutes(10).AddSeconds(2)) });
                 battles.Update(now);
                 Player.Frames(90);    // the synchronization waits a second
                 Assert.Equal(1, synchronized);

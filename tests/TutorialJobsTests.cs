@@ -44,7 +44,7 @@ namespace FennoRo.Tests
         public void CityTutorialGuidesTheStorehouseFromItsPanelToTheWaitAndItsEnd()
         {
             using (var printed = new Printed())
-            using (var harness = new Harness().StopClock().LogIn(p => { p.KeyQuestId = 3; p.Home.Facilities.First(f => f.FacilityId == 200).Level = 2; }, 1004))
+            using (var harness = new Harness().StopClock().LogIn(p => { p.KeyQuestId = (int)QuestID.StorehouseEstablishing; p.Home.Facilities.First(f => f.FacilityId == (int)FacilityMaster.FacilityIdDefinitions.Castle).Level = 2; }, 1004))
             {
                 Assert.Contains("scene: Quest", harness.Screen());
                 Assert.Contains("OpenURL: " + harness.Server.WorldBaseUrl(1) + "/quest/index.php?TSSID=" + Novice(harness).SessionId, printed.Take());
@@ -78,7 +78,7 @@ namespace FennoRo.Tests
         [Fact]
         public void DeckTutorialSetsTheUnitThenTrainsTroops()
         {
-            using (var harness = new Harness().StopClock().LogIn(p => p.KeyQuestId = 4, 1004))
+            using (var harness = new Harness().StopClock().LogIn(p => p.KeyQuestId = (int)QuestID.SetupUnit, 1004))
             {
                 // the key quest's panel in City leads to its scene
                 harness.Do("tap City", 90);
@@ -132,7 +132,7 @@ namespace FennoRo.Tests
         [Fact]
         public void TroopDispatchThenDungeonEntryTutorialsEndTheTutorial()
         {
-            using (var harness = new Harness().StopClock().LogIn(p => { p.KeyQuestId = 5; p.Units[0].FrontCardId = p.Cards[0].CardId; }, 1004))
+            using (var harness = new Harness().StopClock().LogIn(p => { p.KeyQuestId = (int)QuestID.TroopDispatch; p.Units[0].FrontCardId = p.Cards[0].CardId; }, 1004))
             {
                 // the Map: the free land of power 1 next to the castle (-30,30), north of it
                 harness.Do("tap Map", 90);
@@ -177,9 +177,9 @@ namespace FennoRo.Tests
             using (var harness = new Harness().StopClock().LogIn(p =>
             {
                 p.IsTutorial = false;
-                p.KeyQuestId = 27;
+                p.KeyQuestId = (int)QuestID.StorehouseLevelUpTo2;
                 p.Home.Facilities.First(f => f.FacilityId == 200).Level = 2;
-                p.Home.Facilities.Add(new FennoRo.Stubs.FacilityState { PanelId = 4, FacilityId = 209, Level = 1 });
+                p.Home.Facilities.Add(new FennoRo.Stubs.FacilityState { PanelId = 4, FacilityId = (int)FacilityMaster.FacilityIdDefinitions.Storehouse, Level = 1 });
                 p.Money = p.Mana = 4000;
                 p.Crystal = 10;
                 p.Units[0].FrontCardId = p.Cards[0].CardId;

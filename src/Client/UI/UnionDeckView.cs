@@ -1079,14 +1079,14 @@ public class UnionDeckView : MonoBehaviour {
 	{
 		var baseCardId = _deckView.GetCardId( GetBaseCard() );
 		var materialCardIds = _deckView.GetCardIds( GetMaterialCards() );
-		bool useSmilePoint = useCoinType == COIN_TYPE.COIN_CP;
+		bool isCharge = useCoinType == COIN_TYPE.COIN_CP;
 		var cardModel = GameModel.Current.Card;
 		
 		var unionAnimationView = unionAnimationPanel.GetComponent<UnionAnimationView>();
 		uiPanelManager.BringIn (unionAnimationPanel.GetComponent<UIBistateInteractivePanel>());
 		unionAnimationView.SetData(baseCardId, materialCardIds);
 		
-		cardModel.Cards.UnionLevelUp( baseCardId, materialCardIds, useSmilePoint ).OnComplete( (t) => {
+		cardModel.Cards.UnionLevelUp( baseCardId, materialCardIds, isCharge ).OnComplete( (t) => {
 			if ( t.Error == null ) {
 				var unionResult = t.Result;
 				unionAnimationView.StartAnimation();
@@ -1112,10 +1112,10 @@ public class UnionDeckView : MonoBehaviour {
 		var baseCardId = _deckView.GetCardId( GetBaseCard() );
 		var materialCardId = _deckView.GetCardId( GetMaterialCard() );
 		int skillId = skillNo;
-		bool useSmilePoint = useCoinType == COIN_TYPE.COIN_CP;
+		bool isCharge = useCoinType == COIN_TYPE.COIN_CP;
 		var cardModel = GameModel.Current.Card;
 		
-		cardModel.Cards.UnionAddSkill( baseCardId, materialCardId, skillId, useSmilePoint,
+		cardModel.Cards.UnionAddSkill( baseCardId, materialCardId, skillId, isCharge,
 			(UnionAddSkillResponse res) => {
 				CompleteAddUnionSkillDialog( res, cardModel.Cards.GetSkillMaster(skillId).SkillName);
 				RemoveMaterialCards();

@@ -23,6 +23,11 @@ namespace FennoRo.Tests
                 harness.Quiet();
                 harness.Boot();
 
+                // no user picked: the server refuses, and the button still logs in
+                harness.Do("tap loginButton", 120);
+                Assert.Contains("scene: ForceLogin", harness.Screen());
+                Assert.DoesNotContain("loginButton: Logout", harness.Screen());
+
                 harness.Do("type userIdInput abc");
                 harness.Do("tap searchButton");
                 Assert.Contains(Player.Exceptions, e => e is FormatException);

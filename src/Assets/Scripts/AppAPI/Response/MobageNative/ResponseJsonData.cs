@@ -112,7 +112,7 @@ namespace FennoRo.RPC
 		{
 			return list.ToJson(x => {
 				var s = x as string;
-				if (s != null) return ((JsonData)s).ToJson();
+				if (s != null) return s.ToJsonData().ToJson();
 				var str = x.ToString();
 				if (str == "True") return "true";
 				if (str == "False") return "false";

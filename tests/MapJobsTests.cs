@@ -96,6 +96,27 @@ namespace FennoRo.Tests
             }
         }
 
+        // Unity wakes a scene's objects in no set order: the tile views (whose Start sets the map's size) may wake before
+        // the controller that initializes them.
+        [Fact]
+        public void TheMapStartsWhenItsTileViewsWakeBeforeItsController()
+        {
+            var roots = Host.Scenes.Table["Map"].Roots;
+            Host.Scenes.Table["Map"].Roots = new[] { roots[0], roots[2], roots[1] }.Concat(roots.Skip(3)).ToArray();
+            try
+            {
+                using (var harness = Map())
+                {
+                    Assert.Equal(new Point(20, -20), Center());
+                    Assert.Contains("tileLabelObject: DemoLord Castle", harness.Screen());
+                }
+            }
+            finally
+            {
+                Host.Scenes.Table["Map"].Roots = roots;
+            }
+        }
+
         [Fact]
         public void TappingATileShowsItsOutlineThenItsDetail()
         {

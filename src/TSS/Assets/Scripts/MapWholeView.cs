@@ -171,14 +171,14 @@ public class MapWholeView : MonoBehaviour
 
     public void Initialize(float cameraSize)
     {
-        SetCameraSize(cameraSize);
-
         var tile = NewTileView();
         _invalidTiles.Push(tile);
         var nx = tile.imageSize;
         var cx = nx * 0.5f;
         var cy = nx * TileCenterY;
         Coordinate = new CoordinateTransformer(cx, -cy, cx, cy);
+
+        SetCameraSize(cameraSize);
     }
 
     private void InvalidateInvisible()

@@ -141,9 +141,9 @@ namespace FennoRo.ViewModels
                     CurrentTileY
                 ).OnComplete(t =>
                 {
+                    GameModel.Current.IndicatorController.EndIndicator();
                     if (t.Error == null)
                     {
-                        GameModel.Current.IndicatorController.EndIndicator();
                         _loadedStatuses = t.Result.UnitTroopStatus;
 						DispatchFlg = t.Result.CanDispatchFlg;
 						ReinforcementFlg = t.Result.CanReinforceFlg;
